@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using GoogleMobileAds.Api;
+[Serializable]
+public class GoTo_Scape : MonoBehaviour
+{
+    public GameObject ShopManager;
+    public GameObject ShopObject;
+    private float button_scale_X;
+    private float button_scale_Y;
+    public GameDataManager GameDataManagerComponent;
+    public GoTo_Scape() 
+    {
+    }
+    
+    public virtual void Start()
+    {
+        this.GameDataManagerComponent = GameObject.Find("Startup").GetComponent("GameDataManager") as GameDataManager;
+        this.button_scale_X = this.transform.localScale.x;
+        this.button_scale_Y = this.transform.localScale.y;
+        // Hides the texture on levels already unlocked, meaning LevelCount is greater than the
+        // current scene index.
+        if (GameDataManagerComponent.LevelCount > UnityEngine.Application.loadedLevel)
+        {
+            this.GetComponent<GUITexture>().enabled = false;
+        }
+    }
+    
+    public virtual IEnumerator OnMouseUp()
+    {
+        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        int i = 0;
+        for (; i < 10; ) 
+        {
+            i += 1;
+            yield return null;
+        }
+        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        // A skip costs 5000 coins. It records score 1000 and one star for this level, deducts the
+        // coins, unpauses time and loads the next scene in build order.
+        if (GameDataManagerComponent.Coins >= 5000)
+        {
+            GameDataManagerComponent.setLevelScore(UnityEngine.Application.loadedLevel, 1000);
+            GameDataManagerComponent.setLevelCampaignStar(UnityEngine.Application.loadedLevel, 1);
+            GameDataManagerComponent.Coins = GameDataManagerComponent.Coins - 5000;
+            UnityEngine.Time.timeScale = 1f;
+            UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel + 1);
+        }
+         else
+        {
+            // With too few coins, shows the shop children and asks the shop manager to flash the
+            // no-coin notice.
+            for (int j = 0; j < this.ShopObject.transform.childCount; j++)
+            {
+                this.ShopObject.transform.GetChild(j).gameObject.SetActive(true);
+            }
+            this.ShopManager.SendMessage("GoToShop");
+        }
+    }
+    
+    public virtual void Main()
+    {
+    }
+}
