@@ -82,6 +82,7 @@ public class GameDataManager : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
 		
         instance = this;
+        initialize();
 		enabled = false;
 		FB.Init(FaceBookSetInit, OnHideUnity);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using Boo.Lang;
-using UnityScript.Lang;
 using Soomla.Store;
 [Serializable]
 public class FB_Share : MonoBehaviour

@@ -24,7 +24,7 @@ public class GoTO_MainMenu : MonoBehaviour
         // Time scale is reset before the wait because WaitForSeconds counts scaled time; at 0 the
         // 0.2 s wait would never end.
         UnityEngine.Time.timeScale = 1f;
-        Menu_Controler.State = "World1";
+        MainMenuControler.State = "World1";
         yield return new UnityEngine.WaitForSeconds(0.2f);
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         // These statics outlive the scene, so they are cleared before the menu loads.

@@ -27,7 +27,7 @@ public class GoTo_Again : MonoBehaviour
         // Time scale is reset first because WaitForSeconds counts scaled time; a paused game would
         // otherwise never reach the reload.
         UnityEngine.Time.timeScale = 1f;
-        Menu_Controler.State = "World1";
+        MainMenuControler.State = "World1";
         yield return new UnityEngine.WaitForSeconds(0.2f);
         // Needs an object named AdManager in the scene, looked up in Start. The interstitial is
         // requested before the reload.

@@ -25,7 +25,7 @@ public class GoTo_NextLevel : MonoBehaviour
         this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
         // Same order as the retry button, unpausing time before the scaled 0.2 s wait.
         UnityEngine.Time.timeScale = 1f;
-        Menu_Controler.State = "World1";
+        MainMenuControler.State = "World1";
         yield return new UnityEngine.WaitForSeconds(0.2f);
         AdManager.SendMessage("ShowInterstitialAD");
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
