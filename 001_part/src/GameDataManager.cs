@@ -246,7 +246,7 @@ public class GameDataManager : MonoBehaviour
     {
         get
         {
-            return 2125632569;
+            return Soomla.Store.StoreInventory.GetItemBalance("currency_puffero");
         }
         set
         {
@@ -521,6 +521,7 @@ public class GameDataManager : MonoBehaviour
             Debug.LogError(result.Error);
             return;
         }
+        bragOnFreindsFaceBookTimeLineOneByOne();
     }
 
 

@@ -32,6 +32,11 @@ public class Pusher_Tag : MonoBehaviour
 		}
 	}
 
+	public virtual void SetForce(float Force)
+	{
+		PushForce.y = Force;
+	}
+
 	public virtual void Main()
 	{
 	}

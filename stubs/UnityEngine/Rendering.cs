@@ -1,0 +1,194 @@
+// Stand-in for UnityEngine (the Unity engine): camera, renderers, GUI elements, audio, animation, particles. Nothing is drawn or played.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float orthographicSize { get; set; } = 5;
+		public bool orthographic { get; set; } = true;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		// The enabled camera tagged "MainCamera" on an active object.
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject g in Engine.objects)
+					if (g.tag == "MainCamera" && g.activeInHierarchy && g.Alive)
+					{
+						var c = g.GetComponent<Camera>();
+						if (c != null && c.enabled) return c;
+					}
+				return null;
+			}
+		}
+
+		// Looks along +z whatever its rotation.
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Ray(new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect,
+				c.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z), Vector3.forward);
+		}
+
+		internal bool Sees(Vector3 center, Vector3 half)
+		{
+			Vector3 c = transform.position;
+			return System.Math.Abs(center.x - c.x) < half.x + orthographicSize * aspect && System.Math.Abs(center.y - c.y) < half.y + orthographicSize;
+		}
+	}
+
+	public class Texture : Object { }
+
+	public class Texture2D : Texture
+	{
+		public int width { get; private set; }
+		public int height { get; private set; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public Color color { get; set; } = Color.white;
+		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; else colors[propertyName] = c; }
+	}
+
+	public class Renderer : Component
+	{
+		Material mat;
+		public bool enabled { get; set; } = true;
+		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+		internal override Component Copy()
+		{
+			var r = (Renderer)base.Copy();
+			if (mat != null) r.mat = new Material { color = mat.color };
+			return r;
+		}
+
+		// Enabled, active and overlapping the main camera's view; the box is the object's position and lossy scale.
+		public bool isVisible
+		{
+			get
+			{
+				Camera cam = Camera.main;
+				if (!enabled || !gameObject.activeInHierarchy || cam == null) return false;
+				Vector3 s = transform.lossyScale;
+				return cam.Sees(transform.position, new Vector3(System.Math.Abs(s.x) / 2, System.Math.Abs(s.y) / 2, 0));
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class GUIElement : Behaviour
+	{
+		public virtual bool HitTest(Vector3 screenPosition) { return false; }
+	}
+
+	public class GUITexture : GUIElement
+	{
+		public Texture texture { get; set; }
+		public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset { get; set; }
+
+		// position (fraction of the screen) plus pixelInset
+		internal Rect ScreenRect
+		{
+			get
+			{
+				Vector3 p = transform.position;
+				Rect i = pixelInset;
+				return new Rect(p.x * Screen.width + i.x, p.y * Screen.height + i.y, i.width, i.height);
+			}
+		}
+
+		public override bool HitTest(Vector3 screenPosition)
+		{
+			return enabled && gameObject.activeInHierarchy && ScreenRect.Contains(screenPosition);
+		}
+	}
+
+	public class GUIText : GUIElement
+	{
+		Material mat;
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
+		public Vector2 pixelOffset { get; set; }
+		public int fontSize { get; set; }
+		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+		internal override Component Copy()
+		{
+			var t = (GUIText)base.Copy();
+			if (mat != null) t.mat = new Material { color = mat.color };
+			return t;
+		}
+	}
+
+	public class GUILayer : Behaviour
+	{
+		// The topmost (highest z) enabled GUITexture under the point.
+		public GUIElement HitTest(Vector3 screenPosition) { return Topmost(screenPosition); }
+
+		internal static GUITexture Topmost(Vector3 p)
+		{
+			return Engine.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<GUITexture>())
+				.Where(t => t.HitTest(p)).OrderByDescending(t => t.transform.position.z).FirstOrDefault();
+		}
+	}
+
+	public class TextMesh : Component
+	{
+		public string text { get; set; } = "";
+	}
+
+	public static class GUI
+	{
+		public static void DrawTexture(Rect position, Texture image) { }
+	}
+
+	public static class GUIUtility
+	{
+		public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1;
+		public bool loop { get; set; }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+	}
+
+	public static class AudioListener
+	{
+		public static float volume { get; set; } = 1;
+		public static bool pause { get; set; }
+	}
+
+	public enum PlayMode { StopSameLayer, StopAll }
+
+	public class Animation : Behaviour
+	{
+		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer) { return true; }
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit { get; set; } = true;
+		public void Emit() { }
+	}
+
+	public class ParticleAnimator : Component
+	{
+		public Color[] colorAnimation { get; set; } = new Color[5];
+	}
+}
