@@ -419,8 +419,8 @@ public class GameControler : MonoBehaviour {
 		if(GameLose == True && InMenu == True)
 			yield break;
 		GameLose = true;
-		yield return new WaitForSeconds(1);
 		InMenu  = true;
+		yield return new WaitForSeconds(1);
 		GUI_Survaival.SetActive(true);
 		for(int i = 0; i< GUI_Survaival.transform.childCount; i++)//Turn on all the Game items
 			GUI_Survaival.transform.GetChild(i).gameObject.SetActive(true);
