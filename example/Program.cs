@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 // The host's part: registers the scenes, boots the menu, then plays level 1 holding the pointer at the player.
@@ -29,6 +30,29 @@ static class Program
 				GameObject.Find("FinalScore").GetComponent<GUIText>().text, data.getLevelMedalStar(1), GameControler.LevelCoin, data.Coins, data.getLevelScore(1));
 		Host.MouseUp(atPlayer);
 		Host.Frame();
+		Survival(data);
+	}
+
+	// The survival level, held at the player until the first medal.
+	static void Survival(GameDataManager data)
+	{
+		Time.timeScale = 1;
+		Application.LoadLevel(Scenes.Survival1);
+		Host.Frame();
+		Vector2 atPlayer = Scenes.ScreenPoint(GameObject.Find("Player").transform.position);
+		Host.MouseDown(atPlayer);
+		string[] medals = { "BronzeMedal", "SilverMedal", "GoldMedal", "2GoldMedal", "3GoldMedal", "PlatinMedal" };
+		string medal = null;
+		for (int second = 1; second <= 300 && medal == null && Time.timeScale > 0; second++)
+		{
+			Host.Frame(60);
+			medal = medals.FirstOrDefault(m => GameObject.Find(m).GetComponent<GUITexture>().enabled);
+			if (second % 30 == 0 || medal != null)
+				Console.WriteLine("Survival {0}: score {1}, hearts lost {2}, enemies {3}", GameObject.Find("Time").GetComponent<GUIText>().text, GameControler.Score, GameControler.Health, GameControler.Enemys);
+		}
+		Host.MouseUp(atPlayer);
+		Host.Frame();
+		Console.WriteLine("Survival medal: {0}, saved medal star {1}, survival levels unlocked {2}", medal, data.getLevelMedalStar(1, "survival"), data.LevelCountSurvival);
 	}
 
 	static void PrintState(int second)
