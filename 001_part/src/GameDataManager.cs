@@ -226,9 +226,9 @@ public class GameDataManager : MonoBehaviour
 
     void saveOnlineItemData(string name, string value)
     {
-        (myOnlineDataContainer["items"] as WyrmTale.JSON)[name] = value;
         if (FB.IsLoggedIn)
         {
+            (myOnlineDataContainer["items"] as WyrmTale.JSON)[name] = value;
             var paramsx = new Dictionary<string, string>();
             paramsx.Add("cmd", "setitem");
             paramsx.Add("fbid", FB.UserId.ToString());
