@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // The host's part: registers the scenes, boots the menu, then plays level 1 holding the pointer at the player.
@@ -29,6 +30,47 @@ static class Program
 				GameObject.Find("FinalScore").GetComponent<GUIText>().text, data.getLevelMedalStar(1), GameControler.LevelCoin, data.Coins, data.getLevelScore(1));
 		Host.MouseUp(atPlayer);
 		Host.Frame();
+		Social();
+	}
+
+	// Ann and three friends, Bob ahead of her on level 1 (sent by his own client): level 1 played to its result,
+	// the login button there tapped, and the board the result screen then shows printed.
+	static void Social()
+	{
+		FB.SetUser("100", "Ann");
+		string[] friends = { "101", "Bob", "5000", "102", "Cid", "200", "103", "Dan", "" };
+		for (int i = 0; i < friends.Length; i += 3)
+		{
+			FB.AddFriend(friends[i], friends[i + 1]);
+			if (friends[i + 2] != "")
+				Bradelin.MRServer.API("", Bradelin.HttpMethod.POST, null, new Dictionary<string, string> { { "cmd", "updatemyscore" },
+					{ "fbid", friends[i] }, { "mode", "campaign" }, { "level", "1" }, { "score", friends[i + 2] }, { "medal_star", "3" } });
+		}
+		Time.timeScale = 1; // as the result screens' buttons set it before they load a level
+		Application.LoadLevel(Scenes.Level1);
+		Host.Frame();
+		Vector2 atPlayer = Scenes.ScreenPoint(GameObject.Find("Player").transform.position);
+		Host.MouseDown(atPlayer);
+		for (int second = 0; second < 120 && Time.timeScale > 0; second++) Host.Frame(60);
+		Host.MouseUp(atPlayer);
+		Host.Frame();
+		Console.WriteLine("Level 1 again: win {0}, score {1}, login button shown {2}", GameControler.GameWin, GameControler.Score,
+			Scenes.Objects["LoginBTN"].GetComponent<GUITexture>().enabled);
+		Rect login = Scenes.Objects["LoginBTN"].GetComponent<GUITexture>().pixelInset;
+		Vector2 atLogin = new Vector2(login.x + login.width / 2, login.y + login.height / 2);
+		Host.MouseDown(atLogin);
+		Host.Frame();
+		Host.MouseUp(atLogin);
+		for (int i = 0; i < 100; i++)
+		{
+			Host.Frame();
+			System.Threading.Thread.Sleep(2);
+		}
+		FB_Load board = Scenes.Objects["Loading"].GetComponent<FB_Load>();
+		Console.WriteLine("Signed in as {0} ({1} friends); the board:", GameDataManager.username, GameDataManager.friends.Count);
+		for (int i = 0; i < board.playersNames.Length && board.playersNames[i].enabled; i++)
+			Console.WriteLine("  {0}. {1,-4} {2,6}{3}{4}", i + 1, board.playersNames[i].text, board.playersScore[i].text,
+				board.playersPic[i].enabled ? ", picture" : "", board.playersNames[i].color.Equals(Color.yellow) ? " (you)" : "");
 	}
 
 	static void PrintState(int second)

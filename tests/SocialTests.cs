@@ -38,15 +38,17 @@ public class SocialTests
 		Api("cmd", "updatemyscore", "fbid", fbid, "mode", "campaign", "level", level.ToString(), "score", score.ToString(), "medal_star", "1");
 	}
 
-	static Dictionary<string, object> Server(string fbid)
+	// The fbid's scores on the server as "mode level score", and items as "name value".
+	static string[] Scores(string fbid)
 	{
-		return (Dictionary<string, object>)Api("cmd", "getmygamedata", "fbid", fbid);
+		var data = (Dictionary<string, object>)Api("cmd", "getmygamedata", "fbid", fbid);
+		return ((List<object>)data["scores"]).Cast<Dictionary<string, object>>().Select(d => d["mode"] + " " + d["level"] + " " + d["score"]).ToArray();
 	}
 
-	static long ServerScore(string fbid, int level)
+	static string[] Items(string fbid)
 	{
-		var s = ((List<object>)Server(fbid)["scores"]).Cast<Dictionary<string, object>>().FirstOrDefault(d => (long)d["level"] == level);
-		return s == null ? -1 : (long)s["score"];
+		var data = (Dictionary<string, object>)Api("cmd", "getmygamedata", "fbid", fbid);
+		return ((List<object>)data["items"]).Cast<Dictionary<string, object>>().Select(d => d["name"] + " " + d["value"]).ToArray();
 	}
 
 	// Level 1 won with this score: the generators stop at once and the last wave counts as made.
@@ -57,16 +59,16 @@ public class SocialTests
 		foreach (Generator g in Object.FindObjectsOfType(typeof(Generator))) g.SendMessage("GenerateDisable");
 		GameControler.GeneratFinal = true;
 		GameControler.Score = score;
-		Settle(400);
+		Host.Frame(300);
 	}
 
 	// Frames with a pause each, so that picture loads (a file read on another thread) finish.
-	static void Settle(int frames = 60)
+	static void Settle()
 	{
-		for (int i = 0; i < frames; i++)
+		for (int i = 0; i < 100; i++)
 		{
 			Host.Frame();
-			Thread.Sleep(1);
+			Thread.Sleep(2);
 		}
 	}
 
@@ -102,9 +104,9 @@ public class SocialTests
 		Assert.True(GameDataManager.myImage);
 		Assert.All(GameDataManager.friends, f => Assert.True(((Dictionary<string, object>)f)["image"] as Texture));
 		Assert.Equal(800, data.getLevelScore(2));
-		Assert.Equal(600, ServerScore("1", 1));
+		Assert.Equal(new[] { "campaign 1 600", "campaign 2 800" }, Scores("1"));
 		Assert.Equal(2, data.FanShop);
-		Assert.Contains(((List<object>)Server("1")["items"]).Cast<Dictionary<string, object>>(), i => (string)i["name"] == "timeshop" && (long)i["value"] == 3);
+		Assert.Equal(new[] { "fanshop 2", "timeshop 3" }, Items("1"));
 		Assert.NotNull(GameDataManager.boardPlayersData);
 
 		Transform login = Scenes.Objects["LoginBTN"].transform;
@@ -112,5 +114,105 @@ public class SocialTests
 		login.SendMessage("OnMouseUp");
 		Host.Frame();
 		Assert.Equal(scale, login.localScale);
+	}
+
+	[Fact]
+	public void ScoresAndItemsReachTheServerOnlyWhileSignedIn()
+	{
+		var data = Boot();
+		data.setLevelScore(3, 700);
+		data.TimeShop = 2;
+		Assert.Empty(Scores(""));
+		Assert.Empty(Items(""));
+		data.FaceBookLogin();
+		data.setLevelScore(4, 900, "survival");
+		data.FanShop = 1;
+		data.setItem("FireShop", 2);
+		data.modifyItem("turboshop", 3);
+		Assert.Equal(new[] { "campaign 3 700", "survival 4 900" }, Scores("1"));
+		Assert.Equal(new[] { "timeshop 2", "fanshop 1", "fireshop 2", "turboshop 3" }, Items("1"));
+	}
+
+	[Fact]
+	public void TheBoardShowsUpToFivePlayersAroundTheNewScore()
+	{
+		var data = Boot("2:Bob", "3:Cid", "4:Dan", "5:Eve", "6:Fay", "7:Gus");
+		Seed("2", 1, 1000);
+		Seed("3", 1, 800);
+		Seed("4", 1, 700);
+		Seed("5", 1, 500);
+		Seed("6", 1, 400);
+		Win(600);
+		Assert.True(Tex("LoginBTN").enabled);
+		Assert.False(Tex("ShareBTN").enabled || Scenes.Objects["Name0"].GetComponent<GUIText>().enabled);
+		data.FaceBookLogin();
+		Settle();
+		var load = Scenes.Objects["Loading"].GetComponent<FB_Load>();
+		Assert.Equal(new[] { "Cid", "Dan", "Ann", "Eve", "Fay" }, load.playersNames.Select(t => t.text).ToArray());
+		Assert.Equal(new[] { "800", "700", "600", "500", "400" }, load.playersScore.Select(t => t.text).ToArray());
+		Assert.Equal(new[] { false, false, true, false, false }, load.playersNames.Select(t => t.color.Equals(Color.yellow)).ToArray());
+		Assert.All(load.playersPic, p => Assert.True(p.enabled && p.texture));
+		Assert.All(new[] { "ShareBTN", "SendBTN", "InviteFreinds" }, b => Assert.True(Tex(b).enabled));
+		Assert.False(Tex("LoginBTN").enabled);
+	}
+
+	[Fact]
+	public void ShareSendsOnePostWithTheScoreLevelAndMode()
+	{
+		var data = Boot("2:Bob");
+		data.FaceBookLogin();
+		Win(600);
+		Tap("ShareBTN");
+		Assert.Equal("1 I gained 600 score in level 1 campaign mode.", FB.Feeds.Select(f => f["toId"] + " " + f["linkName"]).Single());
+	}
+
+	[Fact]
+	public void SendRequestsTheBoardsOtherPlayers()
+	{
+		var data = Boot("2:Bob", "3:Cid", "4:Dan");
+		Seed("2", 1, 900);
+		data.FaceBookLogin();
+		Win(600);
+		Tap("SendBTN");
+		Assert.Equal(new[] { "2", "3", "4" }, (List<string>)FB.AppRequests.Single()["to"]);
+	}
+
+	[Fact]
+	public void InviteSignsInFirstAndGivesFiftyCoinsPerInvitedFriend()
+	{
+		var data = Boot("2:Bob", "3:Cid");
+		int coins = data.Coins;
+		Vector2 at = Scenes.ScreenPoint(Scenes.Objects["InviteFriends"].transform.position);
+		Host.MouseDown(at);
+		Host.Frame();
+		Host.MouseUp(at);
+		Host.Frame(20);
+		Assert.True(FB.IsLoggedIn);
+		Assert.Equal(new[] { "2", "3" }, (List<string>)FB.AppRequests.Single()["to"]);
+		Assert.Equal(coins + 100, data.Coins);
+
+		FB.Reset();
+		FB.SetUser("1", "Ann");
+		data.FaceBookLogin();
+		Win(600);
+		Tap("InviteFreinds");
+		Assert.Empty(FB.AppRequests);
+		Assert.Equal(coins + 100, data.Coins);
+	}
+
+	[Fact]
+	public void BragPostsToEachBoardFriendByWhoScoredHigher()
+	{
+		var data = Boot("2:Bob", "3:Cid", "4:Dan");
+		Seed("2", 1, 900);
+		Seed("3", 1, 300);
+		data.FaceBookLogin();
+		Win(600);
+		data.triggerBragOnFreindsFaceBookTimeLineOneByOne("campaign", 1, 600);
+		Assert.Equal(new[] {
+			"2 Bob, you won! Bob, you have 900 score. I,Ann, have 600 score.",
+			"3 I,Ann, won! I,Ann, have 600 score. Cid, you have 300 score.",
+			"4 I,Ann, won! I,Ann, have 600 score. Dan, you have 0 score." },
+			FB.Feeds.Select(f => f["toId"] + " " + f["linkCaption"] + " " + f["linkName"]).OrderBy(t => t).ToArray());
 	}
 }
