@@ -71,18 +71,15 @@ public class Piston_LandEscap_R : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// The end checks fire on nearly every frame of a stroke, not just at the end, because the
-		// target is only approached and a 0.1 margin is allowed; Signal changing to 10 or 11 is
-		// what makes each one fire once.
 		if (!UpToDown)
 		{
-			if (!(transform.position.x <= MinX - 0.1f) && Signal == 0)
+			if (transform.position.x <= MinX + 0.1f && Signal == 0)
 			{
 				Signal = 11;
 				StartCoroutine(ChangeMove());
 				FakeSpeed = Speed;
 			}
-			if (!(transform.position.x >= MaxX + 0.1f) && Signal == 1)
+			if (transform.position.x >= MaxX - 0.1f && Signal == 1)
 			{
 				// Switching both triggers off for the whole pause and the return stroke limits
 				// contact to the MaxX-bound stroke.
@@ -124,13 +121,13 @@ public class Piston_LandEscap_R : MonoBehaviour
 		}
 		else
 		{
-			if (!(transform.position.x <= MinX - 0.1f) && Signal == 1)
+			if (transform.position.x <= MinX + 0.1f && Signal == 1)
 			{
 				Signal = 11;
 				StartCoroutine(ChangeMoveUTD());
 				FakeSpeed = Speed;
 			}
-			if (!(transform.position.x >= MaxX + 0.1f) && Signal == 0)
+			if (transform.position.x >= MaxX - 0.1f && Signal == 0)
 			{
 				GetComponent<AudioSource>().PlayOneShot(PistonContact_Audio);
 				Signal = 10;
