@@ -264,6 +264,7 @@ public static class Scenes
 		var manager = Obj("ShopManager", null, 0, 0).AddComponent<GoToShopManager>();
 		Transform result = Obj(survival ? "GUI_Survaival" : "GUI_WIN", null, 0, 0).transform;
 		GUITexture back = Tex(survival ? "SurvivalBack" : "WinBack", result, 0, 0, 0, 0, 1, true, 0);
+		back.transform.localPosition = new Vector3(0.5f, 0.5f, 0);
 		back.gameObject.AddComponent<GUI_Fullscreen>();
 		GUIText[] texts = { Label("FinalScore", result, 620, 520), Label("FinalHighScore", result, 620, 470), Label("CoinNum", result, 620, 420) };
 		gc.FinalStars = new GameObject[3];
@@ -325,7 +326,9 @@ public static class Scenes
 
 		var menu = Obj("InGameMenu", null, 0, 0);
 		Button<GoTO_Resume>("IGM_Resume", menu.transform, 650, 500).InGameMenu = menu;
-		Button<Voice_Btn>("IGM_Sound", menu.transform, 650, 380).Textur_OFF = new Texture2D(150, 90);
+		var voice = Button<Voice_Btn>("IGM_Sound", menu.transform, 650, 380);
+		voice.Textur_OFF = new Texture2D(150, 90);
+		voice.GetComponent<GUITexture>().texture = new Texture2D(150, 90);
 		Button<GoTO_MainMenu>("IGM_Quit", menu.transform, 650, 260);
 		menu.SetActive(false);
 
