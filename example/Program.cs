@@ -29,6 +29,19 @@ static class Program
 				GameObject.Find("FinalScore").GetComponent<GUIText>().text, data.getLevelMedalStar(1), GameControler.LevelCoin, data.Coins, data.getLevelScore(1));
 		Host.MouseUp(atPlayer);
 		Host.Frame();
+		MainMenu();
+	}
+
+	// Presses the result screen's main-menu button, then prints the menu's stats.
+	static void MainMenu()
+	{
+		var button = new Vector2(555, 195);
+		Host.MouseDown(button);
+		Host.MouseUp(button);
+		Host.Frame(20);
+		State stats = GameObject.Find("State").GetComponent<State>();
+		Console.WriteLine("Main menu ({0}, state {1}): stars {2}, bronze {3}, silver {4}, gold {5}, platinum {6}", Application.loadedLevelName, MainMenuControler.State,
+			stats.Stars.text, stats.Boronz.text, stats.Silver.text, stats.Gold.text, stats.Platin.text);
 	}
 
 	static void PrintState(int second)
