@@ -4,8 +4,15 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests
+public class SocialTests : System.IDisposable
 {
+	// Signed out and an empty server again, for the other test classes, whose boots don't reset them.
+	public void Dispose()
+	{
+		FB.Reset();
+		Bradelin.MRServer.Reset();
+	}
+
 	// Menu booted, signed out; the user Ann (id 1) and friends given as "id:name".
 	static GameDataManager Boot(params string[] friends)
 	{
