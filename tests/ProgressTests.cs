@@ -6,6 +6,8 @@ public class ProgressTests
 	static GameDataManager Boot()
 	{
 		Host.Reset();
+		FB.Reset();
+		Bradelin.MRServer.Reset();
 		Scenes.Register();
 		Application.LoadLevel("Menu");
 		Host.Frame();
