@@ -1,0 +1,148 @@
+using UnityEngine;
+using Xunit;
+
+public class CampaignTests
+{
+	static GameDataManager Level(int level)
+	{
+		Host.Reset();
+		Scenes.Register();
+		Application.LoadLevel("Menu");
+		Host.Frame();
+		var data = GameObject.Find("Startup").GetComponent<GameDataManager>();
+		Application.LoadLevel(level);
+		Host.Frame();
+		return data;
+	}
+
+	static void Tap(Vector3 world)
+	{
+		Vector2 at = Scenes.ScreenPoint(world);
+		Host.MouseDown(at);
+		Host.MouseUp(at);
+	}
+
+	static void PlayHeldToTheEnd()
+	{
+		Host.MouseDown(Scenes.ScreenPoint(GameObject.Find("Player").transform.position));
+		for (int f = 0; f < 7200 && Time.timeScale > 0; f++) Host.Frame();
+	}
+
+	[Fact]
+	public void ATapFarUpJumpsAndATapFarToTheSideDashes()
+	{
+		Level(1);
+		Transform player = GameObject.Find("Player").transform;
+		Vector3 start = player.position;
+		Tap(start + new Vector3(0.5f, 3, 0));
+		Host.Frame();
+		Assert.True(Player.PlayerJumpUp);
+		Host.Frame(20);
+		Assert.True(player.position.y > start.y + 2);
+		Host.Frame(240);
+		Assert.False(Player.PlayerJumpUp);
+		Assert.Equal(start.y, player.position.y, 1);
+		float x = player.position.x;
+		Tap(new Vector3(x + 5, start.y, 0));
+		Host.Frame(40);
+		Assert.True(player.position.x > x + 3.5f);
+	}
+
+	[Fact]
+	public void AnEnemyBlownIntoABalloonDiesGivingScoreAndACoin()
+	{
+		Level(1);
+		GameObject.Find("Generator1").SendMessage("GenerateDisable");
+		Host.MouseDown(Scenes.ScreenPoint(GameObject.Find("Player").transform.position));
+		Object.Instantiate(Scenes.Objects["Enemy1"], new Vector3(0, 0, 0), Quaternion.identity);
+		Host.Frame(60);
+		Assert.Equal(100, GameControler.Score);
+		Assert.Equal(0, GameControler.Enemys);
+		Assert.NotNull(GameObject.Find("Coin(Clone)"));
+		Host.Frame(240);
+		Assert.Equal(1, GameControler.LevelCoin);
+		Assert.Null(GameObject.Find("Coin(Clone)"));
+	}
+
+	[Fact]
+	public void ThreeHitsFromHendonePigAndDamagerKillThePlayer()
+	{
+		Level(1);
+		GameObject.Find("Generator1").SendMessage("GenerateDisable");
+		Transform player = GameObject.Find("Player").transform;
+		GameObject hazard = GameObject.Find("Hendone");
+		Vector3 start = player.position;
+		GameControler.Score = 2500;
+		string[] tags = { "Hendone", "Pig", "Damager" };
+		for (int i = 0; i < 3; i++)
+		{
+			hazard.tag = tags[i];
+			player.position = hazard.transform.position;
+			Host.Frame();
+			Assert.Equal(i + 1, GameControler.Health);
+			Assert.Equal(new[] { 1500, 500, 0 }[i], GameControler.Score);
+			player.position = start;
+			Host.Frame();
+		}
+		Assert.False(player.GetComponent<Collider>().enabled);
+		Assert.True(GameControler.GameLose);
+	}
+
+	[Fact]
+	public void TheLastEnemyGoneShowsTheWinScreenSavesStarsScoreAndCoinsThenFreezesTime()
+	{
+		var data = Level(2);
+		data.setLevelScore(2, 100);
+		data.Coins = 10;
+		var gc = GameObject.Find("GameControler").GetComponent<GameControler>();
+		PlayHeldToTheEnd();
+		int score = GameControler.Score;
+		Assert.True(GameControler.GameWin && GameControler.GeneratFinal);
+		Assert.Equal(0, GameControler.Enemys);
+		Assert.InRange(score, gc.Star2_Score + 1, gc.Star3_Score);
+		Assert.Equal(2, data.getLevelMedalStar(2));
+		Assert.True(gc.FinalStars[1].GetComponent<GUITexture>().enabled);
+		Assert.False(gc.FinalStars[2].GetComponent<GUITexture>().enabled);
+		Assert.Equal(130, gc.FinalStars[1].GetComponent<GUITexture>().pixelInset.height);
+		Assert.Equal(score, data.getLevelScore(2));
+		Assert.Equal("" + score, GameObject.Find("FinalScore").GetComponent<GUIText>().text);
+		Assert.True(gc.NewRecord.GetComponent<GUITexture>().enabled);
+		int levelCoins = int.Parse(GameObject.Find("CoinNum").GetComponent<GUIText>().text);
+		Assert.True(levelCoins > 0);
+		Assert.Equal(10 + levelCoins, data.Coins);
+		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Banner.Shown);
+		Host.Frame(60);
+		Assert.Equal(0, Time.timeScale);
+
+		data.setLevelScore(2, 5000);
+		int coins = data.Coins;
+		Time.timeScale = 1;
+		Application.LoadLevel(2);
+		gc = GameObject.Find("GameControler").GetComponent<GameControler>();
+		foreach (string g in new[] { "Generator1", "Generator2" }) GameObject.Find(g).SendMessage("GenerateDisable");
+		GameObject.Find("Generator2").SendMessage("GenerateEnable", 1);
+		PlayHeldToTheEnd();
+		Assert.True(GameControler.GameWin);
+		Assert.Equal(5000, data.getLevelScore(2));
+		Assert.Equal("5000", GameObject.Find("FinalHighScore").GetComponent<GUIText>().text);
+		Assert.False(gc.NewRecord.GetComponent<GUITexture>().enabled);
+		Assert.Equal(coins + int.Parse(GameObject.Find("CoinNum").GetComponent<GUIText>().text), data.Coins);
+	}
+
+	[Fact]
+	public void ThreeHeartsLostShowTheLoseScreenWithTheCoinsAndFreezeTime()
+	{
+		var data = Level(1);
+		data.Coins = 40;
+		for (int f = 0; f < 7200 && Time.timeScale > 0; f++) Host.Frame();
+		Assert.True(GameControler.GameLose);
+		Assert.False(GameControler.GameWin);
+		Assert.Equal(3, GameControler.Health);
+		Assert.NotNull(GameObject.Find("GUI_Lose"));
+		Assert.Null(GameObject.Find("GUI_WIN"));
+		Assert.Equal(" 40", GameObject.Find("CoinNumL").GetComponent<GUIText>().text);
+		Assert.True(Player.PlayerDisable);
+		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Banner.Shown);
+		Assert.Equal(0, Time.timeScale);
+	}
+}
