@@ -10,6 +10,7 @@ static class Program
 	{
 		Boot();
 		PlayLevel1();
+		MainMenu();
 	}
 
 	static void Boot()
@@ -40,7 +41,6 @@ static class Program
 			GameControler.Score, data.getLevelMedalStar(1), data.Coins, data.getLevelScore(1));
 		Host.MouseUp(atPlayer);
 		Host.Frame();
-		MainMenu();
 	}
 
 	// Presses the result screen's main-menu button, then prints the menu's stats.
