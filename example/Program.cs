@@ -5,33 +5,44 @@ using UnityEngine;
 // The host's part: registers the scenes, boots the menu, then plays level 1 holding the pointer at the player.
 static class Program
 {
+	static GameDataManager data;
+
 	static void Main()
+	{
+		Boot();
+		PlayLevel1();
+		MainMenu();
+		Social();
+	}
+
+	static void Boot()
 	{
 		Scenes.Register();
 		Application.LoadLevel("Menu");
 		Host.Frame();
-		var data = GameObject.Find("Startup").GetComponent<GameDataManager>();
+		data = GameObject.Find("Startup").GetComponent<GameDataManager>();
 		Console.WriteLine("Progress: LevelCount {0}, LevelCountSurvival {1}, TurboShop {2}, TornadoShop {3}, TimeShop {4}, FireShop {5}, FanShop {6}",
 			data.LevelCount, data.LevelCountSurvival, data.TurboShop, data.TornadoShop, data.TimeShop, data.FireShop, data.FanShop);
+	}
 
+	// Campaign: the wind blows enemies into the balloons until the level ends on its result screen.
+	static void PlayLevel1()
+	{
 		Application.LoadLevel(Scenes.Level1);
 		Host.Frame();
 		Vector2 atPlayer = Scenes.ScreenPoint(GameObject.Find("Player").transform.position);
 		Host.MouseDown(atPlayer);
-		int second = 0;
-		while (second < 120 && Time.timeScale > 0)
+		for (int second = 1; second <= 120 && Time.timeScale > 0; second++)
 		{
 			Host.Frame(60);
-			if (++second % 5 == 0) PrintState(second);
+			if (second % 5 == 0 || Time.timeScale == 0)
+				Console.WriteLine("{0,3}s: score {1}, hearts lost {2}, enemies {3}, last enemies made {4}, coins picked {5}",
+					second, GameControler.Score, GameControler.Health, GameControler.Enemys, GameControler.GeneratFinal, GameControler.LevelCoin);
 		}
-		PrintState(second);
-		if (GameControler.GameWin)
-			Console.WriteLine("Win screen: score {0}, stars {1}, level coins {2}, coins {3}, best score {4}",
-				GameObject.Find("FinalScore").GetComponent<GUIText>().text, data.getLevelMedalStar(1), GameControler.LevelCoin, data.Coins, data.getLevelScore(1));
+		Console.WriteLine("{0} screen: score {1}, stars {2}, coins {3}, best score {4}", GameControler.GameWin ? "Win" : GameControler.GameLose ? "Lose" : "No",
+			GameControler.Score, data.getLevelMedalStar(1), data.Coins, data.getLevelScore(1));
 		Host.MouseUp(atPlayer);
 		Host.Frame();
-		MainMenu();
-		Social();
 	}
 
 	// Presses the result screen's main-menu button, then prints the menu's stats.
@@ -60,15 +71,8 @@ static class Program
 					{ "fbid", friends[i] }, { "mode", "campaign" }, { "level", "1" }, { "score", friends[i + 2] }, { "medal_star", "3" } });
 		}
 		Time.timeScale = 1; // as the result screens' buttons set it before they load a level
-		Application.LoadLevel(Scenes.Level1);
-		Host.Frame();
-		Vector2 atPlayer = Scenes.ScreenPoint(GameObject.Find("Player").transform.position);
-		Host.MouseDown(atPlayer);
-		for (int second = 0; second < 120 && Time.timeScale > 0; second++) Host.Frame(60);
-		Host.MouseUp(atPlayer);
-		Host.Frame();
-		Console.WriteLine("Level 1 again: win {0}, score {1}, login button shown {2}", GameControler.GameWin, GameControler.Score,
-			Scenes.Objects["LoginBTN"].GetComponent<GUITexture>().enabled);
+		PlayLevel1();
+		Console.WriteLine("Login button shown {0}", Scenes.Objects["LoginBTN"].GetComponent<GUITexture>().enabled);
 		Rect login = Scenes.Objects["LoginBTN"].GetComponent<GUITexture>().pixelInset;
 		Vector2 atLogin = new Vector2(login.x + login.width / 2, login.y + login.height / 2);
 		Host.MouseDown(atLogin);
@@ -84,11 +88,5 @@ static class Program
 		for (int i = 0; i < board.playersNames.Length && board.playersNames[i].enabled; i++)
 			Console.WriteLine("  {0}. {1,-4} {2,6}{3}{4}", i + 1, board.playersNames[i].text, board.playersScore[i].text,
 				board.playersPic[i].enabled ? ", picture" : "", board.playersNames[i].color.Equals(Color.yellow) ? " (you)" : "");
-	}
-
-	static void PrintState(int second)
-	{
-		Console.WriteLine("{0,3}s: score {1}, hearts lost {2}, enemies {3}, last enemies made {4}, win {5}, lose {6}, coins {7}",
-			second, GameControler.Score, GameControler.Health, GameControler.Enemys, GameControler.GeneratFinal, GameControler.GameWin, GameControler.GameLose, GameControler.LevelCoin);
 	}
 }
