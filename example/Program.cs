@@ -101,11 +101,7 @@ static class Program
 		Host.MouseDown(atLogin);
 		Host.Frame();
 		Host.MouseUp(atLogin);
-		for (int i = 0; i < 100; i++)
-		{
-			Host.Frame();
-			System.Threading.Thread.Sleep(2);
-		}
+		Host.Frame(10);
 		FB_Load board = Scenes.Objects["Loading"].GetComponent<FB_Load>();
 		Console.WriteLine("Signed in as {0} ({1} friends); the board:", GameDataManager.username, GameDataManager.friends.Count);
 		for (int i = 0; i < board.playersNames.Length && board.playersNames[i].enabled; i++)

@@ -9,8 +9,7 @@ public class BonusTests
 	// Level 1's scene with another LevelNumber, stopped before its first frame.
 	static void Load(int level)
 	{
-		Host.Reset();
-		Scenes.Register();
+		Game.Reset();
 		Application.LoadLevel("Level1");
 		data = GameObject.Find("Startup").GetComponent<GameDataManager>();
 		gc = Scenes.Objects["GameControler"].GetComponent<GameControler>();

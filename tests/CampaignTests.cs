@@ -5,11 +5,7 @@ public class CampaignTests
 {
 	static GameDataManager Level(int level)
 	{
-		Host.Reset();
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		var data = GameObject.Find("Startup").GetComponent<GameDataManager>();
+		var data = Game.Boot();
 		Application.LoadLevel(level);
 		Host.Frame();
 		return data;

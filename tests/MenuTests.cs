@@ -3,14 +3,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static GameDataManager Boot()
-	{
-		Host.Reset();
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		return GameObject.Find("Startup").GetComponent<GameDataManager>();
-	}
 
 	static void Press(Vector2 p, int frames = 1)
 	{
@@ -35,7 +27,7 @@ public class MenuTests
 	[Fact]
 	public void SurvivalButtonMovesTheCameraAndIgnoresTapsWhileItMoves()
 	{
-		Boot();
+		Game.Boot();
 		Tap("SurvivalBTN");
 		Assert.Equal("SurvivalPage", MainMenuControler.State);
 		Assert.True(MainMenuControler.CameraInMove);
@@ -50,7 +42,7 @@ public class MenuTests
 	[Fact]
 	public void ResultButtonsLoadTheNextLevelAndTheSameLevelKeepingStartup()
 	{
-		GameObject startup = Boot().gameObject;
+		GameObject startup = Game.Boot().gameObject;
 		Result(Scenes.Level1, true);
 		Assert.True(GameObject.Find("GUI_WIN").activeSelf);
 		Press(new Vector2(895, 195), 15);
@@ -71,7 +63,7 @@ public class MenuTests
 	[Fact]
 	public void PauseMenuResumesOrQuitsToTheMainMenu()
 	{
-		GameObject startup = Boot().gameObject;
+		GameObject startup = Game.Boot().gameObject;
 		Application.LoadLevel(Scenes.Level1);
 		Host.Frame(200);
 		GameObject menu = Scenes.Objects["InGameMenu"];
@@ -97,7 +89,7 @@ public class MenuTests
 	[Fact]
 	public void StatsCountCampaignStarsAndSurvivalMedals()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		data.setLevelScore(1, 900, "campaign");
 		data.setLevelCampaignStar(1, 3);
 		data.setLevelScore(2, 500, "campaign");
@@ -115,7 +107,7 @@ public class MenuTests
 	[Fact]
 	public void SoundSettingsStartOnAndEachToggleSavesAndShowsIt()
 	{
-		Boot();
+		Game.Boot();
 		Renderer soundOff = GameObject.Find("SoundOff").GetComponent<Renderer>(), musicOff = GameObject.Find("MusicOff").GetComponent<Renderer>();
 		AudioSource music = Camera.main.GetComponent<AudioSource>();
 		Assert.Equal(1, PlayerPrefs.GetInt("Game_Volume"));
@@ -140,7 +132,7 @@ public class MenuTests
 	[Fact]
 	public void InGameSoundButtonTogglesTheListenerAndLeavesTimeFrozen()
 	{
-		Boot();
+		Game.Boot();
 		Application.LoadLevel(Scenes.Level1);
 		Host.Frame();
 		GameObject menu = Scenes.Objects["InGameMenu"];
@@ -164,7 +156,7 @@ public class MenuTests
 	[Fact]
 	public void HelpPagesWrapAroundShowingOnlyOne()
 	{
-		Boot();
+		Game.Boot();
 		var help = GameObject.Find("Help").GetComponent<MMHelp>();
 		int[] shown = new int[4];
 		help.Back();
@@ -181,7 +173,7 @@ public class MenuTests
 	[Fact]
 	public void LayoutFollowsAScreenOtherThanTheReference()
 	{
-		Boot();
+		Game.Boot();
 		Screen.width = 1280;
 		Screen.height = 720;
 		Application.LoadLevel(Scenes.Level1);
@@ -225,7 +217,7 @@ public class MenuTests
 	[InlineData(true)]
 	public void PistonStrokesWithTriggersOffOnTheReturn(bool upToDown)
 	{
-		Boot();
+		Game.Boot();
 		Application.LoadLevel(Scenes.Level1);
 		var p = Scenes.Objects["PistonLandScape"].GetComponent<Piston_LandEscap_R>();
 		p.UpToDown = upToDown;
@@ -245,7 +237,7 @@ public class MenuTests
 	[Fact]
 	public void ShieldedPlayerTouchingThePistonTurnsOnlyItsPlayerTriggerOff()
 	{
-		Boot();
+		Game.Boot();
 		Application.LoadLevel(Scenes.Level1);
 		var p = Scenes.Objects["PistonLandScape"].GetComponent<Piston_LandEscap_R>();
 		Host.Frame(200);
@@ -262,7 +254,7 @@ public class MenuTests
 	[Fact]
 	public void RotaterTurnsByItsDegreesASecond()
 	{
-		Boot();
+		Game.Boot();
 		Application.LoadLevel(Scenes.Level1);
 		Host.Frame(60);
 		Assert.Equal(90f, Scenes.Objects["MagnetEffect"].transform.localEulerAngles.z, 2);
@@ -271,7 +263,7 @@ public class MenuTests
 	[Fact]
 	public void PlayerTriggerPushesOnlyBodiesWithAPusherTag()
 	{
-		Boot();
+		Game.Boot();
 		Application.LoadLevel(Scenes.Level1);
 		Host.Frame(200);
 		GameObject player = GameObject.Find("Player");

@@ -3,21 +3,10 @@ using Xunit;
 
 public class ProgressTests
 {
-	static GameDataManager Boot()
-	{
-		Host.Reset();
-		FB.Reset();
-		Bradelin.MRServer.Reset();
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		return GameObject.Find("Startup").GetComponent<GameDataManager>();
-	}
-
 	[Fact]
 	public void ScoresAndStarsAreKeptOnlyWhenHigher()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		data.setLevelScore(3, 2500, "campaign");
 		data.setLevelScore(3, 1200, "campaign");
 		data.setLevelCampaignStar(3, 2);
@@ -29,7 +18,7 @@ public class ProgressTests
 	[Fact]
 	public void LevelsUnlockByScoreAndBySurvivalMedal()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		Assert.Equal(1, data.LevelCount);
 		Assert.Equal(1, data.LevelCountSurvival);
 		data.setLevelScore(1, 100, "campaign");
@@ -44,7 +33,7 @@ public class ProgressTests
 	[Fact]
 	public void ItemsAreSetAndReadByLowerCasedName()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		data.setItem("ShieldShop", 2);
 		Assert.Equal(2, data.getItem("shieldshop"));
 		Assert.Equal(2, data.getItem("SHIELDSHOP"));
@@ -54,7 +43,7 @@ public class ProgressTests
 	[Fact]
 	public void ASecondManagerReadsWhatTheFirstSaved()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		data.setLevelScore(2, 4200, "campaign");
 		data.TimeShop = 3;
 		Object.Destroy(data.gameObject);

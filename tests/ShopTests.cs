@@ -24,15 +24,6 @@ public class ShopTests
 		Environment.SetEnvironmentVariable("no_proxy", "127.0.0.1,localhost");
 	}
 
-	static GameDataManager Boot()
-	{
-		Host.Reset();
-		StoreInventory.PurchaseRequests.Clear();
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		return GameObject.Find("Startup").GetComponent<GameDataManager>();
-	}
 
 	// Plays the level untouched until it is lost and time is frozen.
 	static GameDataManager Lose(int level)
@@ -59,7 +50,7 @@ public class ShopTests
 	[Fact]
 	public void BuyPowerTradesCoinsForStockUnderTheLimit()
 	{
-		Boot();
+		Game.Boot();
 		var data = Lose(Scenes.Level1);
 		data.Coins = 10100;
 		Tap("IGM_Bank");
@@ -91,7 +82,7 @@ public class ShopTests
 	[Fact]
 	public void CoinPacksAskTheStoreAndGiveNothingUnpaid()
 	{
-		Boot();
+		Game.Boot();
 		var data = Lose(Scenes.Level1);
 		data.Coins = 300;
 		Tap("IGM_Bank");
@@ -106,7 +97,7 @@ public class ShopTests
 	[Fact]
 	public void BankSlidesInWhileFrozenAndOpensTheShop()
 	{
-		Boot();
+		Game.Boot();
 		Lose(Scenes.Level1);
 		GUITexture bank = Tex("IGM_Bank");
 		float x = bank.pixelInset.x;
@@ -122,7 +113,7 @@ public class ShopTests
 		Assert.True(Scenes.Objects["Pack4"].activeSelf);
 		Assert.False(Tex("NoCoin").enabled);
 
-		Boot();
+		Game.Boot();
 		Lose(Scenes.Survival1);
 		Tap("IGM_Bank");
 		Assert.False(Tex("SurvivalBack").enabled);
@@ -133,7 +124,7 @@ public class ShopTests
 	[Fact]
 	public void SkipBuysTheLevelForFiveThousandCoins()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		Lose(Scenes.Level1);
 		data.Coins = 4999;
 		Tap("IGM_Skip");
@@ -155,7 +146,7 @@ public class ShopTests
 	[Fact]
 	public void LikeUsGivesCoinsOnceWhenTheCheckSucceeds()
 	{
-		var data = Boot();
+		var data = Game.Boot();
 		data.Coins = 10;
 		var like = GameObject.Find("LikeUs");
 		var output = new StringWriter();

@@ -1,32 +1,19 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests : System.IDisposable
+public class SocialTests
 {
-	// Signed out and an empty server again, for the other test classes, whose boots don't reset them.
-	public void Dispose()
-	{
-		FB.Reset();
-		Bradelin.MRServer.Reset();
-	}
-
 	// Menu booted, signed out; the user Ann (id 1) and friends given as "id:name".
 	static GameDataManager Boot(params string[] friends)
 	{
-		Host.Reset();
-		FB.Reset();
-		Bradelin.MRServer.Reset();
 		GameDataManager.friends = null;
 		GameDataManager.myImage = null;
+		var data = Game.Boot();
 		FB.SetUser("1", "Ann");
 		foreach (string f in friends) FB.AddFriend(f.Split(':')[0], f.Split(':')[1]);
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		return GameObject.Find("Startup").GetComponent<GameDataManager>();
+		return data;
 	}
 
 	// The score server's answer's data, for the form given as name, value, name, value...
@@ -69,15 +56,6 @@ public class SocialTests : System.IDisposable
 		Host.Frame(300);
 	}
 
-	// Frames with a pause each, so that picture loads (a file read on another thread) finish.
-	static void Settle()
-	{
-		for (int i = 0; i < 100; i++)
-		{
-			Host.Frame();
-			Thread.Sleep(2);
-		}
-	}
 
 	static void Tap(string name)
 	{
@@ -104,7 +82,7 @@ public class SocialTests : System.IDisposable
 		Win(600);
 		Assert.True(Tex("LoginBTN").enabled);
 		Tap("LoginBTN");
-		Settle();
+		Host.Frame(10);
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal("Ann", GameDataManager.username);
 		Assert.Equal(new[] { "Bob", "Cid" }, GameDataManager.friends.Select(f => ((Dictionary<string, object>)f)["first_name"]).ToArray());
@@ -153,7 +131,7 @@ public class SocialTests : System.IDisposable
 		Assert.True(Tex("LoginBTN").enabled);
 		Assert.False(Tex("ShareBTN").enabled || Scenes.Objects["Name0"].GetComponent<GUIText>().enabled);
 		data.FaceBookLogin();
-		Settle();
+		Host.Frame(10);
 		var load = Scenes.Objects["Loading"].GetComponent<FB_Load>();
 		Assert.Equal(new[] { "Cid", "Dan", "Ann", "Eve", "Fay" }, load.playersNames.Select(t => t.text).ToArray());
 		Assert.Equal(new[] { "800", "700", "600", "500", "400" }, load.playersScore.Select(t => t.text).ToArray());

@@ -6,11 +6,7 @@ public class StartTests
 	[Fact]
 	public void LevelOneStartsBlowsWhileHeldAndTheFlowerCostsAHeart()
 	{
-		Host.Reset();
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Host.Frame();
-		GameObject.Find("Startup").GetComponent<GameDataManager>().setLevelScore(1, 1234);
+		Game.Boot().setLevelScore(1, 1234);
 		GameControler.Score = GameControler.Health = GameControler.Enemys = GameControler.LevelCoin = 9;
 		GameControler.GameWin = GameControler.GameLose = GameControler.GeneratFinal = GameControler.InMenu = true;
 		Application.LoadLevel(Scenes.Level1);

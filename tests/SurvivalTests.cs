@@ -7,9 +7,7 @@ public class SurvivalTests
 {
 	static SurvivalControler Load()
 	{
-		Host.Reset();
-		FB.Reset();
-		Scenes.Register();
+		Game.Reset();
 		Application.LoadLevel(Scenes.Survival1);
 		return GameObject.Find("GameControler").GetComponent<SurvivalControler>();
 	}

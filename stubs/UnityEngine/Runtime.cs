@@ -137,6 +137,8 @@ namespace UnityEngine
 				}
 				catch (Exception e) { err = e.Message; }
 			});
+			// A file on this machine is read at once.
+			if (url.StartsWith("file:")) task.Wait();
 		}
 
 		public string url { get; private set; }
