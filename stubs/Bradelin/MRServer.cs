@@ -6,7 +6,7 @@ using System.Text.Json;
 
 namespace Bradelin
 {
-	public enum HttpMethod { GET, POST }
+	public enum HttpMethod { POST }
 
 	public class BradelinResult
 	{

@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using Facebook.MiniJSON;
 
-public enum HttpMethod { GET, POST }
+public enum HttpMethod { GET }
 
 public class FBResult
 {
@@ -23,10 +23,9 @@ public static class FB
 {
 	static string userId, firstName;
 	static bool loggedIn;
-	static int lastRequest;
 	static List<Dictionary<string, object>> friends = new List<Dictionary<string, object>>();
 
-	// Host: the kept posts (Feed's arguments and "post_id") and sent requests ("request", "to", "message", "title", "data").
+	// Host: the kept posts ("toId", "link", "linkName", "linkCaption") and sent requests ("to", "message", "title").
 	public static List<Dictionary<string, object>> Feeds = new List<Dictionary<string, object>>();
 	public static List<Dictionary<string, object>> AppRequests = new List<Dictionary<string, object>>();
 
@@ -51,13 +50,12 @@ public static class FB
 	{
 		userId = firstName = null;
 		loggedIn = false;
-		lastRequest = 0;
 		friends.Clear();
 		Feeds.Clear();
 		AppRequests.Clear();
 	}
 
-	public static void Init(Action onInitComplete, Action<bool> onHideUnity = null)
+	public static void Init(Action onInitComplete, Action<bool> onHideUnity)
 	{
 		onInitComplete();
 	}
@@ -66,7 +64,7 @@ public static class FB
 	{
 		loggedIn = userId != null;
 		FBResult result = loggedIn ? new FBResult(Json.Serialize(new Dictionary<string, object> { { "user_id", userId } })) : new FBResult(null, "Login cancelled");
-		if (callback != null) callback(result);
+		callback(result);
 	}
 
 	public static void API(string query, HttpMethod method, Action<FBResult> callback)
@@ -88,16 +86,12 @@ public static class FB
 	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription,
 		string picture, string mediaSource, string actionName, string actionLink, string reference, Action<FBResult> callback = null)
 	{
-		string postId = toId + "_" + (Feeds.Count + 1);
-		Feeds.Add(new Dictionary<string, object> {
-			{ "toId", toId }, { "link", link }, { "linkName", linkName }, { "linkCaption", linkCaption }, { "linkDescription", linkDescription },
-			{ "picture", picture }, { "mediaSource", mediaSource }, { "actionName", actionName }, { "actionLink", actionLink }, { "reference", reference },
-			{ "post_id", postId } });
-		if (callback != null) callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "post_id", postId } })));
+		Feeds.Add(new Dictionary<string, object> { { "toId", toId }, { "link", link }, { "linkName", linkName }, { "linkCaption", linkCaption } });
+		if (callback != null) callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "post_id", toId + "_" + Feeds.Count } })));
 	}
 
-	public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null,
-		int? maxRecipients = null, string data = "", string title = "", Action<FBResult> callback = null)
+	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds,
+		int? maxRecipients, string data, string title, Action<FBResult> callback)
 	{
 		List<string> ids = to == null ? new List<string>() : to.Where(id => !string.IsNullOrEmpty(id)).ToList();
 		if (ids.Count == 0 && loggedIn)
@@ -107,9 +101,8 @@ public static class FB
 			answer = new Dictionary<string, object> { { "cancelled", true } };
 		else
 		{
-			answer = new Dictionary<string, object> { { "request", (++lastRequest).ToString() }, { "to", ids } };
-			AppRequests.Add(new Dictionary<string, object> {
-				{ "request", answer["request"] }, { "to", ids }, { "message", message }, { "title", title }, { "data", data } });
+			AppRequests.Add(new Dictionary<string, object> { { "to", ids }, { "message", message }, { "title", title } });
+			answer = new Dictionary<string, object> { { "request", AppRequests.Count.ToString() }, { "to", ids } };
 		}
 		if (callback != null) callback(new FBResult(Json.Serialize(answer)));
 	}
@@ -122,13 +115,9 @@ public static class Util
 		UnityEngine.Debug.Log(message);
 	}
 
-	public static string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null)
+	public static string GetPictureURL(string facebookID, int width, int height, string type)
 	{
-		string url = "/" + facebookID + "/picture?redirect=false";
-		if (width != null) url += "&width=" + width;
-		if (height != null) url += "&height=" + height;
-		if (type != null) url += "&type=" + type;
-		return url;
+		return "/" + facebookID + "/picture?redirect=false&width=" + width + "&height=" + height;
 	}
 
 	public static Dictionary<string, string> DeserializeJSONProfile(string response)
@@ -141,10 +130,7 @@ public static class Util
 
 	public static List<object> DeserializeJSONFriends(string response)
 	{
-		object friends;
-		if (!((Dictionary<string, object>)Json.Deserialize(response)).TryGetValue("friends", out friends))
-			return new List<object>();
-		return (List<object>)((Dictionary<string, object>)friends)["data"];
+		return (List<object>)((Dictionary<string, object>)((Dictionary<string, object>)Json.Deserialize(response))["friends"])["data"];
 	}
 
 	public static string DeserializePictureURLString(string response)

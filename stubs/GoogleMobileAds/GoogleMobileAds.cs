@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, the ad service): plain, it only keeps whether each ad is loaded and shown.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, the ad service): plain, it only keeps whether each ad is shown (and an interstitial loaded).
 namespace GoogleMobileAds.Api
 {
 	public enum AdSize { Banner }
@@ -15,12 +15,12 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		public bool Loaded, Shown;
+		public bool Shown;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 
 		// A loaded banner shows until hidden.
-		public void LoadAd(AdRequest request) { Loaded = Shown = true; }
+		public void LoadAd(AdRequest request) { Shown = true; }
 
 		public void Show() { Shown = true; }
 
@@ -29,13 +29,14 @@ namespace GoogleMobileAds.Api
 
 	public class InterstitialAd
 	{
-		public bool Loaded, Shown;
+		bool loaded;
+		public bool Shown;
 
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request) { Loaded = true; }
+		public void LoadAd(AdRequest request) { loaded = true; }
 
-		public bool IsLoaded() { return Loaded; }
+		public bool IsLoaded() { return loaded; }
 
 		public void Show() { Shown = true; }
 	}

@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		public static GameObject Prefab(GameObject go)
 		{
-			if (go.transform.parent != null) go.transform.parent = null;
+			go.transform.parent = null;
 			Engine.MarkPrefab(go);
 			return go;
 		}
@@ -35,7 +35,6 @@ namespace UnityEngine
 			Input.mouse = screenPoint;
 			Input.held = false;
 			Input.up = true;
-			Input.upPoint = screenPoint;
 		}
 
 		public static void Touch(params Touch[] touches) { Input.touchList = touches; }
@@ -73,7 +72,6 @@ namespace UnityEngine
 			internal MonoBehaviour owner;
 			internal string method;
 			internal double due;
-			internal float repeat;
 			internal int frame;
 		}
 
@@ -165,15 +163,10 @@ namespace UnityEngine
 			return ms;
 		}
 
-		internal static MethodInfo Find(Type t, string name, bool withArg)
-		{
-			MethodInfo[] ms = Methods(t, name);
-			return ms.FirstOrDefault(m => m.GetParameters().Length == (withArg ? 1 : 0)) ?? ms.FirstOrDefault();
-		}
-
 		internal static bool Call(MonoBehaviour mb, string name, object arg, bool hasArg)
 		{
-			MethodInfo m = Find(mb.GetType(), name, hasArg);
+			MethodInfo[] ms = Methods(mb.GetType(), name);
+			MethodInfo m = ms.FirstOrDefault(x => x.GetParameters().Length == (hasArg ? 1 : 0)) ?? ms.FirstOrDefault();
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = new object[ps.Length];
@@ -249,19 +242,16 @@ namespace UnityEngine
 				if (!co.routine.MoveNext()) { co.done = true; return; }
 			}
 			catch (Exception ex) { LogException(ex); co.done = true; return; }
-			object y = co.routine.Current;
 			co.frame = frameCount;
-			co.wait = y is IEnumerator ? StartCoroutine(co.owner, (IEnumerator)y) : y;
-			if (y is WaitForSeconds) co.due = time + ((WaitForSeconds)y).seconds;
+			co.wait = co.routine.Current;
+			if (co.wait is WaitForSeconds) co.due = time + ((WaitForSeconds)co.wait).seconds;
 		}
 
 		static bool Ready(Coroutine co)
 		{
 			if (frameCount <= co.frame) return false;
 			if (co.wait is WaitForSeconds) return time + 1e-6 >= co.due;
-			if (co.wait is WWW) return ((WWW)co.wait).isDone;
-			if (co.wait is Coroutine) return ((Coroutine)co.wait).done;
-			return true;
+			return !(co.wait is WWW) || ((WWW)co.wait).isDone;
 		}
 
 		static void RunCoroutines()
@@ -281,8 +271,7 @@ namespace UnityEngine
 			{
 				if (!inv.owner.Alive) { invokes.Remove(inv); continue; }
 				if (frameCount <= inv.frame || time + 1e-6 < inv.due || !invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.due += inv.repeat;
-				else invokes.Remove(inv);
+				invokes.Remove(inv);
 				Call(inv.owner, inv.method, null, false);
 			}
 		}
@@ -341,7 +330,7 @@ namespace UnityEngine
 			scenes[index].Value();
 		}
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
@@ -349,8 +338,8 @@ namespace UnityEngine
 			copy.name = src.name + "(Clone)";
 			foreach (var pair in map.ToArray())
 				if (pair.Value is Component && !(pair.Value is Transform)) Repoint(pair.Value, map);
-			copy.transform.position = position ?? src.transform.position;
-			copy.transform.rotation = rotation ?? src.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			AwakeTree(copy);
 			return map[original];
 		}
@@ -361,7 +350,7 @@ namespace UnityEngine
 			map[src] = g;
 			map[src.transform] = g.transform;
 			g.transform.localPosition = src.transform.localPosition;
-			g.transform.localRotation = src.transform.localRotation;
+			g.transform.localRot = src.transform.localRot;
 			g.transform.localScale = src.transform.localScale;
 			g.transform.parentT = parent;
 			if (parent != null) parent.children.Add(g.transform);

@@ -5,14 +5,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { Sides = 1, Above = 2, Below = 4 }
 
 	public struct LayerMask
 	{
-		public int value;
+		int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
@@ -33,15 +31,13 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
+		internal Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class ControllerColliderHit
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Collider : Component
@@ -74,9 +70,9 @@ namespace UnityEngine
 		public CollisionFlags collisionFlags { get; private set; }
 
 		// Axis by axis; does not pass into enabled non-trigger colliders outside its own hierarchy.
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
-			CollisionFlags flags = CollisionFlags.None;
+			CollisionFlags flags = 0;
 			var hits = new List<Collider>();
 			Collider[] blockers = Physics.Live().Where(c => !c.isTrigger && !Physics.Related(c.gameObject, gameObject)
 				&& !Physics.GetIgnoreLayerCollision(c.gameObject.layer, gameObject.layer)).ToArray();
@@ -104,10 +100,8 @@ namespace UnityEngine
 				p[a] += d;
 				transform.position = p;
 			}
-			if (motion.z != 0) transform.position += new Vector3(0, 0, motion.z);
 			collisionFlags = flags;
 			foreach (Collider b in hits) Engine.Message(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = b });
-			return flags;
 		}
 	}
 
@@ -117,20 +111,13 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public Vector3 centerOfMass { get; set; }
-		public float mass { get; set; } = 1;
 		public bool useGravity { get; set; } = true;
-		public bool isKinematic { get; set; }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Force) accel += force / mass;
-			else if (mode == ForceMode.Acceleration) accel += force;
-			else if (mode == ForceMode.Impulse) velocity += force / mass;
-			else velocity += force;
-		}
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
+		// Mass 1.
+		public void AddForce(Vector3 force) { accel += force; }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 	}
 
 	public static class Physics
@@ -141,7 +128,7 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
 		static int Key(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
 			if (ignore) ignored.Add(Key(layer1, layer2)); else ignored.Remove(Key(layer1, layer2));
 		}
@@ -166,7 +153,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = ~4)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = ~4)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
@@ -205,11 +192,8 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				Rigidbody rb = g.GetComponent<Rigidbody>();
 				if (rb == null) continue;
-				if (!rb.isKinematic)
-				{
-					rb.velocity += ((rb.useGravity ? gravity : Vector3.zero) + rb.accel) * dt;
-					rb.position += rb.velocity * dt;
-				}
+				rb.velocity += ((rb.useGravity ? gravity : Vector3.zero) + rb.accel) * dt;
+				rb.position += rb.velocity * dt;
 				rb.accel = Vector3.zero;
 			}
 			Collider[] cols = Live().ToArray();

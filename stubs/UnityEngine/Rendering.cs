@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine (the Unity engine): camera, renderers, GUI elements, audio, animation, particles. Nothing is drawn or played.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -8,7 +7,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize { get; set; } = 5;
 		public bool orthographic { get; set; } = true;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// The enabled camera tagged "MainCamera" on an active object.
 		public static Camera main
@@ -44,23 +43,21 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width { get; private set; }
-		public int height { get; private set; }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Color color { get; set; } = Color.white;
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; else colors[propertyName] = c; }
+		// The game sets only "_TintColor", a shader property that nothing here reads.
+		public void SetColor(string propertyName, Color c) { }
 	}
 
 	public class Renderer : Component
 	{
 		Material mat;
 		public bool enabled { get; set; } = true;
-		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+		public Material material { get { return mat ?? (mat = new Material()); } }
 		internal override Component Copy()
 		{
 			var r = (Renderer)base.Copy();
@@ -83,10 +80,7 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class GUIElement : Behaviour
-	{
-		public virtual bool HitTest(Vector3 screenPosition) { return false; }
-	}
+	public class GUIElement : Behaviour { }
 
 	public class GUITexture : GUIElement
 	{
@@ -94,20 +88,13 @@ namespace UnityEngine
 		public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset { get; set; }
 
-		// position (fraction of the screen) plus pixelInset
-		internal Rect ScreenRect
+		// The screen rectangle: position (a fraction of the screen) plus pixelInset.
+		public bool HitTest(Vector3 p)
 		{
-			get
-			{
-				Vector3 p = transform.position;
-				Rect i = pixelInset;
-				return new Rect(p.x * Screen.width + i.x, p.y * Screen.height + i.y, i.width, i.height);
-			}
-		}
-
-		public override bool HitTest(Vector3 screenPosition)
-		{
-			return enabled && gameObject.activeInHierarchy && ScreenRect.Contains(screenPosition);
+			Vector3 o = transform.position;
+			Rect i = pixelInset;
+			float x = o.x * Screen.width + i.x, y = o.y * Screen.height + i.y;
+			return enabled && gameObject.activeInHierarchy && p.x >= x && p.x < x + i.width && p.y >= y && p.y < y + i.height;
 		}
 	}
 
@@ -118,7 +105,7 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public Vector2 pixelOffset { get; set; }
 		public int fontSize { get; set; }
-		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+		public Material material { get { return mat ?? (mat = new Material()); } }
 		internal override Component Copy()
 		{
 			var t = (GUIText)base.Copy();
@@ -163,7 +150,6 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 	}
@@ -174,11 +160,11 @@ namespace UnityEngine
 		public static bool pause { get; set; }
 	}
 
-	public enum PlayMode { StopSameLayer, StopAll }
+	public enum PlayMode { StopAll }
 
 	public class Animation : Behaviour
 	{
-		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer) { return true; }
+		public void Play(string animation, PlayMode mode) { }
 	}
 
 	public class ParticleEmitter : Component

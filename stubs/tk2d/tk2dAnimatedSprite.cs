@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class tk2dAnimatedSprite : MonoBehaviour
 {
-	public float clipTime = 0.5f;
+	const float clipTime = 0.5f;
 	float end = float.NegativeInfinity;
 
 	public void Play(string clip) { end = Time.time + clipTime; }
