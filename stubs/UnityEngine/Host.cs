@@ -76,7 +76,7 @@ namespace UnityEngine
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Object> pendingDestroy = new List<Object>();
+		internal static readonly List<GameObject> pendingDestroy = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invoker> invokes = new List<Invoker>();
 		internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
@@ -116,7 +116,7 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Behaviours()
 		{
-			return objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+			return objects.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
 		}
 
 		static void MouseEvents()
@@ -287,23 +287,12 @@ namespace UnityEngine
 
 		static void DestroyPending()
 		{
-			Object[] list = pendingDestroy.ToArray();
+			GameObject[] list = pendingDestroy.ToArray();
 			pendingDestroy.Clear();
-			foreach (Object o in list)
+			foreach (GameObject go in list)
 			{
-				GameObject go = o as GameObject;
-				Component c = o as Component;
-				if (go != null)
-				{
-					if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-					Kill(go);
-				}
-				else if (c != null && !(c is Transform))
-				{
-					c.dead = true;
-					c.gameObject.components.Remove(c);
-				}
-				else if (o != null && c == null) o.dead = true;
+				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+				Kill(go);
 			}
 		}
 
@@ -346,7 +335,7 @@ namespace UnityEngine
 
 		static GameObject Clone(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelfValue = src.activeSelfValue };
+			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelf = src.activeSelf };
 			map[src] = g;
 			map[src.transform] = g.transform;
 			g.transform.localPosition = src.transform.localPosition;

@@ -23,9 +23,10 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
+		// Only whole objects are destroyed here.
 		public static void Destroy(Object o)
 		{
-			if (o != null) Engine.pendingDestroy.Add(o);
+			if (o != null) Engine.pendingDestroy.Add((GameObject)o);
 		}
 
 		public static void DontDestroyOnLoad(Object o)
@@ -52,7 +53,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool kept, prefab, activeSelfValue = true;
+		internal bool kept, prefab;
 		public string tag { get; set; }
 		public int layer { get; set; }
 		public Transform transform { get; private set; }
@@ -68,14 +69,14 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf { get { return activeSelfValue; } }
+		public bool activeSelf { get; internal set; } = true;
 		internal bool activeInHierarchy
 		{
-			get { return activeSelfValue && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+			get { return activeSelf && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		public void SetActive(bool value)
 		{
-			activeSelfValue = value;
+			activeSelf = value;
 			if (activeInHierarchy) Engine.AwakeTree(this);
 		}
 
@@ -98,18 +99,18 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.Alive);
+			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy && g.Alive).ToArray();
+			return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 	}
 
 	public class Component : Object
 	{
 		internal GameObject go;
-		internal override bool Alive { get { return !dead && go != null && go.Alive; } }
+		internal override bool Alive { get { return go.Alive; } }
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }

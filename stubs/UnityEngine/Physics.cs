@@ -18,7 +18,6 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public struct RaycastHit
@@ -31,8 +30,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		internal Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
+		public GameObject gameObject { get; internal set; }
 	}
 
 	public class ControllerColliderHit
@@ -49,7 +47,7 @@ namespace UnityEngine
 		internal Vector3 Center { get { return transform.position; } }
 		internal Vector3 Half
 		{
-			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x) / 2, Math.Abs(s.y) / 2, Math.Abs(s.z) / 2); }
+			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x) / 2, Math.Abs(s.y) / 2); }
 		}
 		internal bool Body
 		{
@@ -143,7 +141,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<Collider> Live()
 		{
-			return Engine.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
+			return Engine.objects.ToArray().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
 		}
 
 		internal static bool Related(GameObject a, GameObject b)
@@ -227,8 +225,8 @@ namespace UnityEngine
 				}
 				else if (entered)
 				{
-					Engine.Message(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
-					Engine.Message(b.gameObject, "OnCollisionEnter", new Collision { collider = a });
+					Engine.Message(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					Engine.Message(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
 				}
 			}
 		}

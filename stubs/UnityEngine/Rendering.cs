@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize { get; set; } = 5;
 		public bool orthographic { get; set; } = true;
-		float aspect { get { return (float)Screen.width / Screen.height; } }
+		internal float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// The enabled camera tagged "MainCamera" on an active object.
 		public static Camera main
@@ -15,7 +15,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject g in Engine.objects)
-					if (g.tag == "MainCamera" && g.activeInHierarchy && g.Alive)
+					if (g.tag == "MainCamera" && g.activeInHierarchy)
 					{
 						var c = g.GetComponent<Camera>();
 						if (c != null && c.enabled) return c;
@@ -28,14 +28,8 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 c = transform.position;
-			return new Ray(new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect,
-				c.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z), Vector3.forward);
-		}
-
-		internal bool Sees(Vector3 center, Vector3 half)
-		{
-			Vector3 c = transform.position;
-			return System.Math.Abs(center.x - c.x) < half.x + orthographicSize * aspect && System.Math.Abs(center.y - c.y) < half.y + orthographicSize;
+			return new Ray { origin = new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect,
+				c.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z), direction = Vector3.forward };
 		}
 	}
 
@@ -72,8 +66,9 @@ namespace UnityEngine
 			{
 				Camera cam = Camera.main;
 				if (!enabled || !gameObject.activeInHierarchy || cam == null) return false;
-				Vector3 s = transform.lossyScale;
-				return cam.Sees(transform.position, new Vector3(System.Math.Abs(s.x) / 2, System.Math.Abs(s.y) / 2, 0));
+				Vector3 s = transform.lossyScale, p = transform.position, c = cam.transform.position;
+				float h = cam.orthographicSize;
+				return System.Math.Abs(p.x - c.x) < System.Math.Abs(s.x) / 2 + h * cam.aspect && System.Math.Abs(p.y - c.y) < System.Math.Abs(s.y) / 2 + h;
 			}
 		}
 	}
@@ -121,7 +116,7 @@ namespace UnityEngine
 
 		internal static GUITexture Topmost(Vector3 p)
 		{
-			return Engine.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<GUITexture>())
+			return Engine.objects.ToArray().SelectMany(g => g.components.OfType<GUITexture>())
 				.Where(t => t.HitTest(p)).OrderByDescending(t => t.transform.position.z).FirstOrDefault();
 		}
 	}
