@@ -124,13 +124,13 @@ namespace UnityEngine
 			if (Input.down)
 			{
 				pressed = HitAt(Input.downPoint);
-				if (pressed != null) Message(pressed, "OnMouseDown", null);
+				if (pressed != null) Message(pressed, "OnMouseDown", null, false);
 			}
 			if (Input.up)
 			{
 				GameObject g = pressed;
 				pressed = null;
-				if (g != null) Message(g, "OnMouseUp", null);
+				if (g != null) Message(g, "OnMouseUp", null, false);
 			}
 		}
 
@@ -195,19 +195,17 @@ namespace UnityEngine
 
 		internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
 		{
+			if (!Message(go, name, arg, hasArg)) Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+
+		// To every behaviour of an active object; an engine event needs no receiver.
+		internal static bool Message(GameObject go, string name, object arg, bool hasArg = true)
+		{
 			bool found = false;
 			if (go.activeInHierarchy)
 				foreach (Component c in go.components.ToArray())
 					if (c is MonoBehaviour && c.Alive) found |= Call((MonoBehaviour)c, name, arg, hasArg);
-			if (!found) Debug.LogError("SendMessage " + name + " has no receiver!");
-		}
-
-		// An engine event: to every behaviour of an active object, no error when nobody listens.
-		internal static void Message(GameObject go, string name, object arg)
-		{
-			if (!go.activeInHierarchy) return;
-			foreach (Component c in go.components.ToArray())
-				if (c is MonoBehaviour && c.Alive) Call((MonoBehaviour)c, name, arg, arg != null);
+			return found;
 		}
 
 		internal static void Awake(Component c)
