@@ -23,21 +23,6 @@ public class BonusTests
 		Host.Frame();
 	}
 
-	static GUITexture Tex(string name) { return GameObject.Find(name).GetComponent<GUITexture>(); }
-	static GUIText Text(string name) { return GameObject.Find(name).GetComponent<GUIText>(); }
-
-	static void Press(string button, bool touch = false)
-	{
-		Rect r = Tex(button).pixelInset;
-		var p = new Vector2(r.x + 10, r.y + 10);
-		if (touch) Host.Touch(new Touch(0, p, TouchPhase.Began));
-		else Host.MouseDown(p);
-		Host.Frame();
-		if (touch) Host.Touch();
-		else Host.MouseUp(p);
-		Host.Frame();
-	}
-
 	[Fact]
 	public void LevelStartGivesFreeBonusesByRangeAndAppliesShopItems()
 	{
@@ -58,8 +43,8 @@ public class BonusTests
 		Assert.Equal(4, Scenes.Objects["Sheild_Effect"].transform.localScale.x);
 		Assert.Equal(12, Scenes.Objects["Trigger"].GetComponent<Pusher_Tag>().PushForce.y);
 		Assert.Equal(-1, GameControler.Health);
-		Assert.Equal(1, Tex("Heart0").color.a);
-		Assert.Equal("4200", Text("BestScore").text);
+		Assert.Equal(1, Game.Tex("Heart0").color.a);
+		Assert.Equal("4200", Game.Text("BestScore").text);
 	}
 
 	[Fact]
@@ -70,28 +55,28 @@ public class BonusTests
 		data.FanShop = 1;
 		data.TimeShop = 1;
 		Host.Frame(60);
-		Assert.Equal(560, Tex("TornadoBTN").pixelInset.y);
-		Assert.Equal(560 - 110 * 1.15f, Tex("FanBTN").pixelInset.y, 3);
-		Assert.Equal(560 - 2 * 110 * 1.15f, Tex("TimeBTN").pixelInset.y, 3);
-		Assert.Equal("2", Text("TornadoBTN_Num").text);
+		Assert.Equal(560, Game.Tex("TornadoBTN").pixelInset.y);
+		Assert.Equal(560 - 110 * 1.15f, Game.Tex("FanBTN").pixelInset.y, 3);
+		Assert.Equal(560 - 2 * 110 * 1.15f, Game.Tex("TimeBTN").pixelInset.y, 3);
+		Assert.Equal("2", Game.Text("TornadoBTN_Num").text);
 
-		Press("TornadoBTN");
+		Game.TapButton("TornadoBTN");
 		Assert.Equal(0, GameControler.BonusTornado);
 		Assert.Equal(1, data.TornadoShop);
 		Assert.Equal("turbo", Musmus.State);
 		Assert.Equal(2.5f * 6, Scenes.Objects["Trigger"].transform.localScale.x);
 		Host.Frame(40);
-		Assert.Equal("1", Text("TornadoBTN_Num").text);
-		Assert.True(Tex("TornadoBTN").color.a > 0.9f);
+		Assert.Equal("1", Game.Text("TornadoBTN_Num").text);
+		Assert.True(Game.Tex("TornadoBTN").color.a > 0.9f);
 
-		Press("TornadoBTN");
+		Game.TapButton("TornadoBTN");
 		Assert.Equal(0, data.TornadoShop);
 		Assert.Equal(0, GameControler.BonusTornadoShop);
 		Host.Frame(60);
-		Assert.False(Text("TornadoBTN_Num").enabled);
-		Assert.Equal(-2000, Tex("TornadoBTN").pixelInset.y);
-		Assert.Equal(560, Tex("FanBTN").pixelInset.y);
-		Assert.Equal(560 - 110 * 1.15f, Tex("TimeBTN").pixelInset.y, 3);
+		Assert.False(Game.Text("TornadoBTN_Num").enabled);
+		Assert.Equal(-2000, Game.Tex("TornadoBTN").pixelInset.y);
+		Assert.Equal(560, Game.Tex("FanBTN").pixelInset.y);
+		Assert.Equal(560 - 110 * 1.15f, Game.Tex("TimeBTN").pixelInset.y, 3);
 	}
 
 	[Fact]
@@ -109,7 +94,7 @@ public class BonusTests
 			Transform under = surface == "Ground" ? Scenes.Objects["Ground"].transform : surface == "IceRock" ? ice.transform : piston;
 			player.position = new Vector3(surface == "Ground" ? 0 : under.position.x - 0.3f, -1, 0);
 			float top = under.position.y + under.localScale.y / 2;
-			Press("FanBTN", true);
+			Game.TapButton("FanBTN", true);
 			GameObject fx = GameObject.Find("Fan_Fx(Clone)");
 			Assert.Equal(top + (surface == "Ground" ? 0.6f : surface == "IceRock" ? 0.25f : -1.2f), fx.transform.position.y, 3);
 			Assert.Equal(1, fx.transform.position.z);
@@ -126,7 +111,7 @@ public class BonusTests
 		Host.Frame(150);
 		Rigidbody enemy = GameObject.Find("Enemy1(Clone)").GetComponent<Rigidbody>();
 		Assert.True(enemy.velocity.magnitude > 1);
-		Press("TimeBTN");
+		Game.TapButton("TimeBTN");
 		Assert.Equal(0, GameControler.BonusTime);
 		Host.Frame(5);
 		Assert.True(enemy.velocity.magnitude < 0.01f);
@@ -144,11 +129,11 @@ public class BonusTests
 		data.FanShop = 1;
 		data.TimeShop = 1;
 		Host.Frame(60);
-		Press("TornadoBTN", true);
+		Game.TapButton("TornadoBTN", true);
 		Assert.Equal("turbo", Musmus.State);
-		Press("TornadoBTN");
-		Press("FanBTN", true);
-		Press("FanBTN");
+		Game.TapButton("TornadoBTN");
+		Game.TapButton("FanBTN", true);
+		Game.TapButton("FanBTN");
 		Assert.Equal(1, data.TornadoShop);
 		Assert.Equal(1, data.FanShop);
 		Assert.Null(GameObject.Find("Fan_Fx(Clone)"));
@@ -158,21 +143,11 @@ public class BonusTests
 		Assert.True(GameControler.InMenu);
 		foreach (string button in new[] { "TornadoBTN", "FanBTN", "TimeBTN" })
 		{
-			Press(button);
-			Press(button, true);
+			Game.TapButton(button);
+			Game.TapButton(button, true);
 		}
 		Assert.Equal("111", "" + data.TornadoShop + data.FanShop + data.TimeShop);
 		Assert.False(GameControler.TimeBonusShow);
-	}
-
-	// The player steps onto the Hendone and back.
-	static void Hit()
-	{
-		Transform player = Scenes.Objects["Player"].transform;
-		player.position = Scenes.Objects["Hendone"].transform.position;
-		Host.Frame();
-		player.position = new Vector3(0, -3.45f, 0);
-		Host.Frame();
 	}
 
 	[Fact]
@@ -191,12 +166,12 @@ public class BonusTests
 			Assert.True(shield.GetComponent<Renderer>().enabled && shield.GetComponent<Collider>().enabled);
 			Host.Frame(2110);
 			Assert.Equal(shop ? 2 : 1, GameControler.BonusShield);
-			Hit();
+			Game.StepOnHendone();
 			Assert.Equal(shop ? 1 : 0, GameControler.BonusShield);
 			Assert.Equal(shop, shield.GetComponent<Renderer>().enabled);
 			Host.Frame(600);
 			Assert.Equal(shop ? 1 : 0, GameControler.BonusShield);
-			if (shop) Hit();
+			if (shop) Game.StepOnHendone();
 			Assert.False(shield.GetComponent<Renderer>().enabled || shield.GetComponent<Collider>().enabled);
 			Assert.Equal(0, GameControler.BonusShield);
 			Assert.Equal(0, GameControler.Health);
@@ -204,7 +179,7 @@ public class BonusTests
 	}
 
 	[Fact]
-	public void MagnetEndsOnlyWhenTheLastMagnetEnds()
+	public void MagnetPullsCoinsAndEndsOnlyWhenTheLastMagnetEnds()
 	{
 		foreach (bool shop in new[] { false, true })
 		{
@@ -213,7 +188,9 @@ public class BonusTests
 			Calm();
 			Renderer magnet = Scenes.Objects["MagnetEffect"].GetComponent<Renderer>();
 			gc.SendMessage("BonusSuckerSet");
+			Object.Instantiate(Scenes.Objects["Coin"], new Vector3(6, -3.45f, 0), Quaternion.identity);
 			Host.Frame(300);
+			Assert.Equal(1, GameControler.LevelCoin);
 			gc.SendMessage("BonusSuckerSet");
 			Assert.Equal(2, GameControler.BonusSucker);
 			Host.Frame(shop ? 1510 : 610);

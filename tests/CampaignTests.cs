@@ -3,21 +3,6 @@ using Xunit;
 
 public class CampaignTests
 {
-	static GameDataManager Level(int level)
-	{
-		var data = Game.Boot();
-		Application.LoadLevel(level);
-		Host.Frame();
-		return data;
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Vector2 at = Scenes.ScreenPoint(world);
-		Host.MouseDown(at);
-		Host.MouseUp(at);
-	}
-
 	static void PlayHeldToTheEnd()
 	{
 		Host.MouseDown(Scenes.ScreenPoint(GameObject.Find("Player").transform.position));
@@ -27,11 +12,10 @@ public class CampaignTests
 	[Fact]
 	public void ATapFarUpJumpsAndATapFarToTheSideDashes()
 	{
-		Level(1);
+		Game.Level(1);
 		Transform player = GameObject.Find("Player").transform;
 		Vector3 start = player.position;
-		Tap(start + new Vector3(0.5f, 3, 0));
-		Host.Frame();
+		Game.TapAt(Scenes.ScreenPoint(start + new Vector3(0.5f, 3, 0)));
 		Assert.True(Player.PlayerJumpUp);
 		Host.Frame(20);
 		Assert.True(player.position.y > start.y + 2);
@@ -39,7 +23,7 @@ public class CampaignTests
 		Assert.False(Player.PlayerJumpUp);
 		Assert.Equal(start.y, player.position.y, 1);
 		float x = player.position.x;
-		Tap(new Vector3(x + 5, start.y, 0));
+		Game.TapAt(Scenes.ScreenPoint(new Vector3(x + 5, start.y, 0)));
 		Host.Frame(40);
 		Assert.True(player.position.x > x + 3.5f);
 	}
@@ -47,7 +31,7 @@ public class CampaignTests
 	[Fact]
 	public void AnEnemyBlownIntoABalloonDiesGivingScoreAndACoin()
 	{
-		Level(1);
+		Game.Level(1);
 		GameObject.Find("Generator1").SendMessage("GenerateDisable");
 		Host.MouseDown(Scenes.ScreenPoint(GameObject.Find("Player").transform.position));
 		Object.Instantiate(Scenes.Objects["Enemy1"], new Vector3(0, 0, 0), Quaternion.identity);
@@ -63,7 +47,7 @@ public class CampaignTests
 	[Fact]
 	public void ThreeHitsFromHendonePigAndDamagerKillThePlayer()
 	{
-		Level(1);
+		Game.Level(1);
 		GameObject.Find("Generator1").SendMessage("GenerateDisable");
 		Transform player = GameObject.Find("Player").transform;
 		GameObject hazard = GameObject.Find("Hendone");
@@ -87,13 +71,14 @@ public class CampaignTests
 	[Fact]
 	public void TheLastEnemyGoneShowsTheWinScreenSavesStarsScoreAndCoinsThenFreezesTime()
 	{
-		var data = Level(2);
+		var data = Game.Level(2);
 		data.setLevelScore(2, 100);
 		data.Coins = 10;
 		var gc = GameObject.Find("GameControler").GetComponent<GameControler>();
 		PlayHeldToTheEnd();
 		int score = GameControler.Score;
 		Assert.True(GameControler.GameWin && GameControler.GeneratFinal);
+		Assert.NotNull(GameObject.Find("GUI_WIN"));
 		Assert.Equal(0, GameControler.Enemys);
 		Assert.InRange(score, gc.Star2_Score + 1, gc.Star3_Score);
 		Assert.Equal(2, data.getLevelMedalStar(2));
@@ -101,9 +86,9 @@ public class CampaignTests
 		Assert.False(gc.FinalStars[2].GetComponent<GUITexture>().enabled);
 		Assert.Equal(130, gc.FinalStars[1].GetComponent<GUITexture>().pixelInset.height);
 		Assert.Equal(score, data.getLevelScore(2));
-		Assert.Equal("" + score, GameObject.Find("FinalScore").GetComponent<GUIText>().text);
+		Assert.Equal("" + score, Game.Text("FinalScore").text);
 		Assert.True(gc.NewRecord.GetComponent<GUITexture>().enabled);
-		int levelCoins = int.Parse(GameObject.Find("CoinNum").GetComponent<GUIText>().text);
+		int levelCoins = int.Parse(Game.Text("CoinNum").text);
 		Assert.True(levelCoins > 0);
 		Assert.Equal(10 + levelCoins, data.Coins);
 		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Banner.Shown);
@@ -120,15 +105,15 @@ public class CampaignTests
 		PlayHeldToTheEnd();
 		Assert.True(GameControler.GameWin);
 		Assert.Equal(5000, data.getLevelScore(2));
-		Assert.Equal("5000", GameObject.Find("FinalHighScore").GetComponent<GUIText>().text);
+		Assert.Equal("5000", Game.Text("FinalHighScore").text);
 		Assert.False(gc.NewRecord.GetComponent<GUITexture>().enabled);
-		Assert.Equal(coins + int.Parse(GameObject.Find("CoinNum").GetComponent<GUIText>().text), data.Coins);
+		Assert.Equal(coins + int.Parse(Game.Text("CoinNum").text), data.Coins);
 	}
 
 	[Fact]
 	public void ThreeHeartsLostShowTheLoseScreenWithTheCoinsAndFreezeTime()
 	{
-		var data = Level(1);
+		var data = Game.Level(1);
 		data.Coins = 40;
 		for (int f = 0; f < 7200 && Time.timeScale > 0; f++) Host.Frame();
 		Assert.True(GameControler.GameLose);
@@ -136,7 +121,7 @@ public class CampaignTests
 		Assert.Equal(3, GameControler.Health);
 		Assert.NotNull(GameObject.Find("GUI_Lose"));
 		Assert.Null(GameObject.Find("GUI_WIN"));
-		Assert.Equal(" 40", GameObject.Find("CoinNumL").GetComponent<GUIText>().text);
+		Assert.Equal(" 40", Game.Text("CoinNumL").text);
 		Assert.True(Player.PlayerDisable);
 		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Banner.Shown);
 		Assert.Equal(0, Time.timeScale);

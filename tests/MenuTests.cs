@@ -3,16 +3,6 @@ using Xunit;
 
 public class MenuTests
 {
-
-	static void Press(Vector2 p, int frames = 1)
-	{
-		Host.MouseDown(p);
-		Host.MouseUp(p);
-		Host.Frame(frames);
-	}
-
-	static void Tap(string name) { Press(Scenes.ScreenPoint(GameObject.Find(name).transform.position)); }
-
 	// Plays a campaign level to its result screen: no enemies made, then the last wave counts as done (or all hearts lost).
 	static void Result(int level, bool win)
 	{
@@ -28,11 +18,11 @@ public class MenuTests
 	public void SurvivalButtonMovesTheCameraAndIgnoresTapsWhileItMoves()
 	{
 		Game.Boot();
-		Tap("SurvivalBTN");
+		Game.TapObject("SurvivalBTN");
 		Assert.Equal("SurvivalPage", MainMenuControler.State);
 		Assert.True(MainMenuControler.CameraInMove);
 		MainMenuControler.State = "World1";
-		Tap("SurvivalBTN");
+		Game.TapObject("SurvivalBTN");
 		Assert.Equal("World1", MainMenuControler.State);
 		Host.Frame(20);
 		Assert.False(MainMenuControler.CameraInMove);
@@ -45,14 +35,16 @@ public class MenuTests
 		GameObject startup = Game.Boot().gameObject;
 		Result(Scenes.Level1, true);
 		Assert.True(GameObject.Find("GUI_WIN").activeSelf);
-		Press(new Vector2(895, 195), 15);
+		Game.TapButton("IGM_NextLevel");
+		Host.Frame(13);
 		Assert.Equal(Scenes.Level2, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Interstitial.Shown);
 		Result(Scenes.Level2, false);
 		GameObject controler = GameObject.Find("GameControler");
 		GameObject.Find("AdManager").GetComponent<AdManager>().Interstitial.Shown = false;
-		Press(new Vector2(725, 195), 15);
+		Game.TapButton("IGM_Again");
+		Host.Frame(13);
 		Assert.Equal(Scenes.Level2, Application.loadedLevel);
 		Assert.True(controler == null && GameObject.Find("GameControler") != null);
 		Assert.True(GameObject.Find("AdManager").GetComponent<AdManager>().Interstitial.Shown);
@@ -63,22 +55,23 @@ public class MenuTests
 	[Fact]
 	public void PauseMenuResumesOrQuitsToTheMainMenu()
 	{
-		GameObject startup = Game.Boot().gameObject;
-		Application.LoadLevel(Scenes.Level1);
+		GameObject startup = Game.Level(Scenes.Level1).gameObject;
 		Host.Frame(200);
 		GameObject menu = Scenes.Objects["InGameMenu"];
 		menu.SetActive(true);
 		GameControler.InMenu = true;
 		Time.timeScale = 0;
 		Host.Frame();
-		Press(new Vector2(725, 545), 10);
+		Game.TapButton("IGM_Resume");
+		Host.Frame(8);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(GameControler.InMenu);
 		Assert.False(menu.activeSelf);
 		menu.SetActive(true);
 		Time.timeScale = 0;
 		Host.Frame();
-		Press(new Vector2(725, 305), 15);
+		Game.TapButton("IGM_Quit");
+		Host.Frame(13);
 		Assert.Equal(Scenes.Menu, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("World1", MainMenuControler.State);
@@ -115,15 +108,15 @@ public class MenuTests
 		Assert.False(soundOff.enabled || musicOff.enabled);
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal(0.3f, music.volume);
-		Tap("SoundBTN");
+		Game.TapObject("SoundBTN");
 		Assert.Equal(0, PlayerPrefs.GetInt("Game_Volume"));
 		Assert.True(soundOff.enabled);
 		Assert.Equal(0f, AudioListener.volume);
-		Tap("MusicBTN");
+		Game.TapObject("MusicBTN");
 		Assert.Equal(0, PlayerPrefs.GetInt("Game_MusicVolume"));
 		Assert.True(musicOff.enabled);
 		Assert.Equal(0f, music.volume);
-		Tap("SoundBTN");
+		Game.TapObject("SoundBTN");
 		Assert.Equal(1, PlayerPrefs.GetInt("Game_Volume"));
 		Assert.False(soundOff.enabled);
 		Assert.Equal(1f, AudioListener.volume);
@@ -132,22 +125,20 @@ public class MenuTests
 	[Fact]
 	public void InGameSoundButtonTogglesTheListenerAndLeavesTimeFrozen()
 	{
-		Game.Boot();
-		Application.LoadLevel(Scenes.Level1);
-		Host.Frame();
+		Game.Level(Scenes.Level1);
 		GameObject menu = Scenes.Objects["InGameMenu"];
-		GUITexture tex = Scenes.Objects["IGM_Sound"].GetComponent<GUITexture>();
+		GUITexture tex = Game.Tex("IGM_Sound");
 		Texture on = tex.texture, off = tex.GetComponent<Voice_Btn>().Textur_OFF;
 		menu.SetActive(true);
 		Time.timeScale = 0;
 		Host.Frame();
 		Assert.Same(on, tex.texture);
-		Press(new Vector2(725, 425));
+		Game.TapButton("IGM_Sound");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Same(off, tex.texture);
 		Assert.Equal(0, PlayerPrefs.GetInt("Game_Volume"));
 		Assert.Equal(0f, Time.timeScale);
-		Press(new Vector2(725, 425));
+		Game.TapButton("IGM_Sound");
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Same(on, tex.texture);
 		Assert.Equal(1, PlayerPrefs.GetInt("Game_Volume"));
@@ -181,16 +172,15 @@ public class MenuTests
 		foreach (string panel in new[] { "GUI_WIN", "GUI_Lose" }) Scenes.Objects[panel].SetActive(true);
 		Scenes.Objects["NoCoin"].SetActive(true);
 		Host.Frame();
-		Rect lose = GameObject.Find("LoseBack").GetComponent<GUITexture>().pixelInset;
+		Rect lose = Game.Tex("LoseBack").pixelInset;
 		Assert.Equal(300 * 1280 / 1438f, lose.x, 3);
 		Assert.Equal(120f, lose.y, 3);
 		Assert.Equal(840 * 1280 / 1438f, lose.width, 3);
 		Assert.Equal(480f, lose.height, 3);
-		GUITexture back = GameObject.Find("WinBack").GetComponent<GUITexture>();
+		GUITexture back = Game.Tex("WinBack");
 		Assert.Equal(new Rect(-640, -360, 1280, 720), back.pixelInset);
 		Assert.True(back.HitTest(new Vector3(1, 1)) && back.HitTest(new Vector3(1279, 719)));
-		Assert.Equal(new Rect(440, 630, 400, 120), GameObject.Find("NoCoin").GetComponent<GUITexture>().pixelInset);
-		Host.Reset();
+		Assert.Equal(new Rect(440, 630, 400, 120), Game.Tex("NoCoin").pixelInset);
 	}
 
 	static bool[] Triggers(Piston_LandEscap_R p)
@@ -217,8 +207,7 @@ public class MenuTests
 	[InlineData(true)]
 	public void PistonStrokesWithTriggersOffOnTheReturn(bool upToDown)
 	{
-		Game.Boot();
-		Application.LoadLevel(Scenes.Level1);
+		Game.Level(Scenes.Level1);
 		var p = Scenes.Objects["PistonLandScape"].GetComponent<Piston_LandEscap_R>();
 		p.UpToDown = upToDown;
 		Assert.True(Arrive(p, p.MaxX) > 0);
@@ -237,8 +226,7 @@ public class MenuTests
 	[Fact]
 	public void ShieldedPlayerTouchingThePistonTurnsOnlyItsPlayerTriggerOff()
 	{
-		Game.Boot();
-		Application.LoadLevel(Scenes.Level1);
+		Game.Level(Scenes.Level1);
 		var p = Scenes.Objects["PistonLandScape"].GetComponent<Piston_LandEscap_R>();
 		Host.Frame(200);
 		Arrive(p, p.MinX);
@@ -254,17 +242,17 @@ public class MenuTests
 	[Fact]
 	public void RotaterTurnsByItsDegreesASecond()
 	{
-		Game.Boot();
-		Application.LoadLevel(Scenes.Level1);
+		Game.Level(Scenes.Level1);
+		Transform magnet = Scenes.Objects["MagnetEffect"].transform;
+		float start = magnet.localEulerAngles.z;
 		Host.Frame(60);
-		Assert.Equal(90f, Scenes.Objects["MagnetEffect"].transform.localEulerAngles.z, 2);
+		Assert.Equal(90f, magnet.localEulerAngles.z - start, 2);
 	}
 
 	[Fact]
 	public void PlayerTriggerPushesOnlyBodiesWithAPusherTag()
 	{
-		Game.Boot();
-		Application.LoadLevel(Scenes.Level1);
+		Game.Level(Scenes.Level1);
 		Host.Frame(200);
 		GameObject player = GameObject.Find("Player");
 		Host.MouseDown(Scenes.ScreenPoint(player.transform.position));

@@ -24,7 +24,6 @@ public class ShopTests
 		Environment.SetEnvironmentVariable("no_proxy", "127.0.0.1,localhost");
 	}
 
-
 	// Plays the level untouched until it is lost and time is frozen.
 	static GameDataManager Lose(int level)
 	{
@@ -33,19 +32,12 @@ public class ShopTests
 		return GameObject.Find("Startup").GetComponent<GameDataManager>();
 	}
 
-	static GUITexture Tex(string name) { return Scenes.Objects[name].GetComponent<GUITexture>(); }
-
-	static void Tap(string name)
+	// The shop's buttons act after their ten-frame press animation.
+	static void Tap(string button)
 	{
-		Rect r = GameObject.Find(name).GetComponent<GUITexture>().pixelInset;
-		var p = new Vector2(r.x + r.width / 2, r.y + r.height / 2);
-		Host.MouseDown(p);
-		Host.Frame();
-		Host.MouseUp(p);
-		Host.Frame(12);
+		Game.TapButton(button);
+		Host.Frame(11);
 	}
-
-	static string Text(string name) { return Scenes.Objects[name].GetComponent<GUIText>().text; }
 
 	[Fact]
 	public void BuyPowerTradesCoinsForStockUnderTheLimit()
@@ -57,8 +49,8 @@ public class ShopTests
 		Tap("BuyTimeShop");
 		Assert.Equal(15, data.TimeShop);
 		Assert.Equal(5100, data.Coins);
-		Assert.Equal("5100", Text("ShopCoins"));
-		Assert.Equal("15/60", Text("TimeShopLimit"));
+		Assert.Equal("5100", Game.Text("ShopCoins").text);
+		Assert.Equal("15/60", Game.Text("TimeShopLimit").text);
 		data.TimeShop = 50;
 		Tap("BuyTimeShop");
 		Assert.Equal(65, data.TimeShop);
@@ -72,11 +64,11 @@ public class ShopTests
 		Tap("BuyTimeShop");
 		Assert.Equal(0, data.TimeShop);
 		Assert.Equal(4999, data.Coins);
-		Assert.True(Tex("NoCoin").enabled);
+		Assert.True(Game.Tex("NoCoin").enabled);
 		Host.Frame(40);
-		Assert.False(Tex("NoCoin").enabled);
+		Assert.False(Game.Tex("NoCoin").enabled);
 		Host.Frame(40);
-		Assert.True(Tex("NoCoin").enabled);
+		Assert.True(Game.Tex("NoCoin").enabled);
 	}
 
 	[Fact]
@@ -91,7 +83,7 @@ public class ShopTests
 		Tap("Pack1");
 		Assert.Equal(new[] { "coins_pack_1", "coins_pack_2", "coins_pack_3", "coins_pack_4" }, StoreInventory.PurchaseRequests);
 		Assert.Equal(300, data.Coins);
-		Assert.Equal("300", Text("ShopCoins"));
+		Assert.Equal("300", Game.Text("ShopCoins").text);
 	}
 
 	[Fact]
@@ -99,7 +91,7 @@ public class ShopTests
 	{
 		Game.Boot();
 		Lose(Scenes.Level1);
-		GUITexture bank = Tex("IGM_Bank");
+		GUITexture bank = Game.Tex("IGM_Bank");
 		float x = bank.pixelInset.x;
 		Assert.InRange(x, 700, 799);
 		Host.Frame(10);
@@ -107,16 +99,16 @@ public class ShopTests
 		Host.Frame(60);
 		Assert.Equal(380, bank.pixelInset.x);
 		Assert.Equal(0, Time.timeScale);
-		Tex("NoCoin").enabled = true;
+		Game.Tex("NoCoin").enabled = true;
 		Tap("IGM_Bank");
-		Assert.False(Tex("LoseBack").enabled);
+		Assert.False(Game.Tex("LoseBack").enabled);
 		Assert.True(Scenes.Objects["Pack4"].activeSelf);
-		Assert.False(Tex("NoCoin").enabled);
+		Assert.False(Game.Tex("NoCoin").enabled);
 
 		Game.Boot();
 		Lose(Scenes.Survival1);
 		Tap("IGM_Bank");
-		Assert.False(Tex("SurvivalBack").enabled);
+		Assert.False(Game.Tex("SurvivalBack").enabled);
 		Assert.False(Scenes.Objects["FinalScore"].GetComponent<GUIText>().enabled);
 		Assert.True(Scenes.Objects["BuyFanShop"].activeSelf);
 	}
@@ -129,7 +121,7 @@ public class ShopTests
 		data.Coins = 4999;
 		Tap("IGM_Skip");
 		Assert.True(Scenes.Objects["BuyFanShop"].activeSelf);
-		Assert.True(Tex("NoCoin").enabled);
+		Assert.True(Game.Tex("NoCoin").enabled);
 		Assert.Equal(Scenes.Level1, Application.loadedLevel);
 		Assert.Equal(0, data.getLevelScore(1));
 		data.Coins = 5200;
@@ -140,7 +132,7 @@ public class ShopTests
 		Assert.Equal(1, data.getLevelMedalStar(1));
 		Assert.Equal(200, data.Coins);
 		Lose(Scenes.Level1);
-		Assert.False(Tex("IGM_Skip").enabled);
+		Assert.False(Game.Tex("IGM_Skip").enabled);
 	}
 
 	[Fact]
@@ -187,9 +179,7 @@ public class ShopTests
 	{
 		Vector2 p = Scenes.ScreenPoint(like.transform.position);
 		int before = output.ToString().Length;
-		Host.MouseDown(p);
-		Host.Frame();
-		Host.MouseUp(p);
+		Game.TapAt(p);
 		for (int i = 0; i < 500 && (answer == null ? i < 60 : !output.ToString().Substring(before).Contains(answer)); i++)
 		{
 			Host.Frame();

@@ -56,19 +56,6 @@ public class SocialTests
 		Host.Frame(300);
 	}
 
-
-	static void Tap(string name)
-	{
-		Rect r = Scenes.Objects[name].GetComponent<GUITexture>().pixelInset;
-		var p = new Vector2(r.x + r.width / 2, r.y + r.height / 2);
-		Host.MouseDown(p);
-		Host.Frame();
-		Host.MouseUp(p);
-		Host.Frame();
-	}
-
-	static GUITexture Tex(string name) { return Scenes.Objects[name].GetComponent<GUITexture>(); }
-
 	[Fact]
 	public void LoginMergesTheServersDataAndLoadsFriendsAndPictures()
 	{
@@ -80,8 +67,8 @@ public class SocialTests
 		Seed("1", 2, 800);
 		Api("cmd", "setitem", "fbid", "1", "name", "fanshop", "value", "2");
 		Win(600);
-		Assert.True(Tex("LoginBTN").enabled);
-		Tap("LoginBTN");
+		Assert.True(Game.Tex("LoginBTN").enabled);
+		Game.TapButton("LoginBTN");
 		Host.Frame(10);
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal("Ann", GameDataManager.username);
@@ -128,8 +115,8 @@ public class SocialTests
 		Seed("5", 1, 500);
 		Seed("6", 1, 400);
 		Win(600);
-		Assert.True(Tex("LoginBTN").enabled);
-		Assert.False(Tex("ShareBTN").enabled || Scenes.Objects["Name0"].GetComponent<GUIText>().enabled);
+		Assert.True(Game.Tex("LoginBTN").enabled);
+		Assert.False(Game.Tex("ShareBTN").enabled || Game.Text("Name0").enabled);
 		data.FaceBookLogin();
 		Host.Frame(10);
 		var load = Scenes.Objects["Loading"].GetComponent<FB_Load>();
@@ -137,8 +124,8 @@ public class SocialTests
 		Assert.Equal(new[] { "800", "700", "600", "500", "400" }, load.playersScore.Select(t => t.text).ToArray());
 		Assert.Equal(new[] { false, false, true, false, false }, load.playersNames.Select(t => t.color.Equals(Color.yellow)).ToArray());
 		Assert.All(load.playersPic, p => Assert.True(p.enabled && p.texture));
-		Assert.All(new[] { "ShareBTN", "SendBTN", "InviteFreinds" }, b => Assert.True(Tex(b).enabled));
-		Assert.False(Tex("LoginBTN").enabled);
+		Assert.All(new[] { "ShareBTN", "SendBTN", "InviteFreinds" }, b => Assert.True(Game.Tex(b).enabled));
+		Assert.False(Game.Tex("LoginBTN").enabled);
 	}
 
 	[Fact]
@@ -147,7 +134,7 @@ public class SocialTests
 		var data = Boot("2:Bob");
 		data.FaceBookLogin();
 		Win(600);
-		Tap("ShareBTN");
+		Game.TapButton("ShareBTN");
 		Assert.Equal("1 I gained 600 score in level 1 campaign mode.", FB.Feeds.Select(f => f["toId"] + " " + f["linkName"]).Single());
 	}
 
@@ -158,7 +145,7 @@ public class SocialTests
 		Seed("2", 1, 900);
 		data.FaceBookLogin();
 		Win(600);
-		Tap("SendBTN");
+		Game.TapButton("SendBTN");
 		Assert.Equal(new[] { "2", "3", "4" }, (List<string>)FB.AppRequests.Single()["to"]);
 	}
 
@@ -167,11 +154,8 @@ public class SocialTests
 	{
 		var data = Boot("2:Bob", "3:Cid");
 		int coins = data.Coins;
-		Vector2 at = Scenes.ScreenPoint(Scenes.Objects["InviteFriends"].transform.position);
-		Host.MouseDown(at);
-		Host.Frame();
-		Host.MouseUp(at);
-		Host.Frame(20);
+		Game.TapObject("InviteFriends");
+		Host.Frame(19);
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(new[] { "2", "3" }, (List<string>)FB.AppRequests.Single()["to"]);
 		Assert.Equal(coins + 100, data.Coins);
@@ -180,7 +164,7 @@ public class SocialTests
 		FB.SetUser("1", "Ann");
 		data.FaceBookLogin();
 		Win(600);
-		Tap("InviteFreinds");
+		Game.TapButton("InviteFreinds");
 		Assert.Empty(FB.AppRequests);
 		Assert.Equal(coins + 100, data.Coins);
 	}

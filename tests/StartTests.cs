@@ -13,8 +13,8 @@ public class StartTests
 		Host.Frame();
 		Assert.Equal(0, GameControler.Score + GameControler.Health + GameControler.Enemys + GameControler.LevelCoin);
 		Assert.False(GameControler.GameWin || GameControler.GameLose || GameControler.GeneratFinal || GameControler.InMenu || GameControler.Survival);
-		Assert.Equal("1234", GameObject.Find("BestScore").GetComponent<GUIText>().text);
-		Assert.Equal(0, GameObject.Find("Heart0").GetComponent<GUITexture>().color.a);
+		Assert.Equal("1234", Game.Text("BestScore").text);
+		Assert.Equal(0, Game.Tex("Heart0").color.a);
 		Assert.Equal(new Vector3(0, -0.2f, 0), Physics.gravity);
 		Assert.False(GameObject.Find("AdManager").GetComponent<AdManager>().Banner.Shown);
 
@@ -32,6 +32,6 @@ public class StartTests
 		Host.Frame(150);
 		Assert.Equal(1, GameControler.Health);
 		GameControler gc = GameObject.Find("GameControler").GetComponent<GameControler>();
-		Assert.Same(gc.Heart_Off, GameObject.Find("Heart1").GetComponent<GUITexture>().texture);
+		Assert.Same(gc.Heart_Off, Game.Tex("Heart1").texture);
 	}
 }

@@ -18,10 +18,6 @@ public class SurvivalTests
 
 	static string Options(Generator g) { return string.Format("{0} {1} {2} {3} {4}", g.Number, g.MaxX, g.MinX, g.Push, g.Wait); }
 
-	static bool On(string name) { return Scenes.Objects[name].GetComponent<GUITexture>().enabled; }
-
-	static string Clock() { return GameObject.Find("Time").GetComponent<GUIText>().text; }
-
 	static int[] Bonuses()
 	{
 		var all = Object.FindObjectsOfType(typeof(Bonus)).Cast<Bonus>();
@@ -33,28 +29,19 @@ public class SurvivalTests
 		for (int i = 0; i < 60 * 30 && !done(); i++) Host.Frame();
 	}
 
-	static void TouchHendone()
-	{
-		GameObject player = GameObject.Find("Player");
-		player.transform.position = GameObject.Find("Hendone").transform.position;
-		Host.Frame();
-		player.transform.position = new Vector3(0, -3.45f, 0);
-		Host.Frame();
-	}
-
 	[Fact]
 	public void ClockShowsTimeSinceLoadAndStopsOnLoss()
 	{
-		Host.Reset();
+		Game.Reset();
 		Host.Frame(60 * 70);
-		Load();
+		Application.LoadLevel(Scenes.Survival1);
 		Host.Frame(60 * 5);
-		Assert.Equal("00:05", Clock());
+		Assert.Equal("00:05", Game.Text("Time").text);
 		Until(() => GameControler.GameLose);
-		string shown = Clock();
+		string shown = Game.Text("Time").text;
 		Host.Frame(60);
 		Assert.True(Time.timeScale > 0);
-		Assert.Equal(shown, Clock());
+		Assert.Equal(shown, Game.Text("Time").text);
 	}
 
 	[Fact]
@@ -164,15 +151,15 @@ public class SurvivalTests
 		Host.Frame(60 * 4);
 		GameControler.Score = 7000;
 		GameObject hendone = GameObject.Find("Hendone");
-		TouchHendone();
+		Game.StepOnHendone();
 		Assert.Equal(2000, GameControler.Score);
 		Assert.Equal("Untagged", hendone.tag);
 		Host.Frame(55);
-		TouchHendone();
+		Game.StepOnHendone();
 		Assert.Equal(2000, GameControler.Score);
 		Host.Frame(5);
 		Assert.Equal("Hendone", hendone.tag);
-		TouchHendone();
+		Game.StepOnHendone();
 		Assert.Equal(0, GameControler.Score);
 		Assert.Equal(2, GameControler.Health);
 	}
@@ -193,9 +180,9 @@ public class SurvivalTests
 			Assert.True(GameControler.Health >= 3);
 			Assert.Equal(GameControler.Score, Data().getLevelScore(1, "survival"));
 			Assert.True(GameControler.Score > 0);
-			Assert.Equal(new[] { medal, false, false, false, medal }, new[] { "Star0", "Star1", "Star2", "PlatinFinal", "IGM_NextLevel" }.Select(On));
+			Assert.Equal(new[] { medal, false, false, false, medal }, new[] { "Star0", "Star1", "Star2", "PlatinFinal", "IGM_NextLevel" }.Select(n => Game.Tex(n).enabled));
 			Assert.True(GameObject.Find("Loading").GetComponent<FB_Load>().enabled);
-			Assert.True(On("LoginBTN"));
+			Assert.True(Game.Tex("LoginBTN").enabled);
 		}
 	}
 
@@ -211,12 +198,12 @@ public class SurvivalTests
 		GameControler.LevelCoin = 2;
 		for (int i = 0; i < 3; i++)
 		{
-			TouchHendone();
+			Game.StepOnHendone();
 			Host.Frame(60);
 		}
 		Until(() => Time.timeScale == 0);
 		Assert.Equal(2, Data().Coins);
 		Assert.Equal(1000, Data().getLevelScore(1, "survival"));
-		Assert.True(On("NewRecord"));
+		Assert.True(Game.Tex("NewRecord").enabled);
 	}
 }
