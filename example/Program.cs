@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// The host's part: registers the scenes, boots the menu, then plays level 1 holding the pointer at the player.
+// The host's part: registers the scenes, boots the menu, plays level 1 to its result holding the pointer at the player,
+// goes back to the main menu, plays survival to its first medal, then signs a user in and shows the board.
 static class Program
 {
 	static GameDataManager data;
