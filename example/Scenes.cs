@@ -331,6 +331,7 @@ public static class Scenes
 		voice.GetComponent<GUITexture>().texture = new Texture2D(150, 90);
 		Button<GoTO_MainMenu>("IGM_Quit", menu.transform, 650, 260);
 		menu.SetActive(false);
+		Button<GoTO_Pause>("PauseBTN", null, 1280, 790).InGameMenu = menu;
 
 		if (!survival)
 		{

@@ -1,0 +1,37 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+// The pause button: shows the in-game menu and freezes the game, which GoTO_Resume undoes.
+[Serializable]
+public class GoTO_Pause : MonoBehaviour
+{
+    public GameObject InGameMenu;
+    private float button_scale_X;
+    private float button_scale_Y;
+    public GoTO_Pause() 
+    {
+    }
+    
+    public virtual void Start()
+    {
+        this.button_scale_X = this.transform.localScale.x;
+        this.button_scale_Y = this.transform.localScale.y;
+    }
+    
+    public virtual IEnumerator OnMouseUp()
+    {
+        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        // Time is frozen only after the wait, because WaitForSeconds counts scaled time.
+        yield return new UnityEngine.WaitForSeconds(0.1f);
+        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.InGameMenu.SetActive(true);
+        GameControler.InMenu = true;
+        UnityEngine.AudioListener.pause = true;
+        UnityEngine.Time.timeScale = 0f;
+    }
+    
+    public virtual void Main()
+    {
+    }
+}
