@@ -5,7 +5,7 @@ using UnityEngine;
 // The scenes a Unity project would keep as files, built in code; the example and the tests share them.
 public static class Scenes
 {
-	public const int Menu = 0, Level1 = 1, Level2 = 2, Survival1 = 3;
+	public const int Menu = 0, Level1 = 1, Level2 = 2, Survival1 = 3, Survival2 = 4;
 	public const int PlayerLayer = 13, EnemyLayer = 9;
 	// Every object the current scene's build made (prefabs and inactive ones too), by name; the last of a name wins.
 	public static readonly Dictionary<string, GameObject> Objects = new Dictionary<string, GameObject>();
@@ -16,6 +16,7 @@ public static class Scenes
 		Host.AddScene("Level1", () => Level(1, false));
 		Host.AddScene("Level2", () => Level(2, false));
 		Host.AddScene("Survival1", () => Level(1, true));
+		Host.AddScene("Survival2", () => Level(2, true));
 	}
 
 	public static Vector2 ScreenPoint(Vector3 world)

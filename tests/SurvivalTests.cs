@@ -183,6 +183,14 @@ public class SurvivalTests
 			Assert.Equal(new[] { medal, false, false, false, medal }, new[] { "Star0", "Star1", "Star2", "PlatinFinal", "IGM_NextLevel" }.Select(n => Game.Tex(n).enabled));
 			Assert.True(GameObject.Find("Loading").GetComponent<FB_Load>().enabled);
 			Assert.True(Game.Tex("LoginBTN").enabled);
+			if (!medal) continue;
+			GameObject startup = GameObject.Find("Startup");
+			Game.TapButton("IGM_NextLevel");
+			Host.Frame(13);
+			Assert.Equal(Scenes.Survival2, Application.loadedLevel);
+			GameControler gc = GameObject.Find("GameControler").GetComponent<GameControler>();
+			Assert.True(gc.LevelNumber == 2 && gc.SurvivalMode);
+			Assert.Same(startup, GameObject.Find("Startup"));
 		}
 	}
 
