@@ -62,6 +62,8 @@ public class MenuTests
 		Host.Frame(8);
 		Assert.True(menu.activeSelf && GameControler.InMenu && AudioListener.pause);
 		Assert.Equal(0f, Time.timeScale);
+		Game.TapButton("PauseBTN");
+		Host.Frame(8);
 		Game.TapButton("IGM_Resume");
 		Host.Frame(8);
 		Assert.Equal(1f, Time.timeScale);
