@@ -66,6 +66,7 @@ public class SocialTests
 		Seed("1", 1, 300);
 		Seed("1", 2, 800);
 		Api("cmd", "setitem", "fbid", "1", "name", "fanshop", "value", "2");
+		Api("cmd", "setitem", "fbid", "1", "name", "shieldshop", "value", "1");
 		Win(600);
 		Assert.True(Game.Tex("LoginBTN").enabled);
 		Game.TapButton("LoginBTN");
@@ -78,7 +79,8 @@ public class SocialTests
 		Assert.Equal(800, data.getLevelScore(2));
 		Assert.Equal(new[] { "campaign 1 600", "campaign 2 800" }, Scores("1"));
 		Assert.Equal(2, data.FanShop);
-		Assert.Equal(new[] { "fanshop 2", "timeshop 3" }, Items("1"));
+		Assert.Equal(1, data.getItem("ShieldShop"));
+		Assert.Equal(new[] { "fanshop 2", "shieldshop 1", "timeshop 3" }, Items("1"));
 		Assert.NotNull(GameDataManager.boardPlayersData);
 
 		Transform login = Scenes.Objects["LoginBTN"].transform;
@@ -86,6 +88,16 @@ public class SocialTests
 		login.SendMessage("OnMouseUp");
 		Host.Frame();
 		Assert.Equal(scale, login.localScale);
+	}
+
+	[Fact]
+	public void AProfileQueryThatKeepsFailingIsAskedAgainOnlyAFewTimes()
+	{
+		var data = Boot("2:Bob");
+		FB.APIError = "offline";
+		data.FaceBookLogin();
+		Assert.True(FB.IsLoggedIn);
+		Assert.Null(GameDataManager.friends);
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ public class GameDataManager : MonoBehaviour
 
     static GameDataManager instance;
     private bool IsCompareInitilized = false;
+    private int faceBookAPIRetries = 0;
 
 	public static List<object> friends = null;
     public static List<object> boardPlayersData = null;
@@ -365,6 +366,7 @@ public class GameDataManager : MonoBehaviour
     {
         Util.Log("Logged in. ID: " + FB.UserId);
         getMyGameDataFromServer();
+        faceBookAPIRetries = 0;
         FB.API("/me?fields=id,first_name,friends.fields(first_name,id)", HttpMethod.GET, FaceBookAPICallback);
         LoadPictureFaceBook(Util.GetPictureURL("me", 128, 128, null), getMyPictureFromFacebookCallback);
     }
@@ -392,7 +394,8 @@ public class GameDataManager : MonoBehaviour
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
-            FB.API("/me?fields=id,first_name,scores,friends.fields(first_name,id)", HttpMethod.GET, FaceBookAPICallback);
+            if (faceBookAPIRetries++ < 3)
+                FB.API("/me?fields=id,first_name,scores,friends.fields(first_name,id)", HttpMethod.GET, FaceBookAPICallback);
             return;
         }
 
@@ -454,26 +457,26 @@ public class GameDataManager : MonoBehaviour
         {
             if (!(friends[i] as Dictionary<string, object>).ContainsKey("image"))
             {
-                int idx = i;
+                var friend = friends[i] as Dictionary<string, object>;
                 LoadPictureFaceBook(Util.GetPictureURL((friends[i] as Dictionary<string, object>)["id"].ToString(), 128, 128, null), (texture) =>
                 {
-                    AFriendFaceBookPictureCallback(idx, texture);
+                    AFriendFaceBookPictureCallback(friend, texture);
                 });
             }
         }
     }
 
-    private void AFriendFaceBookPictureCallback(int fIdx, Texture texture)
+    private void AFriendFaceBookPictureCallback(Dictionary<string, object> friend, Texture texture)
     {
         if (texture == null)
         {
-            LoadPictureFaceBook(Util.GetPictureURL((friends[fIdx] as Dictionary<string, object>)["id"].ToString(), 128, 128, null), (ltexture) =>
+            LoadPictureFaceBook(Util.GetPictureURL(friend["id"].ToString(), 128, 128, null), (ltexture) =>
             {
-                AFriendFaceBookPictureCallback(fIdx, ltexture);
+                AFriendFaceBookPictureCallback(friend, ltexture);
             });
             return;
         }
-        (friends[fIdx] as Dictionary<string, object>)["image"] = texture;
+        friend["image"] = texture;
     }
 
 
@@ -492,6 +495,7 @@ public class GameDataManager : MonoBehaviour
                 arrayListPointer++;
             }
         }
+        Array.Resize(ref invitedUsers, arrayListPointer);
 
         FB.AppRequest(message: FaceBookInviteMessage, to: invitedUsers
                         , filters: null, excludeIds: null, maxRecipients: null, data: "", title: FaceBookInviteTitle, callback: null);
@@ -807,20 +811,21 @@ public class GameDataManager : MonoBehaviour
             }
         }
 
-        Dictionary<string, object> itemsOldOnline = (myOnlineDataContainer["items"] as Dictionary<string, object>);
+        WyrmTale.JSON itemsOldOnline = (myOnlineDataContainer["items"] as WyrmTale.JSON);
         foreach (var itemKey in itemsOldOnline.Keys)
         {
             int onlineItemValue = Convert.ToInt32(itemsOldOnline[itemKey]);
-            int localItemValue = Convert.ToInt32(((myLocalDataContainer["items"] as Dictionary<string, object>))[itemKey]);
+            int localItemValue = Convert.ToInt32(((myLocalDataContainer["items"] as WyrmTale.JSON))[itemKey]);
             if (onlineItemValue < localItemValue)
             {
                 saveOnlineItemData(itemKey, localItemValue.ToString());
             }
             else if (onlineItemValue > localItemValue)
             {
-                ((myLocalDataContainer["items"] as Dictionary<string, object>))[itemKey] = onlineItemValue;
+                ((myLocalDataContainer["items"] as WyrmTale.JSON))[itemKey] = onlineItemValue;
             }
         }
+        saveLocalData();
     }
 
     public void resetBoardData()

@@ -28,6 +28,8 @@ public static class FB
 	// Host: the kept posts ("toId", "link", "linkName", "linkCaption") and sent requests ("to", "message", "title").
 	public static List<Dictionary<string, object>> Feeds = new List<Dictionary<string, object>>();
 	public static List<Dictionary<string, object>> AppRequests = new List<Dictionary<string, object>>();
+	// Host: when set, every Graph query answers this error (as when offline).
+	public static string APIError;
 
 	public static string AppId { get { return "0"; } }
 	public static bool IsLoggedIn { get { return loggedIn; } }
@@ -48,7 +50,7 @@ public static class FB
 	// Host: signed out, no user, no friends, nothing kept.
 	public static void Reset()
 	{
-		userId = firstName = null;
+		userId = firstName = APIError = null;
 		loggedIn = false;
 		friends.Clear();
 		Feeds.Clear();
@@ -70,8 +72,8 @@ public static class FB
 	public static void API(string query, HttpMethod method, Action<FBResult> callback)
 	{
 		FBResult result;
-		if (!loggedIn)
-			result = new FBResult(null, "Not logged in");
+		if (!loggedIn || APIError != null)
+			result = new FBResult(null, APIError ?? "Not logged in");
 		else if (query.StartsWith("/me?fields="))
 			result = new FBResult(Json.Serialize(new Dictionary<string, object> {
 				{ "id", userId }, { "first_name", firstName }, { "friends", new Dictionary<string, object> { { "data", friends } } } }));
