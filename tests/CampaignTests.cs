@@ -80,7 +80,7 @@ public class CampaignTests
 		Assert.True(GameControler.GameWin && GameControler.GeneratFinal);
 		Assert.NotNull(GameObject.Find("GUI_WIN"));
 		Assert.Equal(0, GameControler.Enemys);
-		Assert.InRange(score, gc.Star2_Score + 1, gc.Star3_Score);
+		Assert.InRange(score, gc.Star2_Score, gc.Star3_Score - 1);
 		Assert.Equal(2, data.getLevelMedalStar(2));
 		Assert.True(gc.FinalStars[1].GetComponent<GUITexture>().enabled);
 		Assert.False(gc.FinalStars[2].GetComponent<GUITexture>().enabled);
@@ -108,6 +108,16 @@ public class CampaignTests
 		Assert.Equal("5000", Game.Text("FinalHighScore").text);
 		Assert.False(gc.NewRecord.GetComponent<GUITexture>().enabled);
 		Assert.Equal(coins + int.Parse(Game.Text("CoinNum").text), data.Coins);
+
+		Time.timeScale = 1;
+		Application.LoadLevel(2);
+		Host.Frame();
+		foreach (Generator g in Object.FindObjectsOfType(typeof(Generator))) g.SendMessage("GenerateDisable");
+		GameControler.GeneratFinal = true;
+		GameControler.Score = gc.Star3_Score;
+		Host.Frame(600);
+		Assert.True(GameObject.Find("Star2").GetComponent<GUITexture>().enabled);
+		Assert.Equal(3, data.getLevelMedalStar(2));
 	}
 
 	[Fact]

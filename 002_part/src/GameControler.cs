@@ -796,11 +796,11 @@ public class GameControler : MonoBehaviour {
 	{
 		if(!SurvivalMode)
 		{
-			// The stored stars need a score strictly above the threshold, and anything at or below
-			// Star2_Score saves 1 star.
-			if(Score > Star3_Score)
+			// The stored stars need a score at or above the threshold, as the win screen shows them,
+			// and anything below Star2_Score saves 1 star.
+			if(Score >= Star3_Score)
 				GameDataManagerComponent.setLevelCampaignStar(LevelNumber, 3);
-			else if(Score > Star2_Score)
+			else if(Score >= Star2_Score)
 				GameDataManagerComponent.setLevelCampaignStar(LevelNumber, 2);
 			else
 				GameDataManagerComponent.setLevelCampaignStar(LevelNumber, 1);
