@@ -26,6 +26,13 @@ public class CampaignTests
 		Game.TapAt(Scenes.ScreenPoint(new Vector3(x + 5, start.y, 0)));
 		Host.Frame(40);
 		Assert.True(player.position.x > x + 3.5f);
+
+		Game.TapAt(Scenes.ScreenPoint(player.position + new Vector3(0.5f, 3, 0)));
+		Host.Frame(5);
+		Assert.True(Physics.GetIgnoreLayerCollision(13, 19));
+		player.SendMessage("Dead");
+		Host.Frame();
+		Assert.False(Physics.GetIgnoreLayerCollision(13, 19));
 	}
 
 	[Fact]

@@ -122,14 +122,14 @@ public class Player : MonoBehaviour {
 		bool JumpAnim=false;
 		
 		// Layers 13 and 19 stop colliding while rising, so the player can pass up through them.
-		// They collide again once the player is falling and close above something.
+		// They collide again once the player is falling and close above something, or the jump ends.
 		Physics.IgnoreLayerCollision(13,19,true);
 		
 		while(InJumpUp){
 			
 			
 			
-			if(Die==true) yield break;
+			if(Die==true) { Physics.IgnoreLayerCollision(13,19,false); yield break; }
 
 			// The move is proportional to the gap between the target height and the current y, so
 			// the rise eases in as y approaches JumpSpeed. Android uses a larger step factor than
@@ -179,6 +179,7 @@ public class Player : MonoBehaviour {
 			yield return null;
 			
 		}	
+		Physics.IgnoreLayerCollision(13,19,false);
 		
 		// Both flags are cleared only when the loop ends by landing. An exit on death leaves them
 		// set.
