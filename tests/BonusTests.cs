@@ -83,7 +83,7 @@ public class BonusTests
 	public void TouchedFanMakesItsEffectOnTheSurfaceUnderThePlayer()
 	{
 		Load(1);
-		data.FanShop = 3;
+		data.FanShop = 5;
 		var ice = new GameObject("IceRock");
 		ice.AddComponent<BoxCollider>();
 		ice.transform.position = new Vector3(4, -3, 0);
@@ -101,7 +101,10 @@ public class BonusTests
 			Assert.Equal(surface == "IceRock" ? ice.transform : null, fx.transform.parent);
 			Object.Destroy(fx);
 		}
-		Assert.Equal(0, data.FanShop);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Game.TapButton("FanBTN", true);
+		Game.TapButton("FanBTN");
+		Assert.Equal(1, data.FanShop);
 	}
 
 	[Fact]

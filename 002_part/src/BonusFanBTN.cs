@@ -170,12 +170,13 @@ public class BonusFanBTN : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Mouse version of OnTouchUp; on Android it stops at once so only touch input counts there.
+	/// Mouse version of OnTouchUp; on mobile platforms it stops at once so only touch input counts
+	/// there.
 	/// </summary>
 	public virtual IEnumerator OnMouseUp()
 	{
 		bool flag = true;
-		if (Application.platform == RuntimePlatform.Android)
+		if (Application.isMobilePlatform)
 		{
 			yield break;
 		}

@@ -173,13 +173,13 @@ public class BonusTimeBTN : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// Mouse handler for desktop; on Android the touch path in Update is used instead, so one tap
-	/// is not counted twice.
+	/// Mouse handler for desktop; on mobile platforms the touch path in Update is used instead, so
+	/// one tap is not counted twice.
 	/// </summary>
 	public IEnumerator OnMouseUp ()
 	{
 		
-        if (Application.platform == RuntimePlatform.Android) yield break;		// Android uses touch input
+        if (Application.isMobilePlatform) yield break;		// Mobile platforms use touch input
 			
 		// PAUSE MENU IS ON
     	if (GameControler.InMenu == true) yield break;								// Shop open, stop

@@ -156,7 +156,7 @@ public class BonusTornadoBTN : MonoBehaviour
 	public IEnumerator OnMouseUp ()
 	{
 		
-        if (Application.platform == RuntimePlatform.Android) yield break ;		// Android uses touch input
+        if (Application.isMobilePlatform) yield break ;		// Mobile platforms use touch input
 			
 		// PAUSE MENU IS ON
     	if (GameControler.InMenu == true) yield break;								// Shop open, stop

@@ -58,6 +58,7 @@ namespace UnityEngine
 			Screen.height = 900;
 			Physics.Reset();
 			Application.loadedLevel = 0;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.loadedLevelName = null;
 			AudioListener.volume = 1;
 			AudioListener.pause = false;

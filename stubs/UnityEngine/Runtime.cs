@@ -74,11 +74,13 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)Engine.realTime; } }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// Host: may set the platform; the default is a desktop player.
+		public static RuntimePlatform platform { get; set; }
+		public static bool isMobilePlatform { get { return platform != RuntimePlatform.LinuxPlayer; } }
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 
