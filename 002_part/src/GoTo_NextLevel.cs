@@ -30,6 +30,7 @@ public class GoTo_NextLevel : MonoBehaviour
         AdManager.SendMessage("ShowInterstitialAD");
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         GameControler.InMenu = false;
+        UnityEngine.AudioListener.pause = false;
         // Loads the scene after the current one in build order.
         UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel + 1);
     }
