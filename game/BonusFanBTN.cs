@@ -61,32 +61,32 @@ public class BonusFanBTN : MonoBehaviour
 		y = (float)Screen.height / Screen_height;
 		float x2 = GetComponent<GUITexture>().pixelInset.x * x;
 		Rect pixelInset = GetComponent<GUITexture>().pixelInset;
-		float num = (pixelInset.x = x2);
-		Rect rect = (GetComponent<GUITexture>().pixelInset = pixelInset);
+		pixelInset.x = x2;
+		GetComponent<GUITexture>().pixelInset = pixelInset;
 		float y2 = GetComponent<GUITexture>().pixelInset.y * y;
 		Rect pixelInset2 = GetComponent<GUITexture>().pixelInset;
-		float num2 = (pixelInset2.y = y2);
-		Rect rect2 = (GetComponent<GUITexture>().pixelInset = pixelInset2);
+		pixelInset2.y = y2;
+		GetComponent<GUITexture>().pixelInset = pixelInset2;
 		float width = GetComponent<GUITexture>().pixelInset.width * x;
 		Rect pixelInset3 = GetComponent<GUITexture>().pixelInset;
-		float num3 = (pixelInset3.width = width);
-		Rect rect3 = (GetComponent<GUITexture>().pixelInset = pixelInset3);
+		pixelInset3.width = width;
+		GetComponent<GUITexture>().pixelInset = pixelInset3;
 		float height = GetComponent<GUITexture>().pixelInset.height * y;
 		Rect pixelInset4 = GetComponent<GUITexture>().pixelInset;
-		float num4 = (pixelInset4.height = height);
-		Rect rect4 = (GetComponent<GUITexture>().pixelInset = pixelInset4);
+		pixelInset4.height = height;
+		GetComponent<GUITexture>().pixelInset = pixelInset4;
 		// Shop count is read once here; after that it only changes through this button's own
 		// decrement.
 		BonusNumberShop = GameDataManagerComponent.FanShop;
 		BonusNumber = GameObject.Find("FanBTN_Num");
 		float x3 = BonusNumber.GetComponent<GUIText>().pixelOffset.x * x;
 		Vector2 pixelOffset = BonusNumber.GetComponent<GUIText>().pixelOffset;
-		float num5 = (pixelOffset.x = x3);
-		Vector2 vector = (BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset);
+		pixelOffset.x = x3;
+		BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset;
 		float y3 = BonusNumber.GetComponent<GUIText>().pixelOffset.y * y;
 		Vector2 pixelOffset2 = BonusNumber.GetComponent<GUIText>().pixelOffset;
-		float num6 = (pixelOffset2.y = y3);
-		Vector2 vector2 = (BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset2);
+		pixelOffset2.y = y3;
+		BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset2;
 		// Font follows height scaling only, so text keeps its size relative to the button's
 		// height.
 		BonusNumber.GetComponent<GUIText>().fontSize = (int)(BonusNumber.GetComponent<GUIText>().fontSize * y);
@@ -111,7 +111,7 @@ public class BonusFanBTN : MonoBehaviour
 				{
 					StartCoroutine(OnTouchUp());
 				}
-				int num = ++i;
+				i++;
 			}
 		}
 		// The number shown adds shop and free charges; at zero the label is hidden.
@@ -124,8 +124,8 @@ public class BonusFanBTN : MonoBehaviour
 			BonusNumber.GetComponent<GUIText>().text = RuntimeServices.op_Addition(string.Empty, (object)(BonusNumberShop + GameControler.BonusFan));
 			float y = GetComponent<GUITexture>().pixelInset.y;
 			Vector2 pixelOffset = BonusNumber.GetComponent<GUIText>().pixelOffset;
-			float num2 = (pixelOffset.y = y);
-			Vector2 vector = (BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset);
+			pixelOffset.y = y;
+			BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset;
 		}
 		else if (BonusNumber.GetComponent<GUIText>().enabled == flag)
 		{
@@ -137,8 +137,8 @@ public class BonusFanBTN : MonoBehaviour
 		{
 			float a = GetComponent<GUITexture>().color.a - 0.02f;
 			Color color = GetComponent<GUITexture>().color;
-			float num3 = (color.a = a);
-			Color color2 = (GetComponent<GUITexture>().color = color);
+			color.a = a;
+			GetComponent<GUITexture>().color = color;
 		}
 		if (GetComponent<GUITexture>().color.a > 0f)
 		{
@@ -146,26 +146,23 @@ public class BonusFanBTN : MonoBehaviour
 			// not overlap.
 			if (Tornado_BTN.GetComponent<GUITexture>().color.a > 0f)
 			{
-				float num4 = (float)YPos - (float)MyHight * 1.15f;
 				Rect pixelInset = GetComponent<GUITexture>().pixelInset;
-				float num5 = (pixelInset.y = num4);
-				Rect rect = (GetComponent<GUITexture>().pixelInset = pixelInset);
+				pixelInset.y = YPos - MyHight * 1.15f;
+				GetComponent<GUITexture>().pixelInset = pixelInset;
 			}
 			else
 			{
-				int num6 = YPos;
 				Rect pixelInset2 = GetComponent<GUITexture>().pixelInset;
-				float num7 = (pixelInset2.y = num6);
-				Rect rect2 = (GetComponent<GUITexture>().pixelInset = pixelInset2);
+				pixelInset2.y = YPos;
+				GetComponent<GUITexture>().pixelInset = pixelInset2;
 			}
 		}
 		else
 		{
 			// When fully transparent the button is moved far off screen so HitTest cannot find it.
-			int num8 = -2000;
 			Rect pixelInset3 = GetComponent<GUITexture>().pixelInset;
-			float num9 = (pixelInset3.y = num8);
-			Rect rect3 = (GetComponent<GUITexture>().pixelInset = pixelInset3);
+			pixelInset3.y = -2000;
+			GetComponent<GUITexture>().pixelInset = pixelInset3;
 		}
 	}
 
@@ -194,8 +191,7 @@ public class BonusFanBTN : MonoBehaviour
 			// that must stay equal.
 			if (GameControler.BonusFan <= 0)
 			{
-				int fanShop = GameDataManagerComponent.FanShop - 1;
-				GameDataManagerComponent.FanShop = fanShop;
+				GameDataManagerComponent.FanShop--;
 				BonusNumberShop--;
 				GameControler.BonusFanShop--;
 			}
@@ -207,7 +203,6 @@ public class BonusFanBTN : MonoBehaviour
 			// 0.2 s.
 			transform.localScale = new Vector3(0.02f, 0.04f, transform.localScale.z);
 			RaycastHit hit = default(RaycastHit);
-			int num;
 			// Raycast goes 50 units straight down from the player, limited to myLayerMask; with
 			// nothing hit the charge is still spent and no effect appears.
 			if (Physics.Raycast(_Player.transform.position, -Vector3.up, out hit, 50f, myLayerMask))
@@ -217,19 +212,18 @@ public class BonusFanBTN : MonoBehaviour
 					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					float y = gameObject.transform.position.y + 0.25f;
 					Vector3 position = gameObject.transform.position;
-					float num2 = (position.y = y);
-					Vector3 vector = (gameObject.transform.position = position);
+					position.y = y;
+					gameObject.transform.position = position;
 					float z = gameObject.transform.position.z + 1f;
 					Vector3 position2 = gameObject.transform.position;
-					float num3 = (position2.z = z);
-					Vector3 vector2 = (gameObject.transform.position = position2);
+					position2.z = z;
+					gameObject.transform.position = position2;
 					// On IceRock the effect is parented to the rock so it moves with it, and its
 					// local Z rotation is set to 0.
 					gameObject.transform.parent = hit.transform;
-					int num4 = (num = 0);
 					Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
-					float num5 = (localEulerAngles.z = num);
-					Vector3 vector3 = (gameObject.transform.localEulerAngles = localEulerAngles);
+					localEulerAngles.z = 0;
+					gameObject.transform.localEulerAngles = localEulerAngles;
 				}
 				else if (hit.collider.name == "PistonLandScape")
 				{
@@ -238,24 +232,24 @@ public class BonusFanBTN : MonoBehaviour
 					// PistonLandScape, +0.6 anywhere else, and always +1 on Z.
 					float y2 = gameObject2.transform.position.y - 1.2f;
 					Vector3 position3 = gameObject2.transform.position;
-					float num6 = (position3.y = y2);
-					Vector3 vector4 = (gameObject2.transform.position = position3);
+					position3.y = y2;
+					gameObject2.transform.position = position3;
 					float z2 = gameObject2.transform.position.z + 1f;
 					Vector3 position4 = gameObject2.transform.position;
-					float num7 = (position4.z = z2);
-					Vector3 vector5 = (gameObject2.transform.position = position4);
+					position4.z = z2;
+					gameObject2.transform.position = position4;
 				}
 				else
 				{
 					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					float y3 = gameObject3.transform.position.y + 0.6f;
 					Vector3 position5 = gameObject3.transform.position;
-					float num8 = (position5.y = y3);
-					Vector3 vector6 = (gameObject3.transform.position = position5);
+					position5.y = y3;
+					gameObject3.transform.position = position5;
 					float z3 = gameObject3.transform.position.z + 1f;
 					Vector3 position6 = gameObject3.transform.position;
-					float num9 = (position6.z = z3);
-					Vector3 vector7 = (gameObject3.transform.position = position6);
+					position6.z = z3;
+					gameObject3.transform.position = position6;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -282,8 +276,7 @@ public class BonusFanBTN : MonoBehaviour
 		{
 			if (GameControler.BonusFan <= 0)
 			{
-				int fanShop = GameDataManagerComponent.FanShop - 1;
-				GameDataManagerComponent.FanShop = fanShop;
+				GameDataManagerComponent.FanShop--;
 				BonusNumberShop--;
 				GameControler.BonusFanShop--;
 			}
@@ -293,7 +286,6 @@ public class BonusFanBTN : MonoBehaviour
 			}
 			transform.localScale = new Vector3(0.02f, 0.04f, transform.localScale.z);
 			RaycastHit hit = default(RaycastHit);
-			int num;
 			if (Physics.Raycast(_Player.transform.position, -Vector3.up, out hit, 50f, myLayerMask))
 			{
 				if (hit.collider.name == "IceRock")
@@ -301,41 +293,40 @@ public class BonusFanBTN : MonoBehaviour
 					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					float y = gameObject.transform.position.y + 0.25f;
 					Vector3 position = gameObject.transform.position;
-					float num2 = (position.y = y);
-					Vector3 vector = (gameObject.transform.position = position);
+					position.y = y;
+					gameObject.transform.position = position;
 					float z = gameObject.transform.position.z + 1f;
 					Vector3 position2 = gameObject.transform.position;
-					float num3 = (position2.z = z);
-					Vector3 vector2 = (gameObject.transform.position = position2);
+					position2.z = z;
+					gameObject.transform.position = position2;
 					gameObject.transform.parent = hit.transform;
-					int num4 = (num = 0);
 					Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
-					float num5 = (localEulerAngles.z = num);
-					Vector3 vector3 = (gameObject.transform.localEulerAngles = localEulerAngles);
+					localEulerAngles.z = 0;
+					gameObject.transform.localEulerAngles = localEulerAngles;
 				}
 				else if (hit.collider.name == "PistonLandScape")
 				{
 					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					float y2 = gameObject2.transform.position.y - 1.2f;
 					Vector3 position3 = gameObject2.transform.position;
-					float num6 = (position3.y = y2);
-					Vector3 vector4 = (gameObject2.transform.position = position3);
+					position3.y = y2;
+					gameObject2.transform.position = position3;
 					float z2 = gameObject2.transform.position.z + 1f;
 					Vector3 position4 = gameObject2.transform.position;
-					float num7 = (position4.z = z2);
-					Vector3 vector5 = (gameObject2.transform.position = position4);
+					position4.z = z2;
+					gameObject2.transform.position = position4;
 				}
 				else
 				{
 					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					float y3 = gameObject3.transform.position.y + 0.6f;
 					Vector3 position5 = gameObject3.transform.position;
-					float num8 = (position5.y = y3);
-					Vector3 vector6 = (gameObject3.transform.position = position5);
+					position5.y = y3;
+					gameObject3.transform.position = position5;
 					float z3 = gameObject3.transform.position.z + 1f;
 					Vector3 position6 = gameObject3.transform.position;
-					float num9 = (position6.z = z3);
-					Vector3 vector7 = (gameObject3.transform.position = position6);
+					position6.z = z3;
+					gameObject3.transform.position = position6;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);

@@ -104,10 +104,9 @@ using UnityEngine;
 			}
 			GetComponent<Rigidbody>().angularVelocity = GetComponent<Rigidbody>().angularVelocity/1.5f;
 			// Damps horizontal speed by 1/1.1 each frame, so 1.0 becomes about 0.91.
-			float a1 = GetComponent<Rigidbody>().velocity.x /1.1f;
-			var b1 = GetComponent<Rigidbody>().velocity;
-			b1.x = a1;
-			GetComponent<Rigidbody>().velocity = b1;
+			var damped = GetComponent<Rigidbody>().velocity;
+			damped.x /= 1.1f;
+			GetComponent<Rigidbody>().velocity = damped;
 			GetComponent<Rigidbody>().AddForce(new Vector3(Force_X,Force_Y,(float)0));
 			// With fewer than 3 enemies left in the last wave, it dies even when visible, unless
 			// FastKillOff has been called.

@@ -163,10 +163,9 @@ public class GameControler : MonoBehaviour {
 		//Heart
 		Heart0 = GameObject.Find("Heart0");
 		// The bonus heart starts hidden and is only shown by ExtraHeart.
-		float a = 0;
-        var b = Heart0.GetComponent<GUITexture>().color;
-        b.a = a;
-        Heart0.GetComponent<GUITexture>().color = b;
+        var heartColor = Heart0.GetComponent<GUITexture>().color;
+        heartColor.a = 0;
+        Heart0.GetComponent<GUITexture>().color = heartColor;
 		
 		Heart1 = GameObject.Find("Heart1");
 		Heart2 = GameObject.Find("Heart2");
@@ -187,24 +186,21 @@ public class GameControler : MonoBehaviour {
 		// Update instead.
 		if(BonusTimeShop > 0)
 		{
-			float g = 1.0F;
-	        var r = Time_BTN.GetComponent<GUITexture>().color;
-	        r.a = g;
-	        Time_BTN.GetComponent<GUITexture>().color = r;
+	        var color = Time_BTN.GetComponent<GUITexture>().color;
+	        color.a = 1.0F;
+	        Time_BTN.GetComponent<GUITexture>().color = color;
 		}
 		if(BonusFanShop > 0)
 		{
-			float g = 1.0F;
-	        var r = Fan_BTN.GetComponent<GUITexture>().color;
-	        r.a = g;
-	        Fan_BTN.GetComponent<GUITexture>().color = r;
+	        var color = Fan_BTN.GetComponent<GUITexture>().color;
+	        color.a = 1.0F;
+	        Fan_BTN.GetComponent<GUITexture>().color = color;
 		}
 		if(BonusTornadoShop > 0)
 		{
-			float g = 1.0F;
-	        var r = Tornado_BTN.GetComponent<GUITexture>().color;
-	        r.a = g;
-	        Tornado_BTN.GetComponent<GUITexture>().color = r;
+	        var color = Tornado_BTN.GetComponent<GUITexture>().color;
+	        color.a = 1.0F;
+	        Tornado_BTN.GetComponent<GUITexture>().color = color;
 		}
 		
 		StartCoroutine(SetUpdateItems());
@@ -282,10 +278,9 @@ public class GameControler : MonoBehaviour {
 	{
 		// Going below zero gives one spare life before the three regular hearts start going dark.
 		Health -= 1;
-		float a = 1;
-        var b = Heart0.GetComponent<GUITexture>().color;
-        b.a = a;
-        Heart0.GetComponent<GUITexture>().color = b;
+        var heartColor = Heart0.GetComponent<GUITexture>().color;
+        heartColor.a = 1;
+        Heart0.GetComponent<GUITexture>().color = heartColor;
 		Rect inset = UnderHeart.GetComponent<GUITexture>().pixelInset;
 		inset.y -= 50 * yy;
 		inset.height += 50 * yy;
@@ -309,10 +304,9 @@ public class GameControler : MonoBehaviour {
 		if(Health>-1)
 		if(Heart0.GetComponent<GUITexture>().color.a != 0)
 		{
-		 	float a = 0;
-	        var b = Heart0.GetComponent<GUITexture>().color;
-	        b.a = a;
-	        Heart0.GetComponent<GUITexture>().color = b;
+	        var heartColor = Heart0.GetComponent<GUITexture>().color;
+	        heartColor.a = 0;
+	        Heart0.GetComponent<GUITexture>().color = heartColor;
 			//for more hear on screen
 			Rect inset = UnderHeart.GetComponent<GUITexture>().pixelInset;
 			inset.y += 50 * yy;
@@ -380,28 +374,25 @@ public class GameControler : MonoBehaviour {
 		if(BonusTime>0 || BonusTimeShop > 0)//TIME BTN
 		if(Time_BTN.GetComponent<GUITexture>().color.a < 1)
 		{
-		 	float a = Time_BTN.GetComponent<GUITexture>().color.a + 0.02f;
-	        var b = Time_BTN.GetComponent<GUITexture>().color;
-	        b.a = a;
-	        Time_BTN.GetComponent<GUITexture>().color = b;
+	        var color = Time_BTN.GetComponent<GUITexture>().color;
+	        color.a += 0.02f;
+	        Time_BTN.GetComponent<GUITexture>().color = color;
 		}
 		
 		if(BonusFan>0 || BonusFanShop > 0)//FAN BTN
 		if(Fan_BTN.GetComponent<GUITexture>().color.a < 1)
 		{
-		 	float a = Fan_BTN.GetComponent<GUITexture>().color.a + 0.02f;
-	        var b = Fan_BTN.GetComponent<GUITexture>().color;
-	        b.a = a;
-	        Fan_BTN.GetComponent<GUITexture>().color = b;
+	        var color = Fan_BTN.GetComponent<GUITexture>().color;
+	        color.a += 0.02f;
+	        Fan_BTN.GetComponent<GUITexture>().color = color;
 		}
 		
 		if(BonusTornado>0 || BonusTornadoShop > 0)//Tornado BTN
 		if(Tornado_BTN.GetComponent<GUITexture>().color.a < 1)
 		{
-		 	float a = Tornado_BTN.GetComponent<GUITexture>().color.a + 0.02f;
-	        var b = Tornado_BTN.GetComponent<GUITexture>().color;
-	        b.a = a;
-	        Tornado_BTN.GetComponent<GUITexture>().color = b;
+	        var color = Tornado_BTN.GetComponent<GUITexture>().color;
+	        color.a += 0.02f;
+	        Tornado_BTN.GetComponent<GUITexture>().color = color;
 		}		
 	}
 	public void ShowAd(int type)
@@ -1102,8 +1093,7 @@ public class GameControler : MonoBehaviour {
 		// "Come" is sent to the object named "Friend".
 		yield return new WaitForSeconds(.3f);
 		BonusFriend = BonusFriend + 1;
-    	GameObject Friend = null;
-		Friend = GameObject.Find("Friend");
+    	GameObject Friend = GameObject.Find("Friend");
 		Friend.SendMessage("Come");	
 	}
 }

@@ -30,16 +30,14 @@ public class Musmus : UnityEngine.MonoBehaviour
             // Facing is set by rotating about y: 0 degrees when Direction is 1, otherwise 180,
             // which mirrors the sprite.
             if (Player.Direction == 1) {
-                int num = 0;
                 UnityEngine.Vector3 eulerAngles = transform.eulerAngles;
-                float y = eulerAngles.y = num;
-                UnityEngine.Vector3 vector2 = transform.eulerAngles = eulerAngles;
+                eulerAngles.y = 0;
+                transform.eulerAngles = eulerAngles;
             }
             else {
-                int num2 = 180;
                 UnityEngine.Vector3 eulerAngles2 = transform.eulerAngles;
-                float y2 = eulerAngles2.y = num2;
-                UnityEngine.Vector3 vector3 = transform.eulerAngles = eulerAngles2;
+                eulerAngles2.y = 180;
+                transform.eulerAngles = eulerAngles2;
             }
             // While the pointer is over the interface and no clip is playing, the sprite drops
             // back to idle.

@@ -102,8 +102,8 @@ public class Piston_LandEscap_R : MonoBehaviour
 				// y) so neither stroke starts with speed left over from the other.
 				float x = Mathf.SmoothDamp(transform.position.x, MinX, ref velocity.x, FakeSpeed / 10f);
 				Vector3 position = transform.position;
-				float num = (position.x = x);
-				Vector3 vector = (transform.position = position);
+				position.x = x;
+				transform.position = position;
 			}
 			if (Signal == 1)
 			{
@@ -115,8 +115,8 @@ public class Piston_LandEscap_R : MonoBehaviour
 				}
 				float x2 = Mathf.SmoothDamp(transform.position.x, MaxX, ref velocity.y, FakeSpeed / 10f);
 				Vector3 position2 = transform.position;
-				float num2 = (position2.x = x2);
-				Vector3 vector2 = (transform.position = position2);
+				position2.x = x2;
+				transform.position = position2;
 			}
 		}
 		else
@@ -144,8 +144,8 @@ public class Piston_LandEscap_R : MonoBehaviour
 				}
 				float x3 = Mathf.SmoothDamp(transform.position.x, MinX, ref velocity.x, FakeSpeed / 10f);
 				Vector3 position3 = transform.position;
-				float num3 = (position3.x = x3);
-				Vector3 vector3 = (transform.position = position3);
+				position3.x = x3;
+				transform.position = position3;
 			}
 			if (Signal == 0)
 			{
@@ -155,8 +155,8 @@ public class Piston_LandEscap_R : MonoBehaviour
 				}
 				float x4 = Mathf.SmoothDamp(transform.position.x, MaxX, ref velocity.y, FakeSpeed / 10f);
 				Vector3 position4 = transform.position;
-				float num4 = (position4.x = x4);
-				Vector3 vector4 = (transform.position = position4);
+				position4.x = x4;
+				transform.position = position4;
 			}
 		}
 	}
@@ -175,23 +175,23 @@ public class Piston_LandEscap_R : MonoBehaviour
 			// Update moves the piston in between.
 			float x = transform.position.x - 0.05f;
 			Vector3 position = transform.position;
-			float value = (position.x = x);
-			Vector3 vector = (transform.position = position);
+			position.x = x;
+			transform.position = position;
 			yield return new WaitForSeconds(0.02f);
 			float x2 = transform.position.x - 0.05f;
 			Vector3 position2 = transform.position;
-			float value2 = (position2.x = x2);
-			Vector3 vector2 = (transform.position = position2);
+			position2.x = x2;
+			transform.position = position2;
 			yield return new WaitForSeconds(0.03f);
 			float x3 = transform.position.x + 0.05f;
 			Vector3 position3 = transform.position;
-			float value3 = (position3.x = x3);
-			Vector3 vector3 = (transform.position = position3);
+			position3.x = x3;
+			transform.position = position3;
 			yield return new WaitForSeconds(0.02f);
 			float x4 = transform.position.x + 0.05f;
 			Vector3 position4 = transform.position;
-			float value4 = (position4.x = x4);
-			Vector3 vector4 = (transform.position = position4);
+			position4.x = x4;
+			transform.position = position4;
 			yield return new WaitForSeconds(WaitDown);
 			Signal = 0;
 			GetComponent<AudioSource>().PlayOneShot(PistonDown_Audio);
@@ -222,23 +222,23 @@ public class Piston_LandEscap_R : MonoBehaviour
 			yield return new WaitForSeconds(0.03f);
 			float x = transform.position.x - 0.05f;
 			Vector3 position = transform.position;
-			float value = (position.x = x);
-			Vector3 vector = (transform.position = position);
+			position.x = x;
+			transform.position = position;
 			yield return new WaitForSeconds(0.02f);
 			float x2 = transform.position.x - 0.05f;
 			Vector3 position2 = transform.position;
-			float value2 = (position2.x = x2);
-			Vector3 vector2 = (transform.position = position2);
+			position2.x = x2;
+			transform.position = position2;
 			yield return new WaitForSeconds(0.03f);
 			float x3 = transform.position.x + 0.05f;
 			Vector3 position3 = transform.position;
-			float value3 = (position3.x = x3);
-			Vector3 vector3 = (transform.position = position3);
+			position3.x = x3;
+			transform.position = position3;
 			yield return new WaitForSeconds(0.02f);
 			float x4 = transform.position.x + 0.05f;
 			Vector3 position4 = transform.position;
-			float value4 = (position4.x = x4);
-			Vector3 vector4 = (transform.position = position4);
+			position4.x = x4;
+			transform.position = position4;
 			yield return new WaitForSeconds(WaitDown);
 			Signal = 1;
 			GetComponent<AudioSource>().PlayOneShot(PistonDown_Audio);

@@ -379,7 +379,7 @@ public class Player : MonoBehaviour {
 				Trigger.localScale=new Vector3(Trigger.localScale.x*6,Trigger.localScale.y,Trigger.localScale.z);
 				Trigger.localScale=new Vector3(Trigger.localScale.x,Trigger.localScale.y*2.2f,Trigger.localScale.z);
 				Trigger.GetComponent<Collider>().enabled=true;
-				GameObject Tor = (GameObject) Instantiate(TornadoFx, new Vector3(transform.position.x, transform.position.y+1.9f, transform.position.z),Quaternion.identity);
+				Instantiate(TornadoFx, new Vector3(transform.position.x, transform.position.y+1.9f, transform.position.z),Quaternion.identity);
 				MUSMUS.SendMessage("Turbo");
 			}
 			

@@ -260,9 +260,8 @@ public class SurvivalControler : MonoBehaviour
 	public virtual void Create(GameObject prefab, Vector3 Pos)
 	{
 		GameObject obj = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(Pos.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), Pos.y + UnityEngine.Random.Range(0f, BonusRange), Pos.z), Quaternion.identity);
-		int num = -90;
 		Vector3 eulerAngles = obj.transform.eulerAngles;
-		eulerAngles.x = num;
+		eulerAngles.x = -90;
 		obj.transform.eulerAngles = eulerAngles;
 		obj.SendMessage("AddForces", BonusGravity);
 		obj.SendMessage("AddOption", new Vector3(0.1f, BonusWait, 0f));
@@ -370,13 +369,9 @@ public class SurvivalControler : MonoBehaviour
 		Faz = 4;
 		GenerateBigTimer.SendMessage("GenerateDisable");
 		GameObject[] Gen_S = GameObject.FindGameObjectsWithTag("Generator_S");
-		int num = 0;
-		GameObject[] array = Gen_S;
-		int num2 = array.Length;
-		while (num < num2)
+		foreach (GameObject generator in Gen_S)
 		{
-			array[num].SendMessage("StopGenerate", 25);
-			num++;
+			generator.SendMessage("StopGenerate", 25);
 		}
 		// Gives the stopped Generator_S objects a second before the big enemies come in.
 		yield return new WaitForSeconds(1f);
