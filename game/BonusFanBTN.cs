@@ -98,7 +98,6 @@ public class BonusFanBTN : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (Input.touchCount > 0)
 		{
 			int i = 0;
@@ -127,7 +126,7 @@ public class BonusFanBTN : MonoBehaviour
 			pixelOffset.y = y;
 			BonusNumber.GetComponent<GUIText>().pixelOffset = pixelOffset;
 		}
-		else if (BonusNumber.GetComponent<GUIText>().enabled == flag)
+		else if (BonusNumber.GetComponent<GUIText>().enabled)
 		{
 			BonusNumber.GetComponent<GUIText>().enabled = false;
 		}
@@ -172,12 +171,11 @@ public class BonusFanBTN : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator OnMouseUp()
 	{
-		bool flag = true;
 		if (Application.isMobilePlatform)
 		{
 			yield break;
 		}
-		if (GameControler.InMenu == flag)
+		if (GameControler.InMenu)
 		{
 			yield break;
 		}
@@ -263,8 +261,7 @@ public class BonusFanBTN : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator OnTouchUp()
 	{
-		bool flag = true;
-		if (GameControler.InMenu == flag)
+		if (GameControler.InMenu)
 		{
 			yield break;
 		}

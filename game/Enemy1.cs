@@ -91,11 +91,10 @@ public class Enemy1 : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        var bxf = true;
         if (Time.timeScale == 0) return;
         // Any enemy seeing the flag cuts its speed to a quarter. The flag stays set for one
         // second, so this repeats every frame until TimeBack clears it.
-        if (GameControler.TimeBonusShow == bxf) {
+        if (GameControler.TimeBonusShow) {
             this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / (float)4;
             StartCoroutine(TimeBack());
             }
@@ -120,7 +119,7 @@ public class Enemy1 : MonoBehaviour
             }
         // Late-wave cleanup. With 6 or fewer enemies, offscreen ones above y = 3.5 are removed.
         // With 3 or fewer, all are removed whether visible or not.
-        if (GameControler.Enemys <= 6 && GameControler.GeneratFinal == bxf) {
+        if (GameControler.Enemys <= 6 && GameControler.GeneratFinal) {
             if (!this.GetComponent<Renderer>().isVisible) {
                 if (!(this.transform.position.y <= 3.5f)) {
                     if (!Die) StartCoroutine(Enemy_Die());
@@ -131,8 +130,8 @@ public class Enemy1 : MonoBehaviour
                 }
             }
         if (this.GetComponent<Renderer>().isVisible) {
-            if (Die == bxf) return;
-            if (Push == bxf) return;
+            if (Die) return;
+            if (Push) return;
             // Picks a new idle animation only when none is running. Values 0 to 2 give Idle, 3
             // gives Pelk and 4 gives Look, so Idle is chosen three times in five.
             if (!Anim) Rand = UnityEngine.Random.Range(0, 5);
@@ -195,8 +194,7 @@ public class Enemy1 : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        var a = true;
-        if (Die == a) return;
+        if (Die) return;
         if (other.gameObject.tag == "Trigger") {
             StartCoroutine(Enemy_Push());
             this.ContactGravity = 10;

@@ -57,7 +57,6 @@ using UnityEngine;
 		// Update is called once per frame
 		public virtual void Update()
         {
-            var bxf = true;
             if (Time.timeScale == 0) return;
             // The centre of mass is set again every frame to a fixed local offset.
             this.GetComponent<Rigidbody>().centerOfMass = new Vector3(0.5f, .5f, .5f);
@@ -72,7 +71,7 @@ using UnityEngine;
                 // SinSave = 3 cuts the sideways step to a third.
                 this.GetComponent<Rigidbody>().position = new Vector3((this.GetComponent<Rigidbody>().position.x + ((Sin / SinSave) * Time.deltaTime)), this.GetComponent<Rigidbody>().position.y, this.GetComponent<Rigidbody>().position.z);
                 }
-            if (GameControler.TimeBonusShow == bxf) {
+            if (GameControler.TimeBonusShow) {
                 this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / (float)4;
                 SinSave = 3;
                 StartCoroutine(TimeBack());
@@ -82,13 +81,13 @@ using UnityEngine;
             this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, (float)0));
             // With fewer than 5 enemies left in the last wave, offscreen ones die. Visible ones
             // are kept.
-            if (GameControler.Enemys < 5 && GameControler.GeneratFinal == bxf) {
+            if (GameControler.Enemys < 5 && GameControler.GeneratFinal) {
                 if (!this.GetComponent<Renderer>().isVisible) {
                     if (!Die) StartCoroutine(Enemy_Die());
                     }
                 }
-            if (Push == bxf) return;
-            if (Die == bxf) return;
+            if (Push) return;
+            if (Die) return;
             if (!Anim) Rand = UnityEngine.Random.Range(0, 5);
             if (Rand < 3 && !Anim) {
                 this.animSprite.Play("E1_Idle");

@@ -81,7 +81,7 @@ using UnityEngine;
 		
 		// Update is called once per frame
 		public virtual void Update ()
-		{	var bxm=true;
+		{
 			if(Time.timeScale==0)return;
 			if(!Signal)return;
 			if(!(transform.position.y<=FirstPos)){
@@ -95,7 +95,7 @@ using UnityEngine;
 			if(!(GetComponent<Rigidbody>().velocity.y<=3.5f)){
 				GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 3.4f, GetComponent<Rigidbody>().velocity.z);
 			}
-			if(GameControler.TimeBonusShow==bxm){
+			if(GameControler.TimeBonusShow==true){
 				GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity / 4;
 				SinSave=3;
 				StartCoroutine(TimeBack());
@@ -110,9 +110,9 @@ using UnityEngine;
 			GetComponent<Rigidbody>().AddForce(new Vector3(Force_X,Force_Y,(float)0));
 			// With fewer than 3 enemies left in the last wave, it dies even when visible, unless
 			// FastKillOff has been called.
-			if(GameControler.Enemys<3 && GameControler.GeneratFinal==bxm && FastDie==bxm && Die==false)StartCoroutine(Enemy_Die());
-			if(Push == bxm)return;
-			if(Die == bxm)return;
+			if(GameControler.Enemys<3 && GameControler.GeneratFinal==true && FastDie==true && Die==false)StartCoroutine(Enemy_Die());
+			if(Push == true)return;
+			if(Die == true)return;
 			if(Anim==false)Rand=UnityEngine.Random.Range(0,5);
 			if(Rand<3 && Anim==false){
 				animSprite.Play("E1_Idle");
@@ -158,8 +158,8 @@ using UnityEngine;
 		}
 		
 		public virtual void OnTriggerEnter (Collider other)
-		{	var a = true;
-			if(Die==a)return;
+		{
+			if(Die==true)return;
 			if(other.gameObject.tag=="Trigger"){
 				DetectPlayer=true;
 				StartCoroutine(Enemy_Push());

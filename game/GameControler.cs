@@ -291,13 +291,12 @@ public class GameControler : MonoBehaviour {
 	public void Update () 
 	{
 		
-		bool True = true;
 		//SCORE
 		MyScore.GetComponent<GUIText>().text = ""+Score;
 		
 		// Once the level is lost, Health is forced to 3 so all three hearts show the off texture
 		// on the result screen.
-		if(GameLose == True)
+		if(GameLose == true)
 			Health = 3;
 		
 		//Lives
@@ -335,18 +334,18 @@ public class GameControler : MonoBehaviour {
 		
 		
 		//WIN or lose
- 		if(GameStart == True)
+ 		if(GameStart == true)
 		{
 			// Return before the win checks so a lost level can never turn into a win in a later
 			// frame.
-			if(GameLose == True)
+			if(GameLose == true)
 				return;
 			if(!SurvivalMode)
 			{
 				if(Health>= 3 )
 				{
 					StartCoroutine(Lose());
-					GameLose = True;
+					GameLose = true;
 				}
 				// A win needs both the final wave flag and no enemies left. Win() starts before
 				// GameWin is set, so its first guard lets it through. Calls from later frames find
@@ -355,7 +354,7 @@ public class GameControler : MonoBehaviour {
 				if(Enemys<=0)
 					{
 						StartCoroutine(Win());
-						GameWin = True;
+						GameWin = true;
 					}
 				else
 					GameWin = false;
@@ -365,7 +364,7 @@ public class GameControler : MonoBehaviour {
 				if(Health>= 3 )
 				{
 					StartCoroutine(SurvaivalMenu());
-					GameLose = True;
+					GameLose = true;
 				}
 			}
 		}
@@ -406,8 +405,7 @@ public class GameControler : MonoBehaviour {
 		yield return new WaitForSeconds(.5f);
 		// If the survival menu is already open, the second call stops here. GameLose alone is not
 		// enough, because Update sets it in the same frame it starts this coroutine.
-		bool True = true; 
-		if(GameLose == True && InMenu == True)
+		if(GameLose == true && InMenu == true)
 			yield break;
 		GameLose = true;
 		InMenu  = true;
@@ -613,13 +611,12 @@ public class GameControler : MonoBehaviour {
 	}
 	public IEnumerator Win()
 	{
-		bool True = true; 
-		if(GameWin == True)
+		if(GameWin == true)
 			yield break;
 		// After the delay, GameWin is checked again so that a loss in the meantime cancels the win
 		// screen.
 		yield return new WaitForSeconds(1.5f);
-		if(GameWin == True  && GameLose == false)
+		if(GameWin == true  && GameLose == false)
 		{
 
 			InMenu  = true;
@@ -921,7 +918,6 @@ public class GameControler : MonoBehaviour {
 	
 	public IEnumerator Lose()
 	{
-		bool True = true; 
 		// Survival has no lose screen; a loss shows the survival result menu instead.
 		if(SurvivalMode)
 		{	
@@ -929,7 +925,7 @@ public class GameControler : MonoBehaviour {
 			yield break;
 		}
 			
-		if(GameLose == True && InMenu == True)
+		if(GameLose == true && InMenu == true)
 			yield break;
 		GameLose = true;
 		yield return new WaitForSeconds(1);

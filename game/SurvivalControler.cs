@@ -167,10 +167,9 @@ public class SurvivalControler : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool bxo = true;
 		// At most one heart per frame. If the score jumps over several ranges at once, the base
 		// catches up one range per frame. The base moves on even when no heart is spawned.
-		if (GameControler.Score > HeartScoreBase && Heart == bxo)
+		if (GameControler.Score > HeartScoreBase && Heart)
 		{
 			HeartScoreBase += HeartScoreRange;
 			if (GameControler.Health > -1)
@@ -179,7 +178,7 @@ public class SurvivalControler : MonoBehaviour
 				StartCoroutine(ScoreEffect());
 			}
 		}
-		if (GameControler.Score > SukerScoreBase && Sucker == bxo)
+		if (GameControler.Score > SukerScoreBase && Sucker)
 		{
 			SukerScoreBase += SukerScoreRange;
 			// The magnet only spawns while GameControler.BonusSucker is below 1, but its threshold
@@ -190,7 +189,7 @@ public class SurvivalControler : MonoBehaviour
 				StartCoroutine(ScoreEffect());
 			}
 		}
-		if (GameControler.Score > ShieldScoreBase && Shield == bxo)
+		if (GameControler.Score > ShieldScoreBase && Shield)
 		{
 			ShieldScoreBase += ShieldScoreRange;
 			Create(BonusShield, GeneratorPosation_S.position);
