@@ -57,8 +57,8 @@ public class BonusFanBTN : MonoBehaviour
 		resolution = new Vector2(Screen.width, Screen.height);
 		// Scale factors from the reference screen, e.g. a 2876x1800 screen gives x = y = 2, so an
 		// inset of 100x50 becomes 200x100.
-		x = (float)Screen.width / Screen_width;
-		y = (float)Screen.height / Screen_height;
+		x = Screen.width / Screen_width;
+		y = Screen.height / Screen_height;
 		float x2 = GetComponent<GUITexture>().pixelInset.x * x;
 		Rect pixelInset = GetComponent<GUITexture>().pixelInset;
 		pixelInset.x = x2;
@@ -200,7 +200,7 @@ public class BonusFanBTN : MonoBehaviour
 			// The button shrinks briefly as press feedback; its original scale is put back after
 			// 0.2 s.
 			transform.localScale = new Vector3(0.02f, 0.04f, transform.localScale.z);
-			RaycastHit hit = default(RaycastHit);
+			RaycastHit hit;
 			// Raycast goes 50 units straight down from the player, limited to myLayerMask; with
 			// nothing hit the charge is still spent and no effect appears.
 			if (Physics.Raycast(_Player.transform.position, -Vector3.up, out hit, 50f, myLayerMask))
@@ -282,7 +282,7 @@ public class BonusFanBTN : MonoBehaviour
 				GameControler.BonusFan--;
 			}
 			transform.localScale = new Vector3(0.02f, 0.04f, transform.localScale.z);
-			RaycastHit hit = default(RaycastHit);
+			RaycastHit hit;
 			if (Physics.Raycast(_Player.transform.position, -Vector3.up, out hit, 50f, myLayerMask))
 			{
 				if (hit.collider.name == "IceRock")

@@ -11,7 +11,7 @@ using UnityEngine;
 [Serializable]
 public class Enemy1 : MonoBehaviour
 {
-    public tk2dAnimatedSprite animSprite = default(tk2dAnimatedSprite);
+    public tk2dAnimatedSprite animSprite;
 
     public float ImpactForce = 1.85f;
     private bool Anim = false;
@@ -19,13 +19,13 @@ public class Enemy1 : MonoBehaviour
     private bool Push = false;
     private bool Die = false;
     private float Force_Y = -0.1f;
-    private float Force_X = default(float);
-    private GameObject Game_Controler = default(GameObject);
-    private GameObject Sound_Player = default(GameObject);
+    private float Force_X;
+    private GameObject Game_Controler;
+    private GameObject Sound_Player;
     private float ContactGravity = 1.8f;
     private bool FastDie = true;
     private float MaxSpeed = -3;
-    private float FallOfVel = default(float);
+    private float FallOfVel;
 
     // Use this for initialization
     public virtual void Start()
@@ -47,7 +47,7 @@ public class Enemy1 : MonoBehaviour
         while (this.GetComponent<Rigidbody>().velocity.x > .05f || this.GetComponent<Rigidbody>().velocity.x < -.05f) {
             // Lerp with t = deltaTime removes about deltaTime of the remaining speed per frame. At
             // 60 fps, vx = 1 becomes about 0.983.
-            this.GetComponent<Rigidbody>().velocity = new Vector3(Mathf.Lerp(this.GetComponent<Rigidbody>().velocity.x, (float)0, Time.deltaTime), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
+            this.GetComponent<Rigidbody>().velocity = new Vector3(Mathf.Lerp(this.GetComponent<Rigidbody>().velocity.x, 0, Time.deltaTime), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
             this.GetComponent<Rigidbody>().velocity = new Vector3(this.GetComponent<Rigidbody>().velocity.x, (this.GetComponent<Rigidbody>().velocity.y-.005f), this.GetComponent<Rigidbody>().velocity.z);
             yield return null;
         }
@@ -95,11 +95,11 @@ public class Enemy1 : MonoBehaviour
         // Any enemy seeing the flag cuts its speed to a quarter. The flag stays set for one
         // second, so this repeats every frame until TimeBack clears it.
         if (GameControler.TimeBonusShow) {
-            this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / (float)4;
+            this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / 4;
             StartCoroutine(TimeBack());
             }
         this.GetComponent<Rigidbody>().angularVelocity = this.GetComponent<Rigidbody>().angularVelocity / 1.5f;
-        this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, (float)0));
+        this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, 0));
         // MaxSpeed is negative. Falling faster than it snaps vy to MaxSpeed + 0.1, for example
         // -2.9 when MaxSpeed is -3.
         if (!(this.GetComponent<Rigidbody>().velocity.y >= MaxSpeed)) {
@@ -107,12 +107,12 @@ public class Enemy1 : MonoBehaviour
             }
         // Horizontal speed is capped by |MaxSpeed| in both directions, with a 0.1 margin. With
         // MaxSpeed = -3, vx stays within -2.9 to 2.9.
-        if (!(this.GetComponent<Rigidbody>().velocity.x >= (float)0)) {
+        if (!(this.GetComponent<Rigidbody>().velocity.x >= 0)) {
             if (!(this.GetComponent<Rigidbody>().velocity.x >= MaxSpeed)) {
                 this.GetComponent<Rigidbody>().velocity = new Vector3((MaxSpeed + .1f), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
                 }
             }
-        if (!(this.GetComponent<Rigidbody>().velocity.x <= (float)0)) {
+        if (!(this.GetComponent<Rigidbody>().velocity.x <= 0)) {
             if (!(this.GetComponent<Rigidbody>().velocity.x <= Mathf.Abs(MaxSpeed))) {
                 this.GetComponent<Rigidbody>().velocity = new Vector3((Mathf.Abs(MaxSpeed) - .1f), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
                 }
@@ -153,7 +153,7 @@ public class Enemy1 : MonoBehaviour
 
     public virtual IEnumerator TimeBack()
     {
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         GameControler.TimeBonusShow = false;
         yield break;
         }

@@ -11,22 +11,22 @@ using UnityEngine;
 	[Serializable]
 	public class EnemyGel : MonoBehaviour
 	{
-        public tk2dAnimatedSprite animSprite = default(tk2dAnimatedSprite);
+        public tk2dAnimatedSprite animSprite;
 
 		private bool Anim = false;
 		private int Rand = 1;
 		private bool Push = false;
 		private bool Die = false;
 		private float Force_Y = -0.1f;
-		private float Force_X = default(float);
-		private float Sin_change = default(float);
-		private float Sin = default(float);
-		private float velocity = default(float);
+		private float Force_X;
+		private float Sin_change;
+		private float Sin;
+		private float velocity;
 		private float Sin_Min = -0.5f;
 		private float Sin_Max = 0.5f;
 		private float Sin_Speed = 1f;
-		private GameObject Game_Controler = default(GameObject);
-		private GameObject Sound_Player = default(GameObject);
+		private GameObject Game_Controler;
+		private GameObject Sound_Player;
 		private int SinSave = 1;
 		private float ContactGravity = 1.8f;
 		
@@ -72,13 +72,13 @@ using UnityEngine;
                 this.GetComponent<Rigidbody>().position = new Vector3((this.GetComponent<Rigidbody>().position.x + ((Sin / SinSave) * Time.deltaTime)), this.GetComponent<Rigidbody>().position.y, this.GetComponent<Rigidbody>().position.z);
                 }
             if (GameControler.TimeBonusShow) {
-                this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / (float)4;
+                this.GetComponent<Rigidbody>().velocity = this.GetComponent<Rigidbody>().velocity / 4;
                 SinSave = 3;
                 StartCoroutine(TimeBack());
                 }
             else  SinSave = 1;
             this.GetComponent<Rigidbody>().angularVelocity = this.GetComponent<Rigidbody>().angularVelocity / 1.5f;
-            this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, (float)0));
+            this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, 0));
             // With fewer than 5 enemies left in the last wave, offscreen ones die. Visible ones
             // are kept.
             if (GameControler.Enemys < 5 && GameControler.GeneratFinal) {
@@ -106,7 +106,7 @@ using UnityEngine;
 
         public virtual IEnumerator TimeBack()
         {
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1);
             GameControler.TimeBonusShow = false;
             yield break;
             }

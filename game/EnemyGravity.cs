@@ -11,7 +11,7 @@ using UnityEngine;
 	[Serializable]
 	public class EnemyGravity : MonoBehaviour
 	{
-        public tk2dAnimatedSprite animSprite = default(tk2dAnimatedSprite);
+        public tk2dAnimatedSprite animSprite;
 
 		private bool Anim = false;
 		private int Rand = 1;
@@ -19,20 +19,20 @@ using UnityEngine;
 		private bool Die = false;
 		public float FirstWait = 1f;
 		public float Force_Y = -0.5f;
-		public float Force_X = default(float);
-		private float Sin_change = default(float);
-		private float Sin = default(float);
-		private float velocity = default(float);
+		public float Force_X;
+		private float Sin_change;
+		private float Sin;
+		private float velocity;
 		private float Sin_Min = -0.5f;
 		private float Sin_Max = 0.5f;
 		private float Sin_Speed = 1f;
 		public float MaxVelocity_Y = -5f;
-		private GameObject Game_Controler = default(GameObject);
-		private GameObject Sound_Player = default(GameObject);
+		private GameObject Game_Controler;
+		private GameObject Sound_Player;
 		private int SinSave = 1;
-		private float FirstPos = default(float);
-		private bool DetectPlayer = default(bool);
-		private bool Signal = default(bool);
+		private float FirstPos;
+		private bool DetectPlayer;
+		private bool Signal;
 		private bool FastDie = true;
 		public bool UsGravity = true;
 		
@@ -59,8 +59,8 @@ using UnityEngine;
 			// It is counted only after the delay, yet Enemy_Die always decrements. Dying before
 			// this point leaves the total one too low.
 			GameControler.Enemys = GameControler.Enemys+1;
-			GetComponent<Rigidbody>().AddForce(new Vector3((float)0,(float)(-500),(float)0));
-			GetComponent<Rigidbody>().centerOfMass = new Vector3((float)0, -0.7f, (float)0);
+			GetComponent<Rigidbody>().AddForce(new Vector3(0,-500,0));
+			GetComponent<Rigidbody>().centerOfMass = new Vector3(0, -0.7f, 0);
 			yield break;
 		}
 		
@@ -107,7 +107,7 @@ using UnityEngine;
 			var damped = GetComponent<Rigidbody>().velocity;
 			damped.x /= 1.1f;
 			GetComponent<Rigidbody>().velocity = damped;
-			GetComponent<Rigidbody>().AddForce(new Vector3(Force_X,Force_Y,(float)0));
+			GetComponent<Rigidbody>().AddForce(new Vector3(Force_X,Force_Y,0));
 			// With fewer than 3 enemies left in the last wave, it dies even when visible, unless
 			// FastKillOff has been called.
 			if(GameControler.Enemys<3 && GameControler.GeneratFinal==true && FastDie==true && Die==false)StartCoroutine(Enemy_Die());

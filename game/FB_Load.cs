@@ -68,7 +68,7 @@ public class FB_Load : MonoBehaviour
      // Turns on the facebook friends showing
      public void ShowPlayerList()
      {
-			List<object> boardPlayers = GameDataManager.boardPlayersData as List<object>;
+			List<object> boardPlayers = GameDataManager.boardPlayersData;
 			if (boardPlayers != null){
 				// Disable the loading animation
 				ShowGUI = false;

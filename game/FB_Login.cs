@@ -16,7 +16,7 @@ public class FB_Login : MonoBehaviour
  	public IEnumerator OnMouseUp(){
  	GameDataManager GameDataManagerComponent = GameObject.Find("Startup").GetComponent("GameDataManager") as GameDataManager;
  	// Already logged in with data loaded: the tap does nothing, not even the press animation.
- 	if(FB.IsLoggedIn && (bool)GameDataManagerComponent.IsOnline && GameDataManager.boardPlayersData != null) yield break;
+ 	if(FB.IsLoggedIn && GameDataManagerComponent.IsOnline && GameDataManager.boardPlayersData != null) yield break;
 		
 		// Login only starts when not logged in; when online or data is missing, only the press
 		// animation runs.

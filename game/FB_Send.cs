@@ -35,7 +35,7 @@ public class FB_Send : MonoBehaviour
         GameDataManager GameDataManagerComponent = GameObject.Find("Startup").GetComponent("GameDataManager") as GameDataManager;
         // The invite is sent only when logged in, online and board data is present; otherwise only
         // the press animation plays.
-        if (FB.IsLoggedIn && (bool)GameDataManagerComponent.IsOnline && GameDataManager.boardPlayersData != null)
+        if (FB.IsLoggedIn && GameDataManagerComponent.IsOnline && GameDataManager.boardPlayersData != null)
 	    { 
     		GameDataManagerComponent.FaceBookInvite(Mode, Level, Score);
 		} 

@@ -20,8 +20,8 @@ public class GUIScale : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        this.x = ((float)UnityEngine.Screen.width) / this.Screen_width;
-        this.y = ((float)UnityEngine.Screen.height) / this.Screen_height;
+        this.x = UnityEngine.Screen.width / this.Screen_width;
+        this.y = UnityEngine.Screen.height / this.Screen_height;
         UnityEngine.Rect inset = this.GetComponent<GUITexture>().pixelInset;
         inset.x *= this.x;
         inset.y *= this.y;

@@ -158,7 +158,7 @@ public class GameControler : MonoBehaviour {
 		
 		// This is the scale from the 900 px reference height to the real screen. On a 1800 px
 		// screen yy is 2, so the 50 px heart offsets become 100 px.
-		yy = (float)Screen.height / Screen_height;
+		yy = Screen.height / Screen_height;
 		
 		//Heart
 		Heart0 = GameObject.Find("Heart0");

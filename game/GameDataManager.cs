@@ -188,7 +188,7 @@ public class GameDataManager : MonoBehaviour
         {
             int tmpLevel = 0;
             string gameModeKey = gpmCampaign;
-            int levelCount = campaignLevelCount; ;
+            int levelCount = campaignLevelCount;
             for (int i = 1; i <= levelCount; i++)
             {
                 int tmpScore = Convert.ToInt32(((((myLocalDataContainer["scores"] as WyrmTale.JSON)[gameModeKey] as WyrmTale.JSON)[i.ToString()] as WyrmTale.JSON)["score"]).ToString());
@@ -209,7 +209,7 @@ public class GameDataManager : MonoBehaviour
         {
             int tmpLevel = 0;
             string gameModeKey = gpmSurvival;
-            int levelCount = survivalLevelCount; ;
+            int levelCount = survivalLevelCount;
             for (int i = 1; i <= levelCount; i++)
             {
                 int tmpStar = Convert.ToInt32(((((myLocalDataContainer["scores"] as WyrmTale.JSON)[gameModeKey] as WyrmTale.JSON)[i.ToString()] as WyrmTale.JSON)["medal_star"]).ToString());
@@ -330,7 +330,7 @@ public class GameDataManager : MonoBehaviour
     {
         get
         {
-            return ((WyrmTale.JSON)myLocalDataContainer).ToFloat("game_Volume");
+            return myLocalDataContainer.ToFloat("game_Volume");
         }
         set
         {

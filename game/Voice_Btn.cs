@@ -35,17 +35,17 @@ public class Voice_Btn : MonoBehaviour
         // int, 1 or 0.
         if (UnityEngine.AudioListener.volume == 0)
         {
-            UnityEngine.AudioListener.volume = ((float)1);
+            UnityEngine.AudioListener.volume = 1f;
             this.GetComponent<GUITexture>().texture = this.Textur_ON;
         }
          else
         {
-            UnityEngine.AudioListener.volume = ((float)0);
+            UnityEngine.AudioListener.volume = 0f;
             this.GetComponent<GUITexture>().texture = this.Textur_OFF;
         }
         UnityEngine.PlayerPrefs.SetInt("Game_Volume", (int)UnityEngine.AudioListener.volume);
         // Ends with time stopped at 0, so the game stays paused after the toggle.
-        UnityEngine.Time.timeScale = ((float)0);
+        UnityEngine.Time.timeScale = 0f;
         GameControler.InMenu = false;
     }
     
