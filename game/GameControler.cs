@@ -207,7 +207,7 @@ public class GameControler : MonoBehaviour {
 		//Level Score
 		if(!Training)
 			if(SurvivalMode)
-			GameObject.Find("BestScore").GetComponent<GUIText>().text = ""+GameDataManagerComponent.getLevelScore(LevelNumber, "survival") ;
+			GameObject.Find("BestScore").GetComponent<GUIText>().text = ""+GameDataManagerComponent.getLevelScore(LevelNumber, GameDataManager.gpmSurvival) ;
 			else
 			GameObject.Find("BestScore").GetComponent<GUIText>().text = ""+GameDataManagerComponent.getLevelScore(LevelNumber) ;
 			
@@ -423,7 +423,7 @@ public class GameControler : MonoBehaviour {
 		
 		FB_Load FB_LoadComponent= GameObject.Find("Loading").gameObject.GetComponent(typeof(FB_Load)) as FB_Load;
 		//Show Score
-		FB_LoadComponent.StartScoreBoardGUI("survival", LevelNumber, Score);
+		FB_LoadComponent.StartScoreBoardGUI(GameDataManager.gpmSurvival, LevelNumber, Score);
 		
 		//TURN OF GREN BTN IF NO NEXT LEVEL
 		if(GameDataManagerComponent.LevelCountSurvival <= LevelNumber)
@@ -631,7 +631,7 @@ public class GameControler : MonoBehaviour {
 				FB.transform.GetChild(i).gameObject.SetActive(true);
 
 			FB_Load FB_LoadComponent= GameObject.Find("Loading").gameObject.GetComponent(typeof(FB_Load)) as FB_Load;
-			FB_LoadComponent.StartScoreBoardGUI("campaign", LevelNumber, Score);
+			FB_LoadComponent.StartScoreBoardGUI(GameDataManager.gpmCampaign, LevelNumber, Score);
 			}
 		//ShowAd 
 		ShowAd(1);
@@ -805,10 +805,10 @@ public class GameControler : MonoBehaviour {
 		else
 		{
 		GameDataManagerComponent.Coins = GameDataManagerComponent.Coins + LevelCoin;
-		GameObject.Find("FinalHighScore").GetComponent<GUIText>().text = ""+GameDataManagerComponent.getLevelScore(LevelNumber,"survival") ;
+		GameObject.Find("FinalHighScore").GetComponent<GUIText>().text = ""+GameDataManagerComponent.getLevelScore(LevelNumber,GameDataManager.gpmSurvival) ;
 		GameObject.Find("CoinNum").GetComponent<GUIText>().text = " "+LevelCoin;
-		OldScore  = GameDataManagerComponent.getLevelScore(LevelNumber, "survival");
-		GameDataManagerComponent.setLevelScore(LevelNumber, Score, "survival");
+		OldScore  = GameDataManagerComponent.getLevelScore(LevelNumber, GameDataManager.gpmSurvival);
+		GameDataManagerComponent.setLevelScore(LevelNumber, Score, GameDataManager.gpmSurvival);
 		}
 	}
 	

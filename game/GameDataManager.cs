@@ -967,8 +967,8 @@ public class GameDataManager : MonoBehaviour
 
         List<object> list = new List<object>();
         List<object> upperList = new List<object>();
-        int lower = 2;
-        int upper = 2;
+        int lower = boardRadius;
+        int upper = boardRadius;
 
         Dictionary<string, object> me = new Dictionary<string, object>();
         me["id"] = FB.UserId;

@@ -30,7 +30,7 @@ StarsNumber += GameDataManagerComponent.getLevelMedalStar(i);
 // and one platinum above 5; a 6 counts in all four.
 for(int q = 0 ; q < GameDataManagerComponent.LevelCountSurvival ; q++){
 
-int medalStars = GameDataManagerComponent.getLevelMedalStar(q,"survival");
+int medalStars = GameDataManagerComponent.getLevelMedalStar(q,GameDataManager.gpmSurvival);
 
 if(medalStars > 0){
 BoronzNumber++;
