@@ -207,47 +207,47 @@ public class BonusFanBTN : MonoBehaviour
 			{
 				if (hit.collider.name == "IceRock")
 				{
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
-					float y = gameObject.transform.position.y + 0.25f;
-					Vector3 position = gameObject.transform.position;
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					float y = fanFx.transform.position.y + 0.25f;
+					Vector3 position = fanFx.transform.position;
 					position.y = y;
-					gameObject.transform.position = position;
-					float z = gameObject.transform.position.z + 1f;
-					Vector3 position2 = gameObject.transform.position;
+					fanFx.transform.position = position;
+					float z = fanFx.transform.position.z + 1f;
+					Vector3 position2 = fanFx.transform.position;
 					position2.z = z;
-					gameObject.transform.position = position2;
+					fanFx.transform.position = position2;
 					// On IceRock the effect is parented to the rock so it moves with it, and its
 					// local Z rotation is set to 0.
-					gameObject.transform.parent = hit.transform;
-					Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
+					fanFx.transform.parent = hit.transform;
+					Vector3 localEulerAngles = fanFx.transform.localEulerAngles;
 					localEulerAngles.z = 0;
-					gameObject.transform.localEulerAngles = localEulerAngles;
+					fanFx.transform.localEulerAngles = localEulerAngles;
 				}
 				else if (hit.collider.name == "PistonLandScape")
 				{
-					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
 					// Offsets depend on the surface hit: +0.25 on IceRock, -1.2 on
 					// PistonLandScape, +0.6 anywhere else, and always +1 on Z.
-					float y2 = gameObject2.transform.position.y - 1.2f;
-					Vector3 position3 = gameObject2.transform.position;
+					float y2 = fanFx.transform.position.y - 1.2f;
+					Vector3 position3 = fanFx.transform.position;
 					position3.y = y2;
-					gameObject2.transform.position = position3;
-					float z2 = gameObject2.transform.position.z + 1f;
-					Vector3 position4 = gameObject2.transform.position;
+					fanFx.transform.position = position3;
+					float z2 = fanFx.transform.position.z + 1f;
+					Vector3 position4 = fanFx.transform.position;
 					position4.z = z2;
-					gameObject2.transform.position = position4;
+					fanFx.transform.position = position4;
 				}
 				else
 				{
-					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
-					float y3 = gameObject3.transform.position.y + 0.6f;
-					Vector3 position5 = gameObject3.transform.position;
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					float y3 = fanFx.transform.position.y + 0.6f;
+					Vector3 position5 = fanFx.transform.position;
 					position5.y = y3;
-					gameObject3.transform.position = position5;
-					float z3 = gameObject3.transform.position.z + 1f;
-					Vector3 position6 = gameObject3.transform.position;
+					fanFx.transform.position = position5;
+					float z3 = fanFx.transform.position.z + 1f;
+					Vector3 position6 = fanFx.transform.position;
 					position6.z = z3;
-					gameObject3.transform.position = position6;
+					fanFx.transform.position = position6;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -287,43 +287,43 @@ public class BonusFanBTN : MonoBehaviour
 			{
 				if (hit.collider.name == "IceRock")
 				{
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
-					float y = gameObject.transform.position.y + 0.25f;
-					Vector3 position = gameObject.transform.position;
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					float y = fanFx.transform.position.y + 0.25f;
+					Vector3 position = fanFx.transform.position;
 					position.y = y;
-					gameObject.transform.position = position;
-					float z = gameObject.transform.position.z + 1f;
-					Vector3 position2 = gameObject.transform.position;
+					fanFx.transform.position = position;
+					float z = fanFx.transform.position.z + 1f;
+					Vector3 position2 = fanFx.transform.position;
 					position2.z = z;
-					gameObject.transform.position = position2;
-					gameObject.transform.parent = hit.transform;
-					Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
+					fanFx.transform.position = position2;
+					fanFx.transform.parent = hit.transform;
+					Vector3 localEulerAngles = fanFx.transform.localEulerAngles;
 					localEulerAngles.z = 0;
-					gameObject.transform.localEulerAngles = localEulerAngles;
+					fanFx.transform.localEulerAngles = localEulerAngles;
 				}
 				else if (hit.collider.name == "PistonLandScape")
 				{
-					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
-					float y2 = gameObject2.transform.position.y - 1.2f;
-					Vector3 position3 = gameObject2.transform.position;
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					float y2 = fanFx.transform.position.y - 1.2f;
+					Vector3 position3 = fanFx.transform.position;
 					position3.y = y2;
-					gameObject2.transform.position = position3;
-					float z2 = gameObject2.transform.position.z + 1f;
-					Vector3 position4 = gameObject2.transform.position;
+					fanFx.transform.position = position3;
+					float z2 = fanFx.transform.position.z + 1f;
+					Vector3 position4 = fanFx.transform.position;
 					position4.z = z2;
-					gameObject2.transform.position = position4;
+					fanFx.transform.position = position4;
 				}
 				else
 				{
-					GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
-					float y3 = gameObject3.transform.position.y + 0.6f;
-					Vector3 position5 = gameObject3.transform.position;
+					GameObject fanFx = (GameObject)UnityEngine.Object.Instantiate(Fan_Fx, hit.point, Quaternion.identity);
+					float y3 = fanFx.transform.position.y + 0.6f;
+					Vector3 position5 = fanFx.transform.position;
 					position5.y = y3;
-					gameObject3.transform.position = position5;
-					float z3 = gameObject3.transform.position.z + 1f;
-					Vector3 position6 = gameObject3.transform.position;
+					fanFx.transform.position = position5;
+					float z3 = fanFx.transform.position.z + 1f;
+					Vector3 position6 = fanFx.transform.position;
 					position6.z = z3;
-					gameObject3.transform.position = position6;
+					fanFx.transform.position = position6;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);

@@ -254,20 +254,20 @@ public class Enemy1 : MonoBehaviour
             }
         }
 
-    public virtual void OnTriggerStay(Collider other2)
+    public virtual void OnTriggerStay(Collider other)
     {
-        if (other2.gameObject.tag == "EnemyGravity") {
+        if (other.gameObject.tag == "EnemyGravity") {
             // Pulls toward the centre of an EnemyGravity object. The strength rises from 1.8 to 10
             // after a Trigger contact.
-            var DE = other2.transform.position - this.transform.position; this.GetComponent<Rigidbody>().AddForceAtPosition(DE.normalized*1.5f*ContactGravity, this.transform.position);
+            var direction = other.transform.position - this.transform.position; this.GetComponent<Rigidbody>().AddForceAtPosition(direction.normalized*1.5f*ContactGravity, this.transform.position);
             }
-        if (other2.gameObject.tag == "DamAreaE") {
+        if (other.gameObject.tag == "DamAreaE") {
             if (!Die) {
                 if (this.GetComponent<Renderer>().isVisible)Sound_Player.SendMessage("Enemy1DieSnd");
                 StartCoroutine(Enemy_Die());
                 }
             }
-        if (other2.gameObject.tag == "DamAllEnemy") {
+        if (other.gameObject.tag == "DamAllEnemy") {
             if (!Die) {
                 if (this.GetComponent<Renderer>().isVisible)Sound_Player.SendMessage("Enemy1DieSnd");
                 StartCoroutine(Enemy_Die());

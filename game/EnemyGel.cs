@@ -175,12 +175,12 @@ using UnityEngine;
                 }
             }
 
-        public virtual void OnTriggerStay(Collider other2)
+        public virtual void OnTriggerStay(Collider other)
         {
             // Pulled toward any balloon whose trigger it overlaps, with a strength of
             // ContactGravity (1.8, or 10 after a Trigger contact).
-            if (other2.gameObject.tag == "baloon") {
-                var DE = other2.transform.position - this.transform.position; this.GetComponent<Rigidbody>().AddForceAtPosition(DE.normalized*ContactGravity, this.transform.position);
+            if (other.gameObject.tag == "baloon") {
+                var direction = other.transform.position - this.transform.position; this.GetComponent<Rigidbody>().AddForceAtPosition(direction.normalized*ContactGravity, this.transform.position);
                 }
             }
 

@@ -193,15 +193,15 @@ using UnityEngine;
 			}
 		}
 		
-		public virtual void OnTriggerStay (Collider other2)
+		public virtual void OnTriggerStay (Collider other)
 		{
-			if(other2.gameObject.tag=="DamAreaE"){
+			if(other.gameObject.tag=="DamAreaE"){
 				if(!Die){
 					Sound_Player.SendMessage("Enemy1DieSnd");
 					StartCoroutine(Enemy_Die());
 				}
 			}
-			if(other2.gameObject.tag=="DamAllEnemy"){
+			if(other.gameObject.tag=="DamAllEnemy"){
 				if(!Die){
 					Sound_Player.SendMessage("Enemy1DieSnd");
 					StartCoroutine(Enemy_Die());

@@ -584,8 +584,8 @@ public class GameDataManager : MonoBehaviour
         if (bragUsersList == null || bragUsersList.Count <= 0)
             return;
 
-        string scorex1 = (bragScore).ToString();
-        string firstNamex1 = profile["first_name"];
+        string myScore = bragScore;
+        string myFirstName = profile["first_name"];
 
         WyrmTale.JSON tmp = bragUsersList[bragUsersList.Count - 1];
         bragUsersList.RemoveAt(bragUsersList.Count - 1);
@@ -596,14 +596,14 @@ public class GameDataManager : MonoBehaviour
         string scoreFriend = tmp["score"].ToString();
 
         string message, title;
-        if (Convert.ToInt32(scorex1) >= Convert.ToInt32(scoreFriend))
+        if (Convert.ToInt32(myScore) >= Convert.ToInt32(scoreFriend))
         {
-            message = string.Format(FaceBookIMBetterBragMessage, firstNamex1, scorex1, first_name, scoreFriend);
-            title = string.Format(FaceBookIMBetterBragTitle, firstNamex1);
+            message = string.Format(FaceBookIMBetterBragMessage, myFirstName, myScore, first_name, scoreFriend);
+            title = string.Format(FaceBookIMBetterBragTitle, myFirstName);
         }
         else
         {
-            message = string.Format(FaceBookYOUAREBetterBragMessage, first_name, scoreFriend, firstNamex1, scorex1);
+            message = string.Format(FaceBookYOUAREBetterBragMessage, first_name, scoreFriend, myFirstName, myScore);
             title = string.Format(FaceBookYOUAREBetterBragTitle, first_name);
         }
         Debug.Log("bragOnFreindsFaceBookTimeLineOneByOne");

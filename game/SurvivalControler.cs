@@ -272,7 +272,7 @@ public class SurvivalControler : MonoBehaviour
 		Medal.gameObject.GetComponent<GUITexture>().enabled = true;
 		// The starting inset height is the target size. The medal starts at 1700 px and shrinks by
 		// 120 px per frame until it reaches that size.
-		float Old_Nr_Pi = Medal.gameObject.GetComponent<GUITexture>().pixelInset.height;
+		float targetSize = Medal.gameObject.GetComponent<GUITexture>().pixelInset.height;
 		Rect inset = Medal.gameObject.GetComponent<GUITexture>().pixelInset;
 		inset.width = 1700;
 		Medal.gameObject.GetComponent<GUITexture>().pixelInset = inset;
@@ -280,7 +280,7 @@ public class SurvivalControler : MonoBehaviour
 		inset.height = 1700;
 		Medal.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		SmallMedalShow(MedalNumber);
-		while (Medal.gameObject.GetComponent<GUITexture>().pixelInset.height > Old_Nr_Pi)
+		while (Medal.gameObject.GetComponent<GUITexture>().pixelInset.height > targetSize)
 		{
 			float newWidth = Medal.gameObject.GetComponent<GUITexture>().pixelInset.width - 120;
 			inset = Medal.gameObject.GetComponent<GUITexture>().pixelInset;
@@ -295,10 +295,10 @@ public class SurvivalControler : MonoBehaviour
 		// Width and height are snapped to the old height because the 120 px steps usually
 		// overshoot. This assumes a square medal.
 		inset = Medal.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.width = Old_Nr_Pi;
+		inset.width = targetSize;
 		Medal.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		inset = Medal.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.height = Old_Nr_Pi;
+		inset.height = targetSize;
 		Medal.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		yield return new WaitForSeconds(3f);
 		// Alpha drops 0.02 per frame. The loop ends only once alpha is below zero, about 51 frames
@@ -315,27 +315,27 @@ public class SurvivalControler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// MN is the medal number, 1 to 6. SmallMedal needs at least four entries.
+	/// MedalNumber runs from 1 to 6. SmallMedal needs at least four entries.
 	/// </summary>
-	public void SmallMedalShow(int MN)
+	public void SmallMedalShow(int MedalNumber)
 	{
-		// Medals 1 to 3 each show their own icon at index MN - 1.
-		if (MN < 4)
+		// Medals 1 to 3 each show their own icon at index MedalNumber - 1.
+		if (MedalNumber < 4)
 		{
-			SmallMedal[MN - 1].enabled = true;
+			SmallMedal[MedalNumber - 1].enabled = true;
 		}
 		// Medals 4 and 5 add no new icon. They copy the gold texture from index 2 over silver and
 		// then over bronze, showing as many gold icons.
-		if (MN == 4)
+		if (MedalNumber == 4)
 		{
 			SmallMedal[1].texture = SmallMedal[2].texture;
 		}
-		if (MN == 5)
+		if (MedalNumber == 5)
 		{
 			SmallMedal[0].texture = SmallMedal[2].texture;
 		}
 		// Platinum hides the three earlier icons and shows the single icon at index 3.
-		if (MN == 6)
+		if (MedalNumber == 6)
 		{
 			SmallMedal[0].enabled = false;
 			SmallMedal[1].enabled = false;
