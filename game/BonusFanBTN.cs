@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -120,7 +119,7 @@ public class BonusFanBTN : MonoBehaviour
 			{
 				BonusNumber.GetComponent<GUIText>().enabled = true;
 			}
-			BonusNumber.GetComponent<GUIText>().text = RuntimeServices.op_Addition(string.Empty, (object)(BonusNumberShop + GameControler.BonusFan));
+			BonusNumber.GetComponent<GUIText>().text = "" + (BonusNumberShop + GameControler.BonusFan);
 			float y = GetComponent<GUITexture>().pixelInset.y;
 			Vector2 pixelOffset = BonusNumber.GetComponent<GUIText>().pixelOffset;
 			pixelOffset.y = y;

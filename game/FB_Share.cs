@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang;
 using Soomla.Store;
 [Serializable]
 public class FB_Share : MonoBehaviour
