@@ -38,9 +38,9 @@ public class BuyPower : MonoBehaviour
     {
         this.transform.localScale = new UnityEngine.Vector3(0.01f, 0.02f, this.transform.localScale.z);
         int i = 0;
-        for (; i < 10; ) 
+        while (i < 10)
         {
-            i += 1;
+            i++;
             yield return null;
         }
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);

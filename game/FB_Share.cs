@@ -43,9 +43,9 @@ public class FB_Share : MonoBehaviour
             GameDataManagerComponent.shareOnMyFreindsFaceBookTimeLine(Mode, Level, Score);
         }
         int i = 0;
-        for (; i < 10; ) 
+        while (i < 10)
         {
-            i += 1;
+            i++;
             yield return null;
         }
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);

@@ -28,9 +28,9 @@ public class GOTo_Shop : MonoBehaviour
         // ShopType selects pack 1 to 4 in GoToShopManager.BuyDollar, and other values buy nothing.
         // It is sent on the press frame, before the ten-frame animation.
         this.ShopManager.SendMessage("BuyDollar", ShopType);
-        for (; i < 10; ) 
+        while (i < 10)
         {
-            i += 1;
+            i++;
             yield return null;
         }
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);

@@ -86,37 +86,37 @@ public class GoToShopManager : MonoBehaviour
         NoCoin.gameObject.SetActive(true);
         this.NoCoin.GetComponent<GUITexture>().enabled = true;
         int j = 0;
-        for (; j < 40; ) 
+        while (j < 40)
         {
-            j += 1;
+            j++;
             yield return null;
         }
         this.NoCoin.GetComponent<GUITexture>().enabled = false;
         j = 0;
-        for (; j < 40; ) 
+        while (j < 40)
         {
-            j += 1;
+            j++;
             yield return null;
         }
         this.NoCoin.GetComponent<GUITexture>().enabled = true;
         j = 0;
-        for (; j < 50; ) 
+        while (j < 50)
         {
-            j += 1;
+            j++;
             yield return null;
         }
         this.NoCoin.GetComponent<GUITexture>().enabled = false;
         j = 0;
-        for (; j < 40; ) 
+        while (j < 40)
         {
-            j += 1;
+            j++;
             yield return null;
         }
         this.NoCoin.GetComponent<GUITexture>().enabled = true;
         j = 0;
-        for (; j < 50; ) 
+        while (j < 50)
         {
-            j += 1;
+            j++;
             yield return null;
         }
         this.NoCoin.GetComponent<GUITexture>().enabled = false;

@@ -32,9 +32,9 @@ public class GoTo_Scape : MonoBehaviour
     {
         this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
         int i = 0;
-        for (; i < 10; ) 
+        while (i < 10)
         {
-            i += 1;
+            i++;
             yield return null;
         }
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);

@@ -48,7 +48,7 @@ public class IGMBank : MonoBehaviour
     public virtual IEnumerator Move()
     {
         float T = UnityEngine.Time.realtimeSinceStartup;
-        for (; this.GetComponent<GUITexture>().pixelInset.x > 380 * this.x; ) 
+        while (this.GetComponent<GUITexture>().pixelInset.x > 380 * this.x)
         {
             UnityEngine.Rect inset = this.GetComponent<GUITexture>().pixelInset;
             inset.x = Xpos - (UnityEngine.Time.realtimeSinceStartup - T) * (500 * this.x);
@@ -69,9 +69,9 @@ public class IGMBank : MonoBehaviour
     {
         this.transform.localScale = new UnityEngine.Vector3(0.01f, 0.02f, this.transform.localScale.z);
         int i = 0;
-        for (; i < 10; ) 
+        while (i < 10)
         {
-            i += 1;
+            i++;
             yield return null;
         }
         this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
