@@ -36,14 +36,14 @@ public class BuyPower : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.01f, 0.02f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.01f, 0.02f, this.transform.localScale.z);
         int i = 0;
         while (i < 10)
         {
             i++;
             yield return null;
         }
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         // The coin check runs after the ten-frame press animation. With too few coins, all shop
         // children are shown and the shop manager flashes its no-coin notice.
         if (GameDataManagerComponent.Coins >= Price)

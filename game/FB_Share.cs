@@ -36,7 +36,7 @@ public class FB_Share : MonoBehaviour
     /// </summary>
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         GameDataManager GameDataManagerComponent = GameObject.Find("Startup").GetComponent("GameDataManager") as GameDataManager;
         if (FB.IsLoggedIn && GameDataManagerComponent.IsOnline && GameDataManager.boardPlayersData != null)
         {
@@ -48,7 +48,7 @@ public class FB_Share : MonoBehaviour
             i++;
             yield return null;
         }
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
     }
     
     public virtual void Main()

@@ -23,7 +23,7 @@ public class GOTo_Shop : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         int i = 0;
         // ShopType selects pack 1 to 4 in GoToShopManager.BuyDollar, and other values buy nothing.
         // It is sent on the press frame, before the ten-frame animation.
@@ -33,7 +33,7 @@ public class GOTo_Shop : MonoBehaviour
             i++;
             yield return null;
         }
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
     }
     
     public virtual void Main()

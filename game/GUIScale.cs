@@ -20,9 +20,9 @@ public class GUIScale : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        this.x = UnityEngine.Screen.width / this.Screen_width;
-        this.y = UnityEngine.Screen.height / this.Screen_height;
-        UnityEngine.Rect inset = this.GetComponent<GUITexture>().pixelInset;
+        this.x = Screen.width / this.Screen_width;
+        this.y = Screen.height / this.Screen_height;
+        Rect inset = this.GetComponent<GUITexture>().pixelInset;
         inset.x *= this.x;
         inset.y *= this.y;
         inset.width *= this.x;

@@ -11,7 +11,7 @@ public class GUI_Fullscreen : MonoBehaviour
     public virtual void Start()
     {
         // Centred inset covering the whole screen; 1280x720 gives (-640, -360, 1280, 720).
-        this.GetComponent<GUITexture>().pixelInset = new UnityEngine.Rect(-UnityEngine.Screen.width / 2, -UnityEngine.Screen.height / 2, UnityEngine.Screen.width, UnityEngine.Screen.height);
+        this.GetComponent<GUITexture>().pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2, Screen.width, Screen.height);
     }
     
     public virtual void Main()

@@ -16,7 +16,7 @@ public class GUI_Pos : MonoBehaviour
     /// </summary>
     public virtual void OnGUI()
     {
-        this.GetComponent<GUITexture>().pixelInset = new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this.Reight_X, UnityEngine.Screen.height / 2 - this.Reight_Y, this.GetComponent<GUITexture>().pixelInset.width, this.GetComponent<GUITexture>().pixelInset.height);
+        this.GetComponent<GUITexture>().pixelInset = new Rect(Screen.width / 2 - this.Reight_X, Screen.height / 2 - this.Reight_Y, this.GetComponent<GUITexture>().pixelInset.width, this.GetComponent<GUITexture>().pixelInset.height);
     }
     
     public virtual void Main()

@@ -20,17 +20,17 @@ public class GoTO_MainMenu : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         // Time scale is reset before the wait because WaitForSeconds counts scaled time; at 0 the
         // 0.2 s wait would never end.
-        UnityEngine.Time.timeScale = 1f;
+        Time.timeScale = 1f;
         MainMenuControler.State = "World1";
-        yield return new UnityEngine.WaitForSeconds(0.2f);
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        yield return new WaitForSeconds(0.2f);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         // These statics outlive the scene, so they are cleared before the menu loads.
         GameControler.InMenu = false;
-        UnityEngine.AudioListener.pause = false;
-        UnityEngine.Application.LoadLevel("Menu");
+        AudioListener.pause = false;
+        Application.LoadLevel("Menu");
     }
     
     public virtual void Main()

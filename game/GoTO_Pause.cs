@@ -22,17 +22,17 @@ public class GoTO_Pause : MonoBehaviour
     public virtual IEnumerator OnMouseUp()
     {
         // Paused or a result screen shows: the tap is ignored.
-        if (UnityEngine.Time.timeScale == 0) yield break;
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        if (Time.timeScale == 0) yield break;
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         // Time is frozen only after the wait, because WaitForSeconds counts scaled time.
-        yield return new UnityEngine.WaitForSeconds(0.1f);
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        yield return new WaitForSeconds(0.1f);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         // PAUSE MENU IS ON: a second tap within the press, or the level ended meanwhile.
         if (GameControler.InMenu) yield break;
         this.InGameMenu.SetActive(true);
         GameControler.InMenu = true;
-        UnityEngine.AudioListener.pause = true;
-        UnityEngine.Time.timeScale = 0f;
+        AudioListener.pause = true;
+        Time.timeScale = 0f;
     }
     
     public virtual void Main()

@@ -23,20 +23,20 @@ public class GoTo_Again : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         // Time scale is reset first because WaitForSeconds counts scaled time; a paused game would
         // otherwise never reach the reload.
-        UnityEngine.Time.timeScale = 1f;
+        Time.timeScale = 1f;
         MainMenuControler.State = "World1";
-        yield return new UnityEngine.WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // Needs an object named AdManager in the scene, looked up in Start. The interstitial is
         // requested before the reload.
         AdManager.SendMessage("ShowInterstitialAD");
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         GameControler.InMenu = false;
-        UnityEngine.AudioListener.pause = false;
+        AudioListener.pause = false;
         // Reloads the same scene index, restarting the level.
-        UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel);
+        Application.LoadLevel(Application.loadedLevel);
     }
     
     public virtual void Main()

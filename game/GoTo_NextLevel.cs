@@ -22,17 +22,17 @@ public class GoTo_NextLevel : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         // Same order as the retry button, unpausing time before the scaled 0.2 s wait.
-        UnityEngine.Time.timeScale = 1f;
+        Time.timeScale = 1f;
         MainMenuControler.State = "World1";
-        yield return new UnityEngine.WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         AdManager.SendMessage("ShowInterstitialAD");
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         GameControler.InMenu = false;
-        UnityEngine.AudioListener.pause = false;
+        AudioListener.pause = false;
         // Loads the scene after the current one in build order.
-        UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel + 1);
+        Application.LoadLevel(Application.loadedLevel + 1);
     }
     
     public virtual void Main()

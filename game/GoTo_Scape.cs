@@ -22,7 +22,7 @@ public class GoTo_Scape : MonoBehaviour
         this.button_scale_Y = this.transform.localScale.y;
         // Hides the texture on levels already unlocked, meaning LevelCount is greater than the
         // current scene index.
-        if (GameDataManagerComponent.LevelCount > UnityEngine.Application.loadedLevel)
+        if (GameDataManagerComponent.LevelCount > Application.loadedLevel)
         {
             this.GetComponent<GUITexture>().enabled = false;
         }
@@ -30,23 +30,23 @@ public class GoTo_Scape : MonoBehaviour
     
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.02f, 0.04f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.02f, 0.04f, this.transform.localScale.z);
         int i = 0;
         while (i < 10)
         {
             i++;
             yield return null;
         }
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         // A skip costs 5000 coins. It records score 1000 and one star for this level, deducts the
         // coins, unpauses time and loads the next scene in build order.
         if (GameDataManagerComponent.Coins >= 5000)
         {
-            GameDataManagerComponent.setLevelScore(UnityEngine.Application.loadedLevel, 1000);
-            GameDataManagerComponent.setLevelCampaignStar(UnityEngine.Application.loadedLevel, 1);
+            GameDataManagerComponent.setLevelScore(Application.loadedLevel, 1000);
+            GameDataManagerComponent.setLevelCampaignStar(Application.loadedLevel, 1);
             GameDataManagerComponent.Coins = GameDataManagerComponent.Coins - 5000;
-            UnityEngine.Time.timeScale = 1f;
-            UnityEngine.Application.LoadLevel(UnityEngine.Application.loadedLevel + 1);
+            Time.timeScale = 1f;
+            Application.LoadLevel(Application.loadedLevel + 1);
         }
          else
         {

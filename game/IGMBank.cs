@@ -31,8 +31,8 @@ public class IGMBank : MonoBehaviour
         }
         // Positions scale with screen width against a 1438-pixel reference, so on a 719-wide
         // screen the button starts at x 400 and stops at 190.
-        this.x = 1f * UnityEngine.Screen.width / this.width;
-        UnityEngine.Rect inset = this.GetComponent<GUITexture>().pixelInset;
+        this.x = 1f * Screen.width / this.width;
+        Rect inset = this.GetComponent<GUITexture>().pixelInset;
         inset.x = 800 * this.x;
         this.GetComponent<GUITexture>().pixelInset = inset;
         this.Xpos = this.GetComponent<GUITexture>().pixelInset.x;
@@ -47,16 +47,16 @@ public class IGMBank : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Move()
     {
-        float T = UnityEngine.Time.realtimeSinceStartup;
+        float T = Time.realtimeSinceStartup;
         while (this.GetComponent<GUITexture>().pixelInset.x > 380 * this.x)
         {
-            UnityEngine.Rect inset = this.GetComponent<GUITexture>().pixelInset;
-            inset.x = Xpos - (UnityEngine.Time.realtimeSinceStartup - T) * (500 * this.x);
+            Rect inset = this.GetComponent<GUITexture>().pixelInset;
+            inset.x = Xpos - (Time.realtimeSinceStartup - T) * (500 * this.x);
             this.GetComponent<GUITexture>().pixelInset = inset;
             yield return null;
         }
         // The last step can pass the target, so x is set to exactly 380 reference pixels.
-        UnityEngine.Rect finalInset = this.GetComponent<GUITexture>().pixelInset;
+        Rect finalInset = this.GetComponent<GUITexture>().pixelInset;
         finalInset.x = 380 * this.x;
         this.GetComponent<GUITexture>().pixelInset = finalInset;
     }
@@ -67,14 +67,14 @@ public class IGMBank : MonoBehaviour
     /// </summary>
     public virtual IEnumerator OnMouseUp()
     {
-        this.transform.localScale = new UnityEngine.Vector3(0.01f, 0.02f, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(0.01f, 0.02f, this.transform.localScale.z);
         int i = 0;
         while (i < 10)
         {
             i++;
             yield return null;
         }
-        this.transform.localScale = new UnityEngine.Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.button_scale_X, this.button_scale_Y, this.transform.localScale.z);
         if (!SurvivalMode)
         {
             this.LoseBack.enabled = false;

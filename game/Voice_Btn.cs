@@ -18,7 +18,7 @@ public class Voice_Btn : MonoBehaviour
         this.button_scale_Y = this.transform.localScale.y;
         this.Textur_ON = this.GetComponent<GUITexture>().texture as Texture2D;
         // A missing key reads as 0, so a first run shows the off texture.
-        if (UnityEngine.PlayerPrefs.GetInt("Game_Volume") == 0)
+        if (PlayerPrefs.GetInt("Game_Volume") == 0)
         {
             this.GetComponent<GUITexture>().texture = this.Textur_OFF;
         }
@@ -30,22 +30,22 @@ public class Voice_Btn : MonoBehaviour
     
     public virtual void OnMouseUp()
     {
-        UnityEngine.Time.timeScale = 0.1f;
+        Time.timeScale = 0.1f;
         // Any nonzero volume counts as on and gets muted. The saved value is the volume cast to
         // int, 1 or 0.
-        if (UnityEngine.AudioListener.volume == 0)
+        if (AudioListener.volume == 0)
         {
-            UnityEngine.AudioListener.volume = 1f;
+            AudioListener.volume = 1f;
             this.GetComponent<GUITexture>().texture = this.Textur_ON;
         }
          else
         {
-            UnityEngine.AudioListener.volume = 0f;
+            AudioListener.volume = 0f;
             this.GetComponent<GUITexture>().texture = this.Textur_OFF;
         }
-        UnityEngine.PlayerPrefs.SetInt("Game_Volume", (int)UnityEngine.AudioListener.volume);
+        PlayerPrefs.SetInt("Game_Volume", (int)AudioListener.volume);
         // Ends with time stopped at 0, so the game stays paused after the toggle.
-        UnityEngine.Time.timeScale = 0f;
+        Time.timeScale = 0f;
         GameControler.InMenu = false;
     }
     
