@@ -11,9 +11,6 @@ public class FB_Share : MonoBehaviour
     private string Mode;
     private int Level;
     private int Score;
-    public FB_Share() 
-    {
-    }
     public virtual void Start()
     {
         this.button_scale_X = this.transform.localScale.x;

@@ -4,10 +4,6 @@ using GoogleMobileAds.Api;
 [Serializable]
 public class GUI_Fullscreen : MonoBehaviour
 {
-    public GUI_Fullscreen() 
-    {
-    }
-    
     public virtual void Start()
     {
         // Centred inset covering the whole screen; 1280x720 gives (-640, -360, 1280, 720).

@@ -6,9 +6,6 @@ public class GUI_Pos : MonoBehaviour
 {
     public int Reight_X;
     public int Reight_Y;
-    public GUI_Pos() 
-    {
-    }
     
     /// <summary>
     /// Runs on every GUI event, so the offset from screen centre follows resolution changes; width

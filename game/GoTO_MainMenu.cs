@@ -8,9 +8,6 @@ public class GoTO_MainMenu : MonoBehaviour
 {
     private float button_scale_X;
     private float button_scale_Y;
-    public GoTO_MainMenu() 
-    {
-    }
     
     public virtual void Start()
     {

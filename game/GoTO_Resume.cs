@@ -9,9 +9,6 @@ public class GoTO_Resume : MonoBehaviour
     public GameObject InGameMenu;
     private float button_scale_X;
     private float button_scale_Y;
-    public GoTO_Resume() 
-    {
-    }
     
     public virtual void Start()
     {

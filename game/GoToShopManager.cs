@@ -14,9 +14,6 @@ public class GoToShopManager : MonoBehaviour
     public GUIText[] SurvivalBackText;
     public bool SurvivalMode;
     public GameDataManager GameDataManagerComponent;
-    public GoToShopManager() 
-    {
-    }
     
     public virtual void Start()
     {

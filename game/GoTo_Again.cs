@@ -10,9 +10,6 @@ public class GoTo_Again : MonoBehaviour
     private float button_scale_Y;
     private GameObject AdManager;
     private int Num;
-    public GoTo_Again() 
-    {
-    }
     
     public virtual void Start()
     {

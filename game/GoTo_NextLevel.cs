@@ -9,9 +9,6 @@ public class GoTo_NextLevel : MonoBehaviour
     private float button_scale_X;
     private float button_scale_Y;
     private GameObject AdManager;
-    public GoTo_NextLevel() 
-    {
-    }
     
     public virtual void Start()
     {

@@ -11,9 +11,6 @@ public class GoTo_Scape : MonoBehaviour
     private float button_scale_X;
     private float button_scale_Y;
     public GameDataManager GameDataManagerComponent;
-    public GoTo_Scape() 
-    {
-    }
     
     public virtual void Start()
     {

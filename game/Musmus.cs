@@ -8,10 +8,6 @@ public class Musmus : UnityEngine.MonoBehaviour
     private float StepTime;
     private UnityEngine.GUILayer Gui;
 
-    public Musmus()
-    {
-    }
-
     [System.NonSerialized]
     public static string State = "null";
 

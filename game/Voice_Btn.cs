@@ -8,9 +8,6 @@ public class Voice_Btn : MonoBehaviour
     private float button_scale_Y;
     public Texture2D Textur_OFF;
     private Texture2D Textur_ON;
-    public Voice_Btn() 
-    {
-    }
     
     public virtual void Start()
     {
