@@ -60,7 +60,7 @@ using UnityEngine;
             if (Time.timeScale == 0) return;
             // The centre of mass is set again every frame to a fixed local offset.
             this.GetComponent<Rigidbody>().centerOfMass = new Vector3(0.5f, .5f, .5f);
-            if (!(Sin_Speed == 0)) {
+            if (Sin_Speed != 0) {
                 // The direction flips 0.1 before each bound. SmoothDamp would only approach the
                 // bound and never reach it. For example, with a max of 0.5 it turns back at 0.4.
                 if (!(Sin >= (Sin_Min + .1f))) Sin_change = 0;

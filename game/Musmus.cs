@@ -54,8 +54,8 @@ public class Musmus : UnityEngine.MonoBehaviour
     {
         // State is static, so every instance shares one animation state; a transition started
         // while already in it or its target is skipped.
-        if (!(State == "RonToIdle")) {
-            if (!(State == "idle")) {
+        if (State != "RonToIdle") {
+            if (State != "idle") {
                 State = "RonToIdle";
                 animSprite.Play("M_RunToIdle");
                 while (animSprite.isPlaying()) yield return null;
@@ -68,8 +68,8 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual System.Collections.IEnumerator IdleToRun()
     {
-        if (!(State == "IdleToRun")) {
-            if (!(State == "run")) {
+        if (State != "IdleToRun") {
+            if (State != "run") {
                 State = "IdleToRun";
                 animSprite.Play("M_IdleToRun");
                 while (animSprite.isPlaying()) yield return null;
@@ -82,7 +82,7 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual void Idle()
     {
-        if (!(State == "idle")) {
+        if (State != "idle") {
             State = "idle";
             animSprite.Play("M_Idle");
         }
@@ -90,7 +90,7 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual void Run()
     {
-        if (!(State == "run")) {
+        if (State != "run") {
             State = "run";
             animSprite.Play("M_Run");
         }
@@ -98,8 +98,8 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual System.Collections.IEnumerator IdleToFoot()
     {
-        if (!(State == "IdleToFoot")) {
-            if (!(State == "foot")) {
+        if (State != "IdleToFoot") {
+            if (State != "foot") {
                 State = "IdleToFoot";
                 animSprite.Play("M_IdleToRun");
                 while (animSprite.isPlaying()) yield return null;
@@ -112,7 +112,7 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual void Foot()
     {
-        if (!(State == "foot")) {
+        if (State != "foot") {
             State = "foot";
             animSprite.Play("M_Foot");
         }
@@ -120,7 +120,7 @@ public class Musmus : UnityEngine.MonoBehaviour
 
     public virtual void Jump(int T)
     {
-        if (!(State == "jump")) {
+        if (State != "jump") {
             State = "jump";
             // The jet sound plays only when T is 0 and the pointer is not over the GUI layer; the
             // animation switches either way.
@@ -136,7 +136,7 @@ public class Musmus : UnityEngine.MonoBehaviour
         // Captured before State becomes "turbo" so the boost can return to the state it
         // interrupted; any state other than idle, run or foot falls back to idle.
         string OldState = State;
-        if (!(State == "turbo")) {
+        if (State != "turbo") {
             State = "turbo";
             animSprite.Play("M_Turbo");
             while (animSprite.isPlaying()) yield return null;
@@ -148,7 +148,7 @@ public class Musmus : UnityEngine.MonoBehaviour
                 Run();
                 yield break;
             }
-            else if (!(OldState == "foot")) {
+            else if (OldState != "foot") {
                 Idle();
                 yield break;
             }
