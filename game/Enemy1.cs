@@ -102,18 +102,18 @@ public class Enemy1 : MonoBehaviour
         this.GetComponent<Rigidbody>().AddForce(new Vector3(Force_X, Force_Y, 0));
         // MaxSpeed is negative. Falling faster than it snaps vy to MaxSpeed + 0.1, for example
         // -2.9 when MaxSpeed is -3.
-        if (!(this.GetComponent<Rigidbody>().velocity.y >= MaxSpeed)) {
+        if (this.GetComponent<Rigidbody>().velocity.y < MaxSpeed) {
             this.GetComponent<Rigidbody>().velocity = new Vector3(this.GetComponent<Rigidbody>().velocity.x, (MaxSpeed + .1f), this.GetComponent<Rigidbody>().velocity.z);
             }
         // Horizontal speed is capped by |MaxSpeed| in both directions, with a 0.1 margin. With
         // MaxSpeed = -3, vx stays within -2.9 to 2.9.
-        if (!(this.GetComponent<Rigidbody>().velocity.x >= 0)) {
-            if (!(this.GetComponent<Rigidbody>().velocity.x >= MaxSpeed)) {
+        if (this.GetComponent<Rigidbody>().velocity.x < 0) {
+            if (this.GetComponent<Rigidbody>().velocity.x < MaxSpeed) {
                 this.GetComponent<Rigidbody>().velocity = new Vector3((MaxSpeed + .1f), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
                 }
             }
-        if (!(this.GetComponent<Rigidbody>().velocity.x <= 0)) {
-            if (!(this.GetComponent<Rigidbody>().velocity.x <= Mathf.Abs(MaxSpeed))) {
+        if (this.GetComponent<Rigidbody>().velocity.x > 0) {
+            if (this.GetComponent<Rigidbody>().velocity.x > Mathf.Abs(MaxSpeed)) {
                 this.GetComponent<Rigidbody>().velocity = new Vector3((Mathf.Abs(MaxSpeed) - .1f), this.GetComponent<Rigidbody>().velocity.y, this.GetComponent<Rigidbody>().velocity.z);
                 }
             }
@@ -121,7 +121,7 @@ public class Enemy1 : MonoBehaviour
         // With 3 or fewer, all are removed whether visible or not.
         if (GameControler.Enemys <= 6 && GameControler.GeneratFinal) {
             if (!this.GetComponent<Renderer>().isVisible) {
-                if (!(this.transform.position.y <= 3.5f)) {
+                if (this.transform.position.y > 3.5f) {
                     if (!Die) StartCoroutine(Enemy_Die());
                     }
                 }
@@ -209,7 +209,7 @@ public class Enemy1 : MonoBehaviour
         if (collision.gameObject.tag == "baloon") {
             // A balloon kills only when the enemy is moving upward faster than ImpactForce. A
             // resting or falling contact does nothing.
-            if (!(this.GetComponent<Rigidbody>().velocity.y <= ImpactForce)) {
+            if (this.GetComponent<Rigidbody>().velocity.y > ImpactForce) {
                 if (!Die) {
                     if (this.GetComponent<Renderer>().isVisible)Sound_Player.SendMessage("Enemy1DieSnd");
                     Game_Controler.SendMessage("Show_Score", new Vector3(this.transform.position.x, this.transform.position.y, (this.transform.position.z - 5)));
@@ -220,7 +220,7 @@ public class Enemy1 : MonoBehaviour
             }
         // Layer 8 with no tag counts as a second kind of hazard. It needs an upward speed above 2.
         if (collision.gameObject.tag == "Untagged" && collision.gameObject.layer == 8) {
-            if (!(this.GetComponent<Rigidbody>().velocity.y <= 2)) {
+            if (this.GetComponent<Rigidbody>().velocity.y > 2) {
                 if (!Die) {
                     if (this.GetComponent<Renderer>().isVisible)Sound_Player.SendMessage("Enemy1DieSnd");
                     Game_Controler.SendMessage("Show_Score", new Vector3(this.transform.position.x, this.transform.position.y, (this.transform.position.z - 5)));

@@ -63,8 +63,8 @@ using UnityEngine;
             if (Sin_Speed != 0) {
                 // The direction flips 0.1 before each bound. SmoothDamp would only approach the
                 // bound and never reach it. For example, with a max of 0.5 it turns back at 0.4.
-                if (!(Sin >= (Sin_Min + .1f))) Sin_change = 0;
-                if (!(Sin <= (Sin_Max - .1f))) Sin_change = 1;
+                if (Sin < (Sin_Min + .1f)) Sin_change = 0;
+                if (Sin > (Sin_Max - .1f)) Sin_change = 1;
                 if ((Sin_change == 0))Sin = Mathf.SmoothDamp(Sin, Sin_Max, ref velocity, Sin_Speed);
                 if ((Sin_change == 1))Sin = Mathf.SmoothDamp(Sin, Sin_Min, ref velocity, Sin_Speed);
                 // The sway moves position directly rather than velocity. During a time bonus,
@@ -150,7 +150,7 @@ using UnityEngine;
             if (collision.gameObject.tag == "baloon") {
                 // A balloon kill needs an upward speed above 2. This enemy also adds 100 points
                 // itself before Show_Score.
-                if (!(this.GetComponent<Rigidbody>().velocity.y <= 2)) {
+                if (this.GetComponent<Rigidbody>().velocity.y > 2) {
                     if (!Die) {
 						Sound_Player.SendMessage("Enemy1DieSnd");
 						GameControler.Score = (GameControler.Score + 100);

@@ -84,15 +84,15 @@ using UnityEngine;
 		{
 			if(Time.timeScale==0)return;
 			if(!Signal)return;
-			if(!(transform.position.y<=FirstPos)){
+			if(transform.position.y>FirstPos){
 				if(!DetectPlayer){
 					GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, -1.5f, GetComponent<Rigidbody>().velocity.z);
 				}}
-			if(!(GetComponent<Rigidbody>().velocity.y>=MaxVelocity_Y)){
+			if(GetComponent<Rigidbody>().velocity.y<MaxVelocity_Y){
 				GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, MaxVelocity_Y-0.1f, GetComponent<Rigidbody>().velocity.z);
 			}
 			// Upward speed is capped at 3.4 once it goes past 3.5.
-			if(!(GetComponent<Rigidbody>().velocity.y<=3.5f)){
+			if(GetComponent<Rigidbody>().velocity.y>3.5f){
 				GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 3.4f, GetComponent<Rigidbody>().velocity.z);
 			}
 			if(GameControler.TimeBonusShow==true){

@@ -93,7 +93,7 @@ public class Piston_LandEscap_R : MonoBehaviour
 			{
 				// Floor of 2 keeps the smoothing time at 0.2 s or more; with Speed 7 it reaches
 				// that floor after 20 frames (7 - 20*0.25 = 2).
-				if (!(FakeSpeed <= 2f))
+				if (FakeSpeed > 2f)
 				{
 					FakeSpeed -= 0.25f;
 				}
@@ -108,7 +108,7 @@ public class Piston_LandEscap_R : MonoBehaviour
 			{
 				// Floor of 0.5 gives a 0.05 s smoothing time; with UpDownSpeed 12 it takes 33
 				// frames to reach it, which makes this stroke the fast, hard one.
-				if (!(FakeSpeed <= 0.5f))
+				if (FakeSpeed > 0.5f)
 				{
 					FakeSpeed -= 0.35f;
 				}
@@ -137,7 +137,7 @@ public class Piston_LandEscap_R : MonoBehaviour
 			}
 			if (Signal == 1)
 			{
-				if (!(FakeSpeed <= 2f))
+				if (FakeSpeed > 2f)
 				{
 					FakeSpeed -= 0.25f;
 				}
@@ -148,7 +148,7 @@ public class Piston_LandEscap_R : MonoBehaviour
 			}
 			if (Signal == 0)
 			{
-				if (!(FakeSpeed <= 0.5f))
+				if (FakeSpeed > 0.5f)
 				{
 					FakeSpeed -= 0.35f;
 				}

@@ -196,46 +196,46 @@ public class SurvivalControler : MonoBehaviour
 		}
 		// Each timed bomb below fires once. Pushing its time 90000 seconds later keeps the check
 		// from passing again in any normal round, e.g. 150 becomes 90150.
-		if (!(FirstLevelTime + BronzBombTime >= Time.time))
+		if (FirstLevelTime + BronzBombTime < Time.time)
 		{
 			BronzBombTime += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
-		if (!(FirstLevelTime + SilverBombTime >= Time.time))
+		if (FirstLevelTime + SilverBombTime < Time.time)
 		{
 			SilverBombTime += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb_StartFaz3, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
-		if (!(FirstLevelTime + GoldBombTme >= Time.time))
+		if (FirstLevelTime + GoldBombTme < Time.time)
 		{
 			GoldBombTme += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb_StartFaz4, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
-		if (!(FirstLevelTime + Gold2BombTime >= Time.time))
+		if (FirstLevelTime + Gold2BombTime < Time.time)
 		{
 			Gold2BombTime += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb_StartFaz5, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
-		if (!(FirstLevelTime + Gold3BombTime >= Time.time))
+		if (FirstLevelTime + Gold3BombTime < Time.time)
 		{
 			Gold3BombTime += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb_StartFaz6, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
-		if (!(FirstLevelTime + Faz7Time >= Time.time))
+		if (FirstLevelTime + Faz7Time < Time.time)
 		{
 			Faz7Time += 90000;
 			UnityEngine.Object.Instantiate(EnemyBomb_StartFaz7, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
 		// This is the only repeating bomb. With the defaults it fires after 1230 s, then 1410,
 		// 1590 and so on, each BombTimeRange apart.
-		if (!(FirstLevelTime + BombTimeBase >= Time.time))
+		if (FirstLevelTime + BombTimeBase < Time.time)
 		{
 			BombTimeBase += BombTimeRange;
 			UnityEngine.Object.Instantiate(EnemyBomb, new Vector3(GeneratorPosation_B.position.x + UnityEngine.Random.Range(0f - BonusRange, BonusRange), GeneratorPosation_B.position.y + UnityEngine.Random.Range(0f, BonusRange), GeneratorPosation_B.position.z), Quaternion.identity);
 		}
 		// WaveTime is a public field and is changed here, so later waves come at 240, 540, 840 s
 		// with the defaults.
-		if (!(FirstLevelTime + WaveTime >= Time.time))
+		if (FirstLevelTime + WaveTime < Time.time)
 		{
 			WaveTime += WaveTimeRepeat;
 			GenerateTimer.SendMessage("GenerateEnable", 60);
